@@ -1,0 +1,9 @@
+namespace Fenvafen.Core.Geometry
+{
+    /// <summary>
+    /// Placeholder for reusable soffit depth evaluation helpers.
+    /// </summary>
+    internal class SoffitEvaluator
+    {
+    }
+}

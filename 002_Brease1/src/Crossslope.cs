@@ -1,0 +1,11 @@
+namespace Brease1
+{
+    public class CrossSlope
+    {
+        public double Slope { get; set; }
+    }
+    public class ConstantCrossSlope : CrossSlope
+    {
+        
+    }
+}

@@ -1,0 +1,517 @@
+/*
+ * Lets the user give the superstructure either one constant depth or a set of variable-depth
+ * templates. Templates are held in VSDList; each is a list of distance/depth points kept sorted by
+ * distance and named "<n>-Left" or "<n>-Right". The side part of the name drives the side radio
+ * buttons and the side picture. TemplateIndex and VariableTemplate point at the template being
+ * edited, and the combo box lists VSDList names in the same order, so a combo index is also a
+ * VSDList index. leftCnt and rightCnt are recounted from the combo names before new names are
+ * made. MakeStationDepthList turns the chosen depth type into StationDepthList samples, which the
+ * column top elevation code reads.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Brease1
+{
+    public partial class FormGeneral : Form
+    {
+        /// <summary>
+        /// Position of the edited template in VSDList; it is -1 after a combo name that matches no
+        /// template.
+        /// </summary>
+        public int TemplateIndex { get; set; }
+        public VariableTemplate VariableTemplate { get; set; }
+        public List<string> ListViewKeyPts { get; set; }
+        public double ConstantStructuralDepth { get; set; }
+        /// <summary>
+        /// Set to true whenever a key point is added or modified through the add button.
+        /// </summary>
+        public bool KeyPtDataModified { get; set; } = false;
+
+        /// <summary>
+        /// Keeps the two depth check boxes opposite to each other. Setting the other box raises its
+        /// own CheckedChanged, which assigns the same value back here and so raises nothing
+        /// further.
+        /// </summary>
+        private void cboxConstantStructuralDepth_CheckedChanged(object sender, EventArgs e)
+        {
+            cboxVaryingStructuralDepth.Checked = !cboxConstantStructuralDepth.Checked;
+            HideShowStructuralDepth();
+        }
+
+        private void cboxVaryingStructuralDepth_CheckedChanged(object sender, EventArgs e)
+        {
+            btnCreateNewSDTemplate.Visible = cboxVaryingStructuralDepth.Checked;
+            if (cboxVaryingStructuralDepth.Checked)//Variable Structural Depths selected
+            {
+                // Widens the form to make room for the variable-depth list, picture and chart.
+                ResizeForm(tabGeneralForm, 1150, 700);
+                cboxConstantStructuralDepth.Checked = false;
+                btnCreateNewSDTemplate.Visible = true;
+
+                // With no templates yet, only the create button is shown; the side radios and the
+                // combo are left as they are.
+                if (VSDList.Count == 0) return;
+
+                HideShowStructuralDepth();
+                UpdateComboVariableDepthNames();
+                comboVariableDepthTemplate.SelectedIndex = 0;
+                TemplateIndex = comboVariableDepthTemplate.SelectedIndex;
+
+                VariableTemplate = VSDList[TemplateIndex];
+                // Copying is offered only once the first template has at least two points, which
+                // is enough to draw a profile.
+                if (VSDList[0] != null && VSDList[0].Count > 1)
+                    btnCopyVaryingDepth.Visible = true;
+
+                if (VSDList[0].NameOfVsd != null && VSDList[0].NameOfVsd.Contains("Left"))
+                    radioLtSide.Checked = true;
+                else
+                    radioRtSide.Checked = true;
+            }
+            else //Variable Structural Depths not used
+            {
+                // Switching back to constant depth restores the narrow form and clears every
+                // variable-depth input. VSDList itself is kept.
+                ResizeForm(tabGeneralForm, 800, 700);
+                listViewVariableKeyPts.Items.Clear();
+                comboVariableDepthTemplate.Items.Clear();
+                HideShowStructuralDepth();
+
+                tbVariableDepthDistance.Text = "";
+                tbVariableDepth.Text = "";
+                btnCopyVaryingDepth.Visible = false;
+                btnCreateNewSDTemplate.Visible = false;
+            }
+        }
+
+        /// <summary>
+        /// Resets the tab to its default constant-depth state. Checking the constant box fires the
+        /// handlers that clear the variable-depth controls before VSDList is emptied.
+        /// </summary>
+        public void Delete_All_Superstructure()
+        {
+            listViewVariableKeyPts.Items.Clear();
+            comboVariableDepthTemplate.Items.Clear();
+
+            comboVariableDepthTemplate.Text = "";
+            radioLtSide.Checked = false;
+            radioRtSide.Checked = false;
+
+            cboxConstantStructuralDepth.Checked = true;
+            cboxVaryingStructuralDepth.Checked = false;
+            VSDList.Clear();
+
+            ClearControlsText(tabSuperstructure.Controls);
+        }
+
+        private void comboVariableDepthTemplate_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // Looks the template up by its displayed name rather than by combo index. A name with
+            // no match, for example while the combo is being refilled, returns early and leaves
+            // VariableTemplate as it was.
+            TemplateIndex = VSDList.FindIndex(i => i.NameOfVsd == comboVariableDepthTemplate.Text);
+            if (TemplateIndex == -1) return;
+
+            VariableTemplate = VSDList[TemplateIndex];
+
+            //Update sides
+            UpdateListViewVariableKeyPts(VariableTemplate);
+            if (VariableTemplate.NameOfVsd.Contains("Left"))
+                radioLtSide.Checked = true;
+            else
+                radioRtSide.Checked = true;
+
+            //Draw chart
+            if (VariableTemplate.Count > 1)
+                DrawVariableDepth(VariableTemplate);
+        }
+
+        private void radioLtSide_Click(object sender, EventArgs e)
+        {
+            // Refreshes the view, then renames the current template to the next free Left number.
+            if(VariableTemplate != null)
+            {
+                UpdateListViewVariableKeyPts(VariableTemplate);
+                DrawVariableDepth(VariableTemplate);
+                ChangeSideOfVariableSdTemplate("Left");
+            }
+        }
+
+        private void radioRtSide_Click(object sender, EventArgs e)
+        {
+            if (VariableTemplate.Count != 0)
+            {
+                UpdateListViewVariableKeyPts(VariableTemplate);
+                DrawVariableDepth(VariableTemplate);
+            }
+            ChangeSideOfVariableSdTemplate("Right");
+        }
+
+        /// <summary>
+        /// A true result from CheckControlsText is treated as invalid input, so nothing is added.
+        /// </summary>
+        public void btnAddVariableDepthPt_Click(object sender, EventArgs e)
+        {
+            if (CheckControlsText(gboxVariableDepthPicture.Controls, true)) return;
+
+            // In modify mode the selected point is removed first, then re-added with the edited
+            // values, so modifying is a delete followed by an insert.
+            if (btnAddVariableDepthPt.Text == "Modify Variable Depth Value")
+            {
+                DeleteKeyPt(selectedItem);
+                btnAddVariableDepthPt.Text = "Add Variable Depth Pt.";
+            }
+
+            var newpoint = new VariablePts(Convert.ToDouble(tbVariableDepthDistance.Text), Convert.ToDouble(tbVariableDepth.Text));
+
+            VariableTemplate.Add(newpoint);
+            // Re-sorting keeps the template in distance order. Example: with points at 0 and 100,
+            // adding 50 puts it between them. The list view is rebuilt in the same order, so row k
+            // always matches point k, which the modify and delete handlers rely on.
+            VariableTemplate.Sort((x, y) => x.Distance.CompareTo(y.Distance));
+
+            listViewVariableKeyPts.Items.Clear();
+            UpdateListViewVariableKeyPts(VariableTemplate);
+
+            tbVariableDepthDistance.Text = "";
+            tbVariableDepth.Text = "";
+
+            // A profile needs at least two points before it can be drawn or copied.
+            if (VariableTemplate.Count > 1)
+            {
+                btnCopyVaryingDepth.Visible = true;
+                btnCreateNewSDTemplate.Visible = true;
+                DrawVariableDepth(VariableTemplate);
+            }
+
+            KeyPtDataModified = true;
+            gboxVariableDepthValues.Visible = true;
+        }
+
+        /// <summary>
+        /// A new template always starts on the Left side with an empty point list and a cleared
+        /// picture.
+        /// </summary>
+        private void btnCreateNewSDTemplate_Click(object sender, EventArgs e)
+        {
+            SetBlankVariableStructuralDepth();
+            listViewVariableKeyPts.Items.Clear();
+            picVariableDepth.Refresh();
+            radioLtSide.Checked = true;
+            AddNewStructuralDepthTemplate("Left", "New VSD");
+            HideShowStructuralDepth();
+        }
+
+        /// <summary>
+        /// Copies the current template's points under the next free number for the chosen side,
+        /// then rebuilds the combo names.
+        /// </summary>
+        private void btnCopyVaryingDepth_Click(object sender, EventArgs e)
+        {
+            string side = radioLtSide.Checked ? "Left" : "Right";
+            AddNewStructuralDepthTemplate(side, "Copy VSD");
+            UpdateComboVariableDepthNames();
+        }
+
+        private void toolStripModifySelection_Click(object sender, EventArgs e)
+        {
+            // Get the selected ListViewItem
+            selectedItem = listViewVariableKeyPts.SelectedItems[0];
+
+            // Counts rows up to the selected one; because rows and template points share the same
+            // order, cnt - 1 is that point's index in the template.
+            int cnt = 0;
+            // Access the selected item
+            VariableTemplate template = VSDList[TemplateIndex];
+            foreach (ListViewItem item in listViewVariableKeyPts.Items)
+            {
+                cnt++;
+                if (item.Selected)
+                {
+                    tbVariableDepthDistance.Text = template[cnt - 1].Distance.ToString();
+                    tbVariableDepth.Text = template[cnt - 1].Depth.ToString();
+                    btnAddVariableDepthPt.Text = "Modify Variable Depth Value";
+                }
+            }
+        }
+
+        private void toolStripDeleteSelection_Click(object sender, EventArgs e)
+        {
+            // Get the selected ListViewItem
+            selectedItem = listViewVariableKeyPts.SelectedItems[0];
+
+            DeleteKeyPt(selectedItem);
+        }
+
+        /// <summary>
+        /// Puts the saved superstructure back into the controls. A thickness of zero is taken to
+        /// mean that no constant depth was saved.
+        /// </summary>
+        private void LoadSuperstructureForm()
+        {
+            if (BridgeSuperstructure.Thickness != 0)
+            {
+                cboxConstantStructuralDepth.Checked = true;
+                tbConstantStructuralDepth.Text = BridgeSuperstructure.Thickness.ToString();
+            }
+
+            if (VSDList.Count != 0)
+            {
+                // Checking the varying box also unchecks the constant box through the check-box
+                // handlers, so the varying mode wins when both kinds of data exist.
+                cboxVaryingStructuralDepth.Checked = true;
+
+                comboVariableDepthTemplate.SelectedIndex = 0;
+
+                var splitNames = VSDList[0].NameOfVsd.Split('-');
+                string side = splitNames[1];  //if Left side then splitNames[1] = "Left", otherwise "Right"
+                UpdateSchematicePictureOfSideOfVsd(side);
+            }
+        }
+
+        /// <summary>
+        /// Copies the tab's choice into BridgeSuperstructure. When both boxes are checked, varying
+        /// takes precedence. For constant depth the type string is set even when the input check
+        /// fails, but Thickness is then left unchanged.
+        /// </summary>
+        private void AssignSuperstructureToVariables()
+        {
+            if (cboxVaryingStructuralDepth.Checked)
+                BridgeSuperstructure.StructuralDepthType = "Variable Structural Depth";
+            else if (cboxConstantStructuralDepth.Checked)
+            {
+                BridgeSuperstructure.StructuralDepthType = "Constant Structural Depth";
+                if (CheckControlsText(gboxTypeStructuralDepth.Controls, true))
+                    return;
+
+                BridgeSuperstructure.Thickness = Convert.ToDouble(tbConstantStructuralDepth.Text);
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds the rows from scratch: distance in the first column and depth in the second, in
+        /// template order.
+        /// </summary>
+        private void UpdateListViewVariableKeyPts(VariableTemplate template)
+        {
+            listViewVariableKeyPts.Items.Clear();
+            foreach (VariablePts point in template)
+            {
+                ListViewItem lvItem = new ListViewItem();
+                lvItem.SubItems[0].Text = point.Distance.ToString();
+                lvItem.SubItems.Add(point.Depth.ToString());
+                listViewVariableKeyPts.Items.Add(lvItem);
+            }
+        }
+
+        /// <summary>
+        /// Clears the side selection and hides both side pictures before a new template is created.
+        /// </summary>
+        private void SetBlankVariableStructuralDepth()
+        {
+            radioRtSide.Checked = false;
+            radioLtSide.Checked = false;
+            pnlVSDPictureLeft.Visible = false;
+            pnlVSDPictureRight.Visible = false;
+            HideShowStructuralDepth();
+        }
+
+        /// <summary>
+        /// Removes both the matching row and the template point at the same position, keeping rows
+        /// and points in step.
+        /// </summary>
+        private void DeleteKeyPt(ListViewItem selectedItem)
+        {
+            int cnt = 0;
+            foreach (ListViewItem item in listViewVariableKeyPts.Items)
+            {
+                cnt++;
+                // Check if the current ListViewItem is the selected one
+                if (item == selectedItem)
+                {
+                    listViewVariableKeyPts.Items.Remove(item);
+                    VSDList[TemplateIndex].RemoveAt(cnt - 1);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Appends a template and makes it current. It is either empty ("New VSD", always Left) or
+        /// a copy of the current template's points ("Copy VSD", on the given side). Numbers are one
+        /// past the side's count in the combo. Example: combo names "1-Left", "2-Left", "1-Right"
+        /// give leftCnt 2, so the new Left template is "3-Left".
+        /// </summary>
+        public void AddNewStructuralDepthTemplate(string side, string reason)
+        {
+            // Create a new VariableTemplate for the copied list
+            VariableTemplate newStructuralDepthTemplate = new VariableTemplate();
+
+            //Save the previous number of items in combobox so the new item can be selected
+            int varyDepthCnt = VSDList.Count;
+            // Counting has to happen before naming so that the number is one past the existing
+            // count for that side.
+            CountNumberVSDSides();
+
+            switch (reason)
+            {
+                case "New VSD":
+                    newStructuralDepthTemplate.NameOfVsd = (++leftCnt).ToString() + "-Left";
+                    listViewVariableKeyPts.Items.Clear();
+                    UpdateSchematicePictureOfSideOfVsd("Left");
+                    break;
+
+                case "Copy VSD":
+                    newStructuralDepthTemplate.AddRange(VSDList[TemplateIndex]);
+
+                    if (side == "Left")
+                        newStructuralDepthTemplate.NameOfVsd = (++leftCnt).ToString() + "-Left";
+                    else
+                        newStructuralDepthTemplate.NameOfVsd = (++rightCnt).ToString() + "-Right";
+                    break;
+            }
+
+            VSDList.Add(newStructuralDepthTemplate);
+            TemplateIndex = VSDList.Count - 1;
+            VariableTemplate = VSDList[TemplateIndex];
+
+            // Add the new template name to the ComboBox
+            comboVariableDepthTemplate.Items.Add(VariableTemplate.NameOfVsd);
+            // varyDepthCnt was saved before the add, so it is the combo index of the new name.
+            // Setting Text selects it, which raises SelectedIndexChanged for the new template.
+            comboVariableDepthTemplate.Text = comboVariableDepthTemplate.Items[varyDepthCnt].ToString();
+        }
+
+        /// <summary>
+        /// Renames the current template with the next number on the new side and lowers the other
+        /// side's counter. Example: leftCnt 2 and rightCnt 1, switching to Left gives "3-Left" and
+        /// rightCnt 0. It relies on the counters from the last count rather than recounting.
+        /// </summary>
+        public void ChangeSideOfVariableSdTemplate(string side)
+        {
+            VariableTemplate template = VSDList[TemplateIndex];
+            if (side == "Left")
+            {
+                VSDList[TemplateIndex].NameOfVsd = (++leftCnt).ToString() + "-Left";
+                rightCnt--;
+            }
+            else if (side == "Right")
+            {
+                VSDList[TemplateIndex].NameOfVsd = (++rightCnt).ToString() + "-Right";
+                leftCnt--;
+            }
+
+            UpdateComboVariableDepthNames();
+            UpdateSchematicePictureOfSideOfVsd(side);
+            if (template.Count > 1)
+                DrawVariableDepth(template);
+        }
+
+        /// <summary>
+        /// Counts from the combo box entries, not from VSDList, so the combo must be up to date
+        /// first.
+        /// </summary>
+        private void CountNumberVSDSides()
+        {
+            leftCnt = 0;
+            rightCnt = 0;
+            foreach (var item in comboVariableDepthTemplate.Items)
+            {
+                if (item.ToString().Contains("Left"))
+                {
+                    leftCnt += 1;
+                }
+                else if (item.ToString().Contains("Right"))
+                {
+                    rightCnt += 1;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Refills the combo in VSDList order, keeping combo index equal to VSDList index.
+        /// </summary>
+        private void UpdateComboVariableDepthNames()
+        {
+            // Clear the ComboBox before updating combobox names
+            comboVariableDepthTemplate.Items.Clear();
+
+            // Iterate through the vsdList to get the name of each VSD side
+            foreach (var item in VSDList)
+            {
+                string name = item.NameOfVsd;
+
+                // Add the name of the side to the ComboBox
+                comboVariableDepthTemplate.Items.Add(name);
+            }
+
+            // Selecting TemplateIndex raises SelectedIndexChanged, which reloads the point list
+            // and the chart for that template.
+            comboVariableDepthTemplate.SelectedIndex = TemplateIndex;
+        }
+
+        /// <summary>
+        /// Rebuilds StationDepthList from scratch. Any non-null depth type not containing
+        /// "Constant" is sampled as variable depth, and a null type leaves the list empty. The
+        /// summary grid is refreshed in every case.
+        /// </summary>
+        public void MakeStationDepthList()
+        {
+            this.StationDepthList.Clear();
+
+            if (BridgeSuperstructure.StructuralDepthType?.Contains("Constant") == true)
+            {
+                AddConstantDepthSamples();
+            }
+            else if (BridgeSuperstructure.StructuralDepthType != null)
+            {
+                AddVariableDepthSamples();
+            }
+
+            DisplayDataGridItems();
+        }
+
+        /// <summary>
+        /// Samples the constant thickness along each span, from one support's EStation to the next.
+        /// The first span starts half a column top width before the first support, and the last
+        /// ends half a width past the last support. Example: three supports, span 100 to 200: step
+        /// = 100 / 50 * 3 = 6, giving samples at 100, 106, …, 196.
+        /// </summary>
+        private void AddConstantDepthSamples()
+        {
+            for (int i = 0; i < SubItemsList.Count; i++)
+            {
+                var itemFirst = SubItemsList[i];
+
+                TryParseFiniteDouble(itemFirst.ColumnTopWidth, out var colFirstTop);
+                double item1Top = itemFirst.EStation - (i == 0 ? colFirstTop / 2 : 0);
+
+                // Use the next item's station, or the column edge if it's the last one
+                double item2Top = (i + 1 < SubItemsList.Count)
+                    ? SubItemsList[i + 1].EStation
+                    : itemFirst.EStation + colFirstTop / 2;
+
+                // If both stations are zero, exit early
+                if (item1Top == item2Top && item1Top == 0)
+                    return;
+
+                // interval for displaying stations bewteen item1Top and item2Top
+                double step = Math.Round(item2Top - item1Top, 4) / 50 * SubItemsList.Count;
+
+                // A zero, tiny or non-finite step would never advance the loop, so a single sample
+                // is written at the span start instead.
+                if (!IsFinite(step) || Math.Abs(step) < 1e-6)
+                {
+                    AddStationDepthPoint(item1Top, BridgeSuperstructure.Thickness);
+                }
+                else
+                {
+                    for (double s = item1Top; s <= item2Top; s += step)
+                        AddStationDepthPoint(s, BridgeSuperstructure.Thickness);
+                }
+            }
+        }
+    }
+}

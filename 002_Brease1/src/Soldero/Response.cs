@@ -1,0 +1,12 @@
+namespace Soldero
+{
+    /// <summary>
+    /// Outcome of a check: whether it passed, plus a message to show.
+    /// </summary>
+    public class Response
+    {
+        public bool IsValid { get; set; }
+
+        public string Message { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brease1
+{
+    public class VerticalAlignment
+    {
+        public int TypeOfAlignment { get; set; }
+    }
+}
