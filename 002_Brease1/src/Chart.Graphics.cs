@@ -7,7 +7,6 @@
  * and FindMouseElevation share MinS, MinE, Xscale and Yscale, so each one undoes the other's
  * mapping.
  */
-using MathNet.Numerics;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

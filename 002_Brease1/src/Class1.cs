@@ -7,9 +7,6 @@
  * in the last NList entry. LotbMaterialCatalog must be loaded from a folder of pattern bitmaps
  * before its lookups return anything, and the brushes it caches live until the next Load.
  */
-using Brease.API;
-using Brease.API.Workspaces;
-using Fenvafen.Core.CBrease;
 using MathNet.Numerics.Distributions;
 using System;
 using System.Collections.Generic;

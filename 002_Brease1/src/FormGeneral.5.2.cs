@@ -368,7 +368,6 @@ namespace Brease1
 
             autoSavetoolStripMenuItem.Enabled = false;
 
-            if (LicenseValidationForm.License.StatusOfLicense == "Demo") deactivateLicenseToolStripMenuItem.Enabled = false;
 
             // Both tabs are always removed and added again only with the hydraulics licence, so
             // they appear last and never twice.

@@ -28,7 +28,6 @@ namespace Brease1
             this.registrationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.registrationStatusToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.registerProgramToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.deactivateLicenseToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.chartToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.viewChartToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -538,8 +537,7 @@ namespace Brease1
             // 
             this.registrationToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.registrationStatusToolStripMenuItem,
-            this.registerProgramToolStripMenuItem,
-            this.deactivateLicenseToolStripMenuItem});
+            this.registerProgramToolStripMenuItem});
             this.registrationToolStripMenuItem.Name = "registrationToolStripMenuItem";
             this.registrationToolStripMenuItem.Size = new System.Drawing.Size(187, 22);
             this.registrationToolStripMenuItem.Text = "Registration";
@@ -557,13 +555,6 @@ namespace Brease1
             this.registerProgramToolStripMenuItem.Size = new System.Drawing.Size(172, 22);
             this.registerProgramToolStripMenuItem.Text = "Register Program";
             this.registerProgramToolStripMenuItem.Click += new System.EventHandler(this.registerProgramToolStripMenuItem_Click);
-            // 
-            // deactivateLicenseToolStripMenuItem
-            // 
-            this.deactivateLicenseToolStripMenuItem.Name = "deactivateLicenseToolStripMenuItem";
-            this.deactivateLicenseToolStripMenuItem.Size = new System.Drawing.Size(172, 22);
-            this.deactivateLicenseToolStripMenuItem.Text = "Deactivate License";
-            this.deactivateLicenseToolStripMenuItem.Click += new System.EventHandler(this.deactivateLicenseToolStripMenuItem_Click);
             // 
             // exitToolStripMenuItem
             // 

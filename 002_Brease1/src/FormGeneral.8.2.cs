@@ -40,7 +40,6 @@ namespace Brease1
             this.comboXSDate.Enter += new System.EventHandler(this.comboXSDate_Enter);
             this.comboXSDate.MouseLeave += new System.EventHandler(this.StatusStrip1Clear_MouseLeave);
             this.comboXSDate.MouseHover += new System.EventHandler(this.comboXSDate_MouseHover);
-            this.comboXSDate.Validated += new System.EventHandler(this.comboXSDate_Validated);
             this.lblCurrentSectionDate.AutoSize = true;
             this.lblCurrentSectionDate.BackColor = System.Drawing.Color.Transparent;
             this.lblCurrentSectionDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));

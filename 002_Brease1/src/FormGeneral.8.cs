@@ -22,42 +22,6 @@ namespace Brease1
 {
     public partial class FormGeneral : Form
     {
-        public Chart Chart;
-        public List<Chart> ChartList;                               //List of all the current User Charts
-        /// <summary>
-        /// Together with ChartList and ScourCaseChartList, this list is scanned when an imported
-        /// section refreshes preview charts. All three must be non-null at that point, because
-        /// Concat throws on a null sequence.
-        /// </summary>
-        public List<Chart> CaseChartList;
-        public List<Chart> ScourCaseChartList;
-        /// <summary>
-        /// Always toggled together with timerAutoSave by the auto-save menu item. The tick handler
-        /// also checks it before saving.
-        /// </summary>
-        public bool TimerAutoSaveOn;                                //True=Auto Save on ; False=Auto Save off
-
-        public VerticalAlignment Alignment;                          //Allow user to change the Z-axis on the 3-dimensional chart and StnDepChart
-        private StatusStrip statusStrip1;                           //Status Strip to provide user help for the input controls
-        private ColumnHeader Station;
-        private DataGridViewTextBoxColumn Number;
-        private DataGridViewTextBoxColumn FoundationType;
-        /// <summary>
-        /// Its Text is the key used to find the selected dated section: both import and export call
-        /// XList.FindIndex on it, comparing it with each section's Date.
-        /// </summary>
-        private ComboBox comboXSDate;                               //combobox of the dated cross-sections
-        private System.Windows.Forms.Timer timerAutoSave;                       //Timer
-
-        /// <summary>
-        /// The date associated with a specific instance of the open form
-        /// </summary>
-        public string Date { get; set; }
-
-        /// <summary>
-        /// The vertical variable templates for specific instance of the open form
-        /// </summary>
-        public VariableTemplate VariableTemplate { get; set; }
 
         /// <summary>
         /// Overwrites the PDF at fileName with a light gray "DEMO Document" stamp, 80 points high,
@@ -406,7 +370,7 @@ namespace Brease1
                 debrisInfoList.AddRange(new List<string>
                 {
                     "Debris Shape",
-                    Scour.EnumExtensions.GetDescription(x.DebrisData.Shape),
+                    Brease1.Scour.EnumExtensions.GetDescription(x.DebrisData.Shape),
                     "Debris Height",
                     Convert.ToString(x.DebrisData.Height),
                     "Debris Width",
@@ -416,7 +380,7 @@ namespace Brease1
                 });
             // Column count and spacing appear only for the Multiple pier type. Any other type
             // leaves columnInfo empty.
-            if (x.Type == Scour.PierType.Multiple)
+            if (x.Type == Brease1.Scour.PierType.Multiple)
                 columnInfo.AddRange(new List<string>
                 {
                     "Number of Columns",
@@ -427,11 +391,11 @@ namespace Brease1
             var list = new List<string>
             {
                 "Equation",
-                Scour.EnumExtensions.GetDescription(x.Equation),
+                Brease1.Scour.EnumExtensions.GetDescription(x.Equation),
                 "Pier Width",
                 Convert.ToString(x.PierWidth),
                 "Pier Type (K1)",
-                Scour.EnumExtensions.GetDescription(x.Type),
+                Brease1.Scour.EnumExtensions.GetDescription(x.Type),
                 "Hydraulic Skew",
                 Convert.ToString(x.Skew),
                 "Pier Length",
@@ -439,7 +403,7 @@ namespace Brease1
                 "K2",
                 Convert.ToString(x.K2),
                 "Bed Forms (K3)",
-                Scour.EnumExtensions.GetDescription(x.K3),
+                Brease1.Scour.EnumExtensions.GetDescription(x.K3),
                 "Bed Elevation",
                 Convert.ToString(x.Elevation),
                 "Flow Depth",

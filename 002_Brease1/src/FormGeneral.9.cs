@@ -20,11 +20,8 @@ using Fenvafen.Core.Services;
 using System.Linq;
 using System.Windows.Forms;
 using Fenvafen.Core.Models;
-using Brease.UI.Dialogs.Plots;
 using static System.Math;
 using Math_NET = MathNet.Numerics.Statistics.Statistics;
-using Drawing = Fenvafen.Core.Models.Drawing;
-using XNames = Brease1.BreaseXmlMapper.XNames;
 
 namespace Brease1
 {

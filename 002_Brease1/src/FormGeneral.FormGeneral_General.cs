@@ -16,13 +16,7 @@ using System.Drawing;
 using System.IO;
 using System.Collections.Generic;
 using Fenvafen.Core.Geometry;
-using Fenvafen.Core.Hydraulics;
 using Fenvafen.Core.Models;
-using Fenvafen.Core.RateOutputs;
-using Fenvafen.Core.RawTextFormatting;
-using Fenvafen.Core.Reporting;
-using Fenvafen.Core.RIS;
-using Fenvafen.Core.TextConversion;
 using Fenvafen.Core.Validation;
 using MathNet.Numerics;
 

@@ -7,9 +7,7 @@
 
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Fenvafen.Core.Hydraulics;
 using Fenvafen.Core.Models;
-using Fenvafen.Core.RIS;
 using MathNet.Numerics;
 
 #endregion

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Linq;
-using LogicNP.CryptoLicensing;
-using Teldabex.OpenBrease.Report;
 using System.Drawing.Imaging;
 using System.Runtime.Remoting.Messaging;
 

@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using LotbSpace;
 using System.Security.AccessControl;
 using MathNet.Numerics;
 

@@ -10,6 +10,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Fenvafen.Core.Utilities;
 using Fenvafen.Core.Models;
 
 namespace Fenvafen.Core.Geometry

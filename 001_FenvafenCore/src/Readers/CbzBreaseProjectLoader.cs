@@ -132,8 +132,8 @@ namespace Fenvafen.Core.Readers
         {
           string message = CbzCrossSectionStationElevationValidationFormatter.FormatIssueBlock(
               malformed,
-              maxIssues: 5,
-              heading: "Malformed cross-section Station/Elev. fields detected:");
+              maxRows: 5,
+              header: "Malformed cross-section Station/Elev. fields detected:");
 
           return CbzLoadResult.Failure(
               new CbzLoadValidationException(message, malformed),
@@ -265,8 +265,8 @@ namespace Fenvafen.Core.Readers
 
       string message = CbzCrossSectionStationElevationValidationFormatter.FormatIssueBlock(
           malformed,
-          maxIssues: 5,
-          heading: "Malformed cross-section Station/Elev. fields detected:");
+          maxRows: 5,
+          header: "Malformed cross-section Station/Elev. fields detected:");
 
       throw new CbzLoadValidationException(message, malformed);
     }

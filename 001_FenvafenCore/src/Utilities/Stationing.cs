@@ -44,7 +44,7 @@ namespace Fenvafen.Core.Utilities
         public static string ToString(double station, int decimals = 2)
         {
             string sign = station < 0 ? "-" : "";
-            double a = Math.Abs(station);
+            double a = Math.Round(Math.Abs(station), decimals);
             // For 325.456 with 2 decimals, i is 3 and f is 25.456, giving "3+25.46". A value of
             // 5.5 gives "0+05.50".
             int i = (int)Math.Floor(a / 100.0);

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Soldero
+namespace Brease1
 {
     /// <summary>
     /// TextBox that shows grey placeholder text while empty and unfocused, and clears it on focus

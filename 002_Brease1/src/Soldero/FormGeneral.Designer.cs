@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using LogicNP.CryptoLicensing;
 using MathNet.Numerics.LinearAlgebra.Double;
 using MathNet.Numerics.LinearAlgebra.Double.Solvers;
 
-namespace Soldero;
+namespace Brease1;
 
 public partial class FormGeneral : Form
 {

@@ -1,4 +1,4 @@
-namespace Soldero
+namespace Brease1
 {
     /// <summary>
     /// Outcome of a check: whether it passed, plus a message to show.
