@@ -470,7 +470,7 @@ namespace Brease1 {
 
                 UpdateBitMap();
                 FontSize = NewFontHeight;
-                CommentFont = new Font(FontFamily.GenericSansSerif, FontSize, FontStyle.Regular);
+                CommentFont = new Font(FontFamily.GenericSansSerif, (float)FontSize, FontStyle.Regular);
                 chartPanel.Refresh();
                 g.DrawString(Words, CommentFont, TextBrush, CurMouse);
                 return;
@@ -659,7 +659,7 @@ namespace Brease1 {
 
                     }
 
-                    var CommentFont2 = new Font(FontFamily.GenericSansSerif, FontSize, FontStyle.Regular);
+                    var CommentFont2 = new Font(FontFamily.GenericSansSerif, (float)FontSize, FontStyle.Regular);
                     g.DrawString(Words, CommentFont2, TextBrush, CurMouse);
                     return;
 

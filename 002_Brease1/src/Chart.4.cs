@@ -488,7 +488,6 @@ namespace Brease1
             System.Reflection.BindingFlags.NonPublic,
             null, chartPanel, new object[] { true });
 
-            chartPanel.Paint += new PaintEventHandler(chartPanel_Paint);
             chartPanel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             DoubleBuffered = true;
             // Each handler is removed before it is added, so running this code more than once

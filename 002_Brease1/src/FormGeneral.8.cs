@@ -44,7 +44,7 @@ namespace Brease1
                 PdfContentByte content = pdfStamper.GetOverContent(i + 1);
                 BaseFont baseFont = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, true);
                 content.BeginText();
-                content.SetColorFill(BaseColor.LIGHT_GRAY);
+                content.SetColorFill(BaseColor.LightGray);
                 content.SetFontAndSize(baseFont, 80f);
                 // Each page's own size is used, so mixed page sizes still get a centered stamp.
                 // For a 612 x 792 point page with its origin at 0,0, the center is x = 306 and y =
@@ -57,9 +57,10 @@ namespace Brease1
             }
 
             // The stamper is closed first, which writes the stamped pages to fileStream. The
-            // reader is released afterwards.
+            // reader and the file are released afterwards (closing the stamper leaves the file open).
             pdfStamper.Close();
             pdfReader.Close();
+            fileStream.Close();
         }
 
         /// <summary>
@@ -471,10 +472,9 @@ namespace Brease1
         /// </summary>
         private static void Write(IElementListener doc, string str, int align, Font font)
         {
-            doc.Add(new Paragraph(str)
+            doc.Add(new Paragraph(str, font)
             {
-                Alignment = align,
-                Font = font
+                Alignment = align
             });
         }
 
@@ -490,7 +490,7 @@ namespace Brease1
 
         private static Font Italic(float size)
         {
-            return new Font(iTextSharp.text.Font.FontFamily.TIMES_ROMAN, size);
+            return new Font(iTextSharp.text.Font.TIMES_ROMAN, size, iTextSharp.text.Font.ITALIC);
         }
 
         public void ReadInChart(StreamReader sr, string name, string val)

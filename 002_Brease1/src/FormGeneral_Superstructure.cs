@@ -513,5 +513,115 @@ namespace Brease1
                 }
             }
         }
+
+        /// <summary>
+        /// Samples each span in 20 steps from one support to the next. Where a support names a
+        /// template (VsdRight for the span after it, the next support's VsdLeft for the span
+        /// before that one), the template's points are added once in place of the samples in its
+        /// range. Other samples take the largest depth of the adjacent template inside a column,
+        /// else the smallest depth of all templates.
+        /// </summary>
+        private void AddVariableDepthSamples()
+        {
+            for (int index = 0; index < SubItemsList.Count; index++)
+            {
+                var subItem = SubItemsList[index];
+                // The last item is paired with itself, so its span covers only its own column.
+                var nextItem = index == SubItemsList.Count - 1 ? subItem : SubItemsList[index + 1];
+                TryParseFiniteDouble(subItem.ColumnTopWidth, out var colWidth);
+                var pier = colWidth / 2;
+
+                var start = subItem.EStation - (index == 0 ? pier : 0);
+                var end = nextItem.EStation + (nextItem == subItem ? pier : 0);
+                if (end == start && start == 0) return;
+
+                // FindIndex gives -1 for an unknown name, so VsdRight and VsdLeft must be "None"
+                // or the name of an existing template.
+                var vRight = subItem.VsdRight == "None" ? null : VSDList[VSDList.FindIndex(x => x.NameOfVsd == subItem.VsdRight)];
+                var vLeft = nextItem.VsdLeft == "None" ? null : VSDList[VSDList.FindIndex(x => x.NameOfVsd == nextItem.VsdLeft)];
+
+                // Every template must hold at least one point, or Min throws.
+                var minDepth = VSDList.Count > 0 ? VSDList.Min(t => t.Min(p => p.Depth)) : -1D;
+
+                var endSideLt = false;
+                var endSideRt = false;
+                var step = (end - start) / 20;
+                // A zero span would never advance, so one sample is taken at its start, as the
+                // constant path does.
+                if (!IsFinite(step) || Math.Abs(step) < 1e-6) step = double.PositiveInfinity;
+                for (var i = start; i <= end; i += step)
+                {
+                    bool inRight = InVsdRightRange(subItem.EStation, i, vRight);
+                    bool inLeft = InVsdLeftRange(nextItem.EStation, i, vLeft);
+                    // Once a template has been added in full, later samples in its range are skipped.
+                    if ((inRight && endSideRt) || (inLeft && endSideLt)) continue;
+
+                    if (inRight)
+                    {
+                        foreach (var pt in vRight)
+                            AddStationDepthPoint(subItem.EStation + pt.Distance, pt.Depth);
+                        // The edge elevation at the sample that met the template, less the depth
+                        // of the last template point added.
+                        subItem.ColumnTopElevation = GetEdgeElevation(i) - vRight[vRight.Count - 1].Depth;
+                        endSideRt = true;
+                    }
+                    else if (inLeft)
+                    {
+                        // Left templates are measured back from the next item's station, so the
+                        // points are walked in reverse to keep the stations increasing.
+                        for (var j = vLeft.Count - 1; j >= 0; j--)
+                            AddStationDepthPoint(nextItem.EStation - vLeft[j].Distance, vLeft[j].Depth);
+                        subItem.ColumnTopElevation = GetEdgeElevation(i) - vLeft[0].Depth;
+                        endSideLt = true;
+                    }
+                    else if (InColumnRange(subItem.EStation, i, colWidth))
+                        AddStationDepthPoint(i, vRight != null ? vRight.Max(d => d.Depth) : minDepth);
+                    else if (InColumnRange(nextItem.EStation, i, colWidth))
+                        AddStationDepthPoint(i, vLeft != null ? vLeft.Max(d => d.Depth) : minDepth);
+                    else
+                        AddStationDepthPoint(i, minDepth);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds a point with the deck edge elevation at the station.
+        /// </summary>
+        private void AddStationDepthPoint(double station, double depth)
+        {
+            StationDepthList.Add(new StationDepthPoint { Station = station, Elevation = GetEdgeElevation(station), Depth = depth });
+        }
+
+        // These find whether the point considered is in a range around the substructure item.
+        public bool InColumnRange(double subStation, double pointStation, double colWid) =>
+            pointStation >= subStation - colWid / 2 && pointStation <= subStation + colWid / 2;
+        /// <summary>
+        /// A null template makes the lifted comparison false, so the point is never in range when
+        /// there is no template.
+        /// </summary>
+        public bool InVsdRightRange(double subStation, double pointStation, VariableTemplate template) =>
+            pointStation < subStation + template?[template.Count - 1].Distance && pointStation > subStation;
+        public bool InVsdLeftRange(double subStation, double pointStation, VariableTemplate template) =>
+            pointStation > subStation - template?[template.Count - 1].Distance && pointStation < subStation;
+
+        // This code is for when the side of an existing template is changed
+        private void UpdateSchematicePictureOfSideOfVsd(string side)
+        {
+            if (side == "Left")
+            {
+                pnlVSDPictureLeft.Visible = true;
+                pnlVSDPictureRight.Visible = false;
+                // Both side pictures share this location; only one of them is shown at a time.
+                pnlVSDPictureLeft.Location = new System.Drawing.Point(40, 119);
+            }
+            else
+            {
+                pnlVSDPictureLeft.Visible = false;
+                pnlVSDPictureRight.Visible = true;
+                pnlVSDPictureRight.Location = new System.Drawing.Point(40, 119);
+            }
+
+            HideShowStructuralDepth();
+        }
     }
 }

@@ -1,3 +1,4 @@
+using Brease1.Licensing;
 using LicenseValidationForm;
 using System;
 using System.Collections.Generic;
@@ -16,6 +17,8 @@ namespace Brease1
         public static bool hydLicenseEnabled = false;
         public static bool scourLicenseEnabled = false;
         public static string LicenseVersion = "1.3.1";
+        // The signed licence saved in Local AppData, checked against the embedded trusted keys.
+        internal static readonly DesktopRegistration Registration = SignedLicenseImport.Create();
 
         /// <summary>
         /// The main entry point for the application.
@@ -149,6 +152,13 @@ namespace Brease1
                     {
                         Application.Exit();
                     }
+                }
+                else
+                {
+                    // A licence registered in the form counts from this start on.
+                    License.CheckLicense();
+                    hydLicenseEnabled = HydrEnabled;
+                    scourLicenseEnabled = ScourEnabled;
                 }
             }
             

@@ -1,6 +1,8 @@
+global using StationDepthPoint = Fenvafen.Core.Models.StationDepthPoint;  // the core type serves every file of the program
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -49,6 +51,18 @@ namespace Brease1
         public bool RefFace { get; set; } = false;
         public bool RefConstantVertical { get; set; } = false;
         public double RefConstantVerticalElevation { get; set; } = 0.0;
+
+        /// <summary>
+        /// Dates that parse are compared as days, so "03/07/2021" and "3/7/2021" are the same;
+        /// otherwise the texts must be equal.
+        /// </summary>
+        public static bool SameDate(string a, string b)
+        {
+            if (DateTime.TryParse(a, CultureInfo.InvariantCulture, DateTimeStyles.None, out var da) &&
+                DateTime.TryParse(b, CultureInfo.InvariantCulture, DateTimeStyles.None, out var db))
+                return da.Date == db.Date;
+            return a == b;
+        }
     }
 
     public class XData
@@ -64,6 +78,16 @@ namespace Brease1
         public string ElevationString { get; set; }
         public double Station { get; set; }
         public double Elevation { get; set; }
+
+        /// <summary>
+        /// A copy of the point with the given point number; the point itself is left as it is.
+        /// </summary>
+        public XData WithNumber(int number)
+        {
+            var copy = (XData)MemberwiseClone();
+            copy.Point = number;
+            return copy;
+        }
     }
 
     public class StationDepthList : List<StationDepthPoint> { }

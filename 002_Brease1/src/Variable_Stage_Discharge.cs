@@ -1,3 +1,4 @@
+global using VariablePts = Fenvafen.Core.Models.VariablePts;  // the core type serves every file of the program
 using System.Collections.Generic;
 
 namespace Brease1

@@ -12,6 +12,12 @@ namespace Fenvafen.Core.Geometry
         DirectEnteredElevation = 1,
 
         /// <summary>Derives the elevation from the deck geometry.</summary>
-        DeckBasedElevation = 2
+        DeckBasedElevation = 2,
+
+        /// <summary>Same as DirectEnteredElevation: the entered value is the point's absolute elevation.</summary>
+        AbsoluteElevation = DirectEnteredElevation,
+
+        /// <summary>Same as DeckBasedElevation: built from the deck and the point's vertical distance below it.</summary>
+        VerticalOffset = DeckBasedElevation
     }
 }

@@ -1,0 +1,74 @@
+/*
+ * File > Write Report: the sample project written as a PDF through FormReportPickList's choices
+ * (FormGeneral.WriteReportFile), read back with iTextSharp's PdfReader.
+ */
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Brease1;
+using iTextSharp.text.pdf;
+using Xunit;
+
+namespace Brease.Tests
+{
+    public class ReportTests
+    {
+        private static FormGeneral LoadSample()
+        {
+            new LicenseValidationForm.License().CheckLicense();
+            var form = new FormGeneral { SuppressReadErrorDialogs = true };
+            form.ReadInCbzFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "example.cbz"));
+            form.rptPick = new FormReportPickList(form.ChartList, form.ChartNames, form.CaseChartList, form.CaseNames,
+                form.ScourCaseChartList, form.ScourCaseNames, form);
+            return form;
+        }
+
+        // Every page's content streams as text, one string per page.
+        private static string[] Pages(string file)
+        {
+            var reader = new PdfReader(file);
+            var pages = Enumerable.Range(1, reader.NumberOfPages)
+                .Select(p => Encoding.GetEncoding(1252).GetString(reader.GetPageContent(p))).ToArray();
+            reader.Close();
+            return pages;
+        }
+
+        [Fact]
+        public void EveryPartChosen_WritesTablesChartsAndUnlicensedWatermark()
+        {
+            var form = LoadSample();
+            var file = Path.GetTempFileName();
+            form.WriteReportFile(file);
+            var pages = Pages(file);
+            var all = string.Join("\n", pages);
+            foreach (var text in new[] { "(Project Information)", "(Vertical Alignment)", "(Cross Slope)", "(Superstructure)",
+                "(Substructure)", "(Cross-Sections)", "(Chart: All X-Sections)", "(Hydraulic Case: Q100)", "(Scour Case: Scour Q100)",
+                "(Bridge Name)", "(BVC Sta.)", "(Pile Tip Elev.)", "(Elevation)", "(Total Flow Rate)", "(Scour Depth)" })
+                Assert.Contains(text, all);
+            // The chart pictures: all sections, the hydraulic case and the scour case.
+            Assert.Equal(3, pages.Count(p => p.Contains(" Do")));
+            Assert.All(pages, p => Assert.Contains("(DEMO Document)", p));
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void UntickedParts_AreLeftOut()
+        {
+            var form = LoadSample();
+            form.rptPick.cbx_Substructure.Checked = false;
+            form.rptPick.cbx_Hydraulics.Checked = false;
+            form.rptPick.ChartListBox.SetItemChecked(0, false);
+            var file = Path.GetTempFileName();
+            form.WriteReportFile(file);
+            var all = string.Join("\n", Pages(file));
+            Assert.DoesNotContain("(Substructure)", all);
+            Assert.DoesNotContain("(Pile Tip Elev.)", all);
+            Assert.DoesNotContain("(Hydraulic Case", all);
+            Assert.DoesNotContain("(Chart: ", all);
+            Assert.Contains("(Scour Case: Scour Q100)", all);
+            Assert.Contains("(Superstructure)", all);
+            File.Delete(file);
+        }
+    }
+}
