@@ -389,6 +389,14 @@ namespace Brease1
             else if (!HydraulicView) DrawLegend(g, panel);
 
             if (Trace && (BridgePolygon != null || !SuperVisible || Mannings || OverLeft || OverRight)) Tracer(g);
+            if (Zoom && MouseD)
+            {
+                // The zoom box being dragged, from the press point to the mouse.
+                var box = Rectangle.FromLTRB(Math.Min(OldMouse.X, CurMouse.X), Math.Min(OldMouse.Y, CurMouse.Y),
+                    Math.Max(OldMouse.X, CurMouse.X), Math.Max(OldMouse.Y, CurMouse.Y));
+                using (var brush = new SolidBrush(Color.FromArgb(10, Color.Black))) g.FillRectangle(brush, box);
+                g.DrawRectangle(Pens.Black, box);
+            }
         }
 
         /// <summary>
@@ -435,14 +443,15 @@ namespace Brease1
         }
 
         /// <summary>
-        /// The n value of each roughness zone of the active section under its ground, and a
-        /// line at the zone's end down to the bottom of the view.
+        /// The n value of each roughness zone of the active section under the ground at its middle,
+        /// and a line at the zone's end down to the bottom of the view.
         /// </summary>
         private void DrawRoughnessZones(Graphics g)
         {
             foreach (Manning n in ActiveSection.Hydraulic.NList)
             {
-                PointF mid = P((n.BegSta + n.EndSta) / 2, Math.Min(n.BegEl, n.EndEl));
+                double station = (n.BegSta + n.EndSta) / 2;
+                PointF mid = P(station, FindStationElevation(ActiveSection, station));
                 string text = n.Value.ToString("0.000");
                 float width = g.MeasureString(text, n.Font).Width;
                 g.DrawString(text, n.Font, TextBrush, mid.X - width / 2, mid.Y + 4);
@@ -486,21 +495,33 @@ namespace Brease1
         }
 
         /// <summary>
-        /// The window's own surface carries the titles around the panel; the panel is placed to
-        /// leave them room.
+        /// The window's own surface carries the titles around the panel.
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            if (chartPanel == null) return;
+            if (chartPanel != null) DrawTitlesAxes(e.Graphics, chartPanel);
+        }
+
+        /// <summary>
+        /// Places the panel to leave room for the titles: the bridge titles above it, the
+        /// elevation title on its left and the station title below it, over the status strip.
+        /// The strip is given its height with text (24) even while empty, so that a status
+        /// message does not rescale the chart.
+        /// </summary>
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            if (chartPanel == null || chartMenu == null || chartStatusStrip == null) return;
             using (var title = new Font(FontFamily.GenericSansSerif, TitleFontSize))
             using (var axes = new Font(FontFamily.GenericSansSerif, AxesFontSize))
             {
                 Rectangle bounds = Rectangle.FromLTRB(axes.Height + 10, chartMenu.Bottom + title.Height + 2,
-                    ClientSize.Width - 10, chartStatusStrip.Top - axes.Height - 10);
-                if (bounds.Width > 0 && bounds.Height > 0 && chartPanel.Bounds != bounds) chartPanel.Bounds = bounds;
+                    ClientSize.Width - 10, ClientSize.Height - 24 - axes.Height - 10);
+                if (bounds.Width <= 0 || bounds.Height <= 0 || chartPanel.Bounds == bounds) return;
+                chartPanel.Bounds = bounds;
+                Invalidate();
             }
-            DrawTitlesAxes(e.Graphics, chartPanel);
         }
 
         #region Cycle X-Sections
@@ -550,7 +571,7 @@ namespace Brease1
         {
             for (int i = 0; i < XSectionList.Count; i++)
             {
-                XSectionList[i].Visible = i == x1Index || i == x2Index;
+                XSectionList[i].Visible = i == x1Index || (i == x2Index && X2Trans > 0);
                 XSectionList[i].Opacity = i == x1Index ? X1Trans : X2Trans;
             }
             chartStatusLabel.Text = "Cross Section " + XSectionList[X1Trans >= X2Trans ? x1Index : x2Index].Name;

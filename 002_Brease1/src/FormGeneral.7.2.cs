@@ -74,6 +74,7 @@ namespace Brease1
             this.btnExportXSection = new System.Windows.Forms.Button();
             this.calendarXS = new System.Windows.Forms.DateTimePicker();
             this.comboXSDate = new System.Windows.Forms.ComboBox();
+            this.btnChangeXSDate = new System.Windows.Forms.Button();
             this.lblCurrentSectionDate = new System.Windows.Forms.Label();
             this.gboxXSInput = new System.Windows.Forms.GroupBox();
             this.comboXSPtDescription = new System.Windows.Forms.ComboBox();
@@ -156,6 +157,7 @@ namespace Brease1
             this.tbBridgeLocation = new System.Windows.Forms.TextBox();
             this.btnDuplicateSubItem = new System.Windows.Forms.Button();
             this.btnDeleteSubItem = new System.Windows.Forms.Button();
+            this.btnLOTB = new System.Windows.Forms.Button();
             this.tbCurrentUser = new System.Windows.Forms.TextBox();
             this.tbOriginalUser = new System.Windows.Forms.TextBox();
             this.tabGeneralForm = new System.Windows.Forms.TabControl();
@@ -732,6 +734,7 @@ namespace Brease1
             this.gboxXSCollectionInfo.Controls.Add(this.btnExportXSection);
             this.gboxXSCollectionInfo.Controls.Add(this.calendarXS);
             this.gboxXSCollectionInfo.Controls.Add(this.comboXSDate);
+            this.gboxXSCollectionInfo.Controls.Add(this.btnChangeXSDate);
             this.gboxXSCollectionInfo.Controls.Add(this.lblCurrentSectionDate);
             this.helpProvider1.SetHelpNavigator(this.gboxXSCollectionInfo, System.Windows.Forms.HelpNavigator.TopicId);
             this.gboxXSCollectionInfo.Location = new System.Drawing.Point(17, 20);

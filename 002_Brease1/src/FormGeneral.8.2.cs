@@ -49,6 +49,16 @@ namespace Brease1
             this.lblCurrentSectionDate.TabIndex = 7;
             this.lblCurrentSectionDate.Text = "Current Cross Section Date\r\n";
             this.lblCurrentSectionDate.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // btnChangeXSDate sits between the date label and the date combo.
+            this.btnChangeXSDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold);
+            this.btnChangeXSDate.ForeColor = System.Drawing.Color.Black;
+            this.btnChangeXSDate.Location = new System.Drawing.Point(212, 17);
+            this.btnChangeXSDate.Name = "btnChangeXSDate";
+            this.btnChangeXSDate.Size = new System.Drawing.Size(36, 24);
+            this.btnChangeXSDate.TabIndex = 32;
+            this.btnChangeXSDate.Text = "Edit";
+            this.btnChangeXSDate.UseVisualStyleBackColor = true;
+            this.btnChangeXSDate.Click += new System.EventHandler(this.btnChangeXSDate_Click);
             this.gboxXSInput.BackColor = System.Drawing.Color.Transparent;
             this.gboxXSInput.Controls.Add(this.comboXSPtDescription);
             this.gboxXSInput.Controls.Add(this.btnNextPt);
@@ -216,6 +226,7 @@ namespace Brease1
             this.tbSubItemStation.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
             this.tbSubItemStation.MouseLeave += new System.EventHandler(this.StatusStrip1Clear_MouseLeave);
             this.tbSubItemStation.MouseHover += new System.EventHandler(this.tbSubItemStation_MouseHover);
+            this.tbSubItemStation.Validated += new System.EventHandler(this.tbSubItemStation_Validated);
             this.comboSubEntryNumber.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboSubEntryNumber.FormattingEnabled = true;
             this.helpProvider1.SetHelpKeyword(this.comboSubEntryNumber, "15");
@@ -460,6 +471,15 @@ namespace Brease1
             this.btnPreviewBridgeItem.Text = "Preview Bridge Item";
             this.btnPreviewBridgeItem.UseVisualStyleBackColor = true;
             this.btnPreviewBridgeItem.Click += new System.EventHandler(this.btnPreviewBridgeItem_Click);
+            // btnLOTB sits above the summary grid, under the Preview Bridge Item button.
+            this.btnLOTB.ForeColor = System.Drawing.Color.Black;
+            this.btnLOTB.Location = new System.Drawing.Point(890, 1);
+            this.btnLOTB.Name = "btnLOTB";
+            this.btnLOTB.Size = new System.Drawing.Size(199, 32);
+            this.btnLOTB.TabIndex = 27;
+            this.btnLOTB.Text = "Log of Test Borings";
+            this.btnLOTB.UseVisualStyleBackColor = true;
+            this.btnLOTB.Click += new System.EventHandler(this.btnLOTB_Click);
             this.btnCreateNewSubItem.ForeColor = System.Drawing.Color.Black;
             this.helpProvider1.SetHelpKeyword(this.btnCreateNewSubItem, "15");
             this.helpProvider1.SetHelpNavigator(this.btnCreateNewSubItem, System.Windows.Forms.HelpNavigator.TopicId);

@@ -133,6 +133,7 @@ namespace Brease1
             this.splitContainer1.Panel2.BackColor = Color.Transparent;
             this.splitContainer1.Panel2.Controls.Add(this.dataGridSummaryBridgeItems);
             this.splitContainer1.Panel2.Controls.Add(this.lblSummaryBridgeItems);
+            this.splitContainer1.Panel2.Controls.Add(this.btnLOTB);
             this.splitContainer1.Panel2.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
             this.splitContainer1.Panel2.ForeColor = Color.White;
             this.splitContainer1.Size = new Size(1138, 624);

@@ -26,8 +26,13 @@ namespace Brease.Tests
 
         private static T Get<T>(object o, string name)
         {
-            FieldInfo f = o.GetType().GetField(name, All);
-            return (T)(f != null ? f.GetValue(o) : o.GetType().GetProperty(name, All).GetValue(o));
+            // Private fields of a base class are looked up on that class.
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, All);
+                if (f != null) return (T)f.GetValue(o);
+            }
+            return (T)o.GetType().GetProperty(name, All).GetValue(o);
         }
 
         /// <summary>
@@ -64,13 +69,12 @@ namespace Brease.Tests
             Assert.Equal(1500, c.Q, 0);
             Assert.Contains(form.ActiveChart.OverbankedHydraulics, h => h.Name == OverbankType.LOB);
 
-            // Solving for the flow rate at that WSEL gives the case's flow back.
+            // Solving for the flow rate at the WSEL shown (two decimals) gives the case's flow back.
             Get<ComboBox>(form, "solveHydraulicsCombo").SelectedItem = "Flow Rate";
-            Get<TextBox>(form, "wselTextBox").Text = wsel.ToString("R");
             Call(form, "solveButton_Click", null, EventArgs.Empty);
             c = form.ActiveChart.ActiveSection.Hydraulic.Channel;
-            Assert.Equal(wsel, c.Wsel, 6);
-            Assert.InRange(c.Q, 1500 * 0.999, 1500 * 1.001);
+            Assert.Equal(Math.Round(wsel, 2), c.Wsel, 6);
+            Assert.InRange(c.Q, 1500 * 0.99, 1500 * 1.01);
             Assert.Equal(c.Q, form.ActiveChart.OverbankedHydraulics.Sum(h => h.Q), 3);
         }
 
@@ -116,14 +120,18 @@ namespace Brease.Tests
             WithDialog(() => Call(risk, "selectFileBtn_Click", null, EventArgs.Empty), () =>
             {
                 Form dialogForm = Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == "DialogForm");
-                object dialog = dialogForm.GetType().GetField("owner", All).GetValue(dialogForm);
+                object dialog = Get<object>(dialogForm, "owner");
                 Get<ComboBox>(dialog, "fileNameComboBox").Text = file;
                 Get<Button>(dialog, "openSaveButton").PerformClick();
             });
             double[] depths = (double[])Call(risk, "GetSamplesFromFile", "depth");
             double[] velocities = (double[])Call(risk, "GetSamplesFromFile", "velocity");
-            Assert.Equal(data.Select(a => Math.Round(a.PierVel[0].Depth, 5)), depths);
-            Assert.Equal(data.Select(a => Math.Round(a.PierVel[0].Velocity, 5)), velocities);
+            Assert.Equal(data.Count, depths.Length);
+            for (int i = 0; i < data.Count; i++)
+            {
+                Assert.Equal(data[i].PierVel[0].Depth, depths[i], 1e-5);
+                Assert.Equal(data[i].PierVel[0].Velocity, velocities[i], 1e-5);
+            }
             File.Delete(file);
         }
     }

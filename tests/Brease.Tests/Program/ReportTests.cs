@@ -16,7 +16,7 @@ namespace Brease.Tests
     {
         private static FormGeneral LoadSample()
         {
-            new LicenseValidationForm.License().CheckLicense();
+            LicenseValidationForm.License.CheckLicense();
             var form = new FormGeneral { SuppressReadErrorDialogs = true };
             form.ReadInCbzFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "example.cbz"));
             form.rptPick = new FormReportPickList(form.ChartList, form.ChartNames, form.CaseChartList, form.CaseNames,

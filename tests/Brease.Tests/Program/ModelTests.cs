@@ -1,0 +1,100 @@
+/*
+ * The program's model classes: opening the sample and saving it writes the vertical alignment,
+ * cross slope, superstructure, substructure, LOTB and cross-section blocks as the sample holds
+ * them, and the saved file opens to the same values; the substructure missing-data rules by
+ * foundation type, the varying cross slope units, and the section date and point helpers.
+ */
+using System;
+using System.IO;
+using System.Linq;
+using Brease1;
+using Xunit;
+
+namespace Brease.Tests
+{
+    public class ModelTests
+    {
+        static string Block(string text, string header)
+        {
+            int start = text.IndexOf(header);
+            int end = text.IndexOf("\n#", start + 1);
+            return text.Substring(start, end - start).Trim();
+        }
+
+        static string Save(FormGeneral form)
+        {
+            FormGeneral.BreaseFile = Path.GetTempFileName();
+            form.TimerAutoSaveOn = true;
+            form.WriteCbzFile();
+            return File.ReadAllText(FormGeneral.BreaseFile).Replace("\r\n", "\n");
+        }
+
+        [Fact]
+        public void SampleOpensAndSavesToTheSameModelValues()
+        {
+            var form = new FormGeneral { SuppressReadErrorDialogs = true };
+            form.ReadInCbzFile(LoaderTests.Sample);
+            Assert.Empty(form.ReadErrorMessages);
+            string saved = Save(form);
+            string sample = File.ReadAllText(LoaderTests.Sample).Replace("\r\n", "\n");
+            foreach (var header in new[] { "#VERTICAL ALIGNMENT DATA#", "#CROSS SLOPE DATA#", "#SUPERSTRUCTURE DATA#", "#SUBSTRUCTURE DATA#", "#LOTB DATA#", "#CROSS SECTION DATA#" })
+                Assert.Equal(Block(sample, header), Block(saved, header));
+
+            var reopened = new FormGeneral { SuppressReadErrorDialogs = true };
+            reopened.ReadInCbzFile(FormGeneral.BreaseFile);
+            Assert.Equal(saved, Save(reopened));
+            var pier = reopened.SubItemsList[1];
+            Assert.Equal(("Pier", "11+50.00", "PC", 1150.0, "85", 88.0, 60.0), (pier.Name, pier.StationString, pier.FoundationType, pier.LStation, pier.FootingBottomElevation, pier.FootingTopElevation, pier.ItemBottomElevation));
+            Assert.Equal(new[] { 0.02, -0.01 }, reopened.VertCurveList.Select(c => c.BvcGrade / 100));
+            var log = Assert.Single(reopened.ProjectLotbs);
+            Assert.Equal(("B-1", "11+50.00", 55f), (log.Name, log.Station, log.Layers[1].BotElev));
+        }
+
+        [Fact]
+        public void MissingDataFollowsTheFoundationType()
+        {
+            var item = new SubstructureItem(0) { Name = "Pier", FoundationType = "SF", ColumnTopWidth = "3", ColumnBottomWidth = "3", FootingWidth = "8", FootingThickness = "2", FootingBottomElevation = "90" };
+            Assert.False(item.FindMissingItemData(false));
+            Assert.False(item.FindMissingPileData(false));
+            Assert.Equal(0, item.TremieSealThickness);
+
+            item.FoundationType = "PCS";
+            Assert.True(item.FindMissingItemData(false));   // seal bottom and pile tip
+            item.TremieSealBottomElevation = "86";
+            item.PileTipElevation = "60";
+            Assert.False(item.FindMissingItemData(false));
+            Assert.Equal((4.0, 86.0), (item.TremieSealThickness, item.PileTopElevation));
+            Assert.True(item.FindMissingPileData(false));
+            Assert.True(item.MissingPileData);
+
+            item.FoundationType = "PE";
+            item.PileWidth = "x";
+            Assert.True(item.FindMissingPileData(false));   // a pile extension needs only a width
+            item.PileWidth = "1";
+            Assert.False(item.FindMissingPileData(false));
+        }
+
+        [Fact]
+        public void VaryingCrossSlopeUnits()
+        {
+            Assert.Equal((2.0, 0.02), (new VaryingCrossSlope(100, 2, "percent").Percent, new VaryingCrossSlope(100, 2, "percent").Ratio));
+            Assert.Equal((2.0, 0.02), (new VaryingCrossSlope(100, 0.02, "ratio").Percent, new VaryingCrossSlope(100, 0.02, "ratio").Ratio));
+            // Older files carry no unit: a small slope is a ratio, a larger one a percent.
+            Assert.Equal(-3.0, new VaryingCrossSlope(100, -0.03, null).Percent, 9);
+            Assert.Equal(0.025, new VaryingCrossSlope(100, 2.5, null).Ratio, 9);
+        }
+
+        [Fact]
+        public void SectionDatesAndPointNumbers()
+        {
+            Assert.True(Section.SameDate("03/07/2021", "3/7/2021"));
+            Assert.False(Section.SameDate("3/7/2021", "3/8/2021"));
+            Assert.False(Section.SameDate("3/7/2021", "unknown"));
+
+            var point = new XData { Point = 4, Station = 1050, Description = "Toe" };
+            var renumbered = point.WithNumber(1);
+            Assert.Equal((1, 1050.0, "Toe"), (renumbered.Point, renumbered.Station, renumbered.Description));
+            Assert.Equal(4, point.Point);
+        }
+    }
+}
