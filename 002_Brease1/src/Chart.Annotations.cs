@@ -295,6 +295,8 @@ namespace Brease1
                     }
                 }
             }
+            if (Comments && !string.IsNullOrEmpty(Words))
+                DrawText(g, Words, FontSize, 0, CommentLocation, FontStyle.Regular);
             if (TempLine && (Lines || Rocks || Shp))
                 DrawTwoPoint(g, Lines ? "Line" : Rocks ? "Rock" : Circ ? "Circle" : "Rectangle", LineType, Rocks ? RockSize : LineSize, StartPoint, CurMouse);
             if (!SelectAnnotationFlag) return;
@@ -353,16 +355,16 @@ namespace Brease1
 
         /// <summary>
         /// Rocks of diameter size (chart units, at least 3 pixels) side by side along the line;
-        /// each is an eight-sided stone whose corners vary in a fixed pattern so they look rough.
+        /// each is a rounded stone whose outline varies in a fixed pattern so they look rough.
         /// </summary>
         private void DrawRocks(Graphics g, PointF beg, PointF end, double size)
         {
             float d = Math.Max(3f, (float)(size * Xscale));
             double length = Math.Sqrt(Math.Pow(end.X - beg.X, 2) + Math.Pow(end.Y - beg.Y, 2));
             int count = Math.Max(1, (int)(length / d));
-            double[] rough = { 1.0, 0.8, 0.95, 0.75, 0.9, 0.85, 1.0, 0.7 };
+            double[] rough = { 1.0, 0.75, 0.9, 0.7, 0.95, 0.65, 0.85, 0.8 };
             using (var pen = new Pen(LightDarkModeColor))
-            using (var fill = new SolidBrush(Color.FromArgb(200, Color.DarkGray)))
+            using (var fill = new SolidBrush(Color.Gray))
             {
                 for (int i = 0; i < count; i++)
                 {
@@ -374,8 +376,8 @@ namespace Brease1
                         double rad = d / 2 * rough[(k + 3 * i) % 8], ang = k * Math.PI / 4;
                         stone[k] = new PointF(cx + (float)(rad * Math.Cos(ang)), cy + (float)(rad * Math.Sin(ang)));
                     }
-                    g.FillPolygon(fill, stone);
-                    g.DrawPolygon(pen, stone);
+                    g.FillClosedCurve(fill, stone);
+                    g.DrawClosedCurve(pen, stone);
                 }
             }
         }

@@ -61,9 +61,10 @@ namespace Brease1
 
             double itemWidth = FindMaxItemWidth(subItem);
             double itemHeight = FindMaxItemHeight(subItem);
-            // Example: a 625 x 440 panel with border 20 and an item 30 wide and 80 high gives
-            // min(585 / 30, 400 / 80) = min(19.5, 5) = 5.
-            ScaleFactor = FindScaleFactor(itemWidth, itemHeight, BorderSize);
+            // The height includes the 20 units the column top is raised by below, so the whole
+            // item fits. Example: a 625 x 440 panel with border 20 and an item 30 wide and 60 high
+            // gives min(585 / 30, 400 / 80) = min(19.5, 5) = 5.
+            ScaleFactor = FindScaleFactor(itemWidth, itemHeight + 20, BorderSize);
 
             this.FormVerticalLength = (panelSubItem.Height / ((double)panelSubItem.Height - 2 * BorderSize)) * ScaleFactor;
 
@@ -426,6 +427,28 @@ namespace Brease1
             base.Dispose(disposing);
         }
 
+        /// <summary>
+        /// Draws the stored shapes again on every repaint of the panel, so a picture drawn before
+        /// the window was first painted, or later covered, does not stay blank.
+        /// </summary>
+        private void panelSubItem_Paint(object sender, PaintEventArgs e)
+        {
+            using (Pen blackPen = new Pen(Color.Black, 2))
+            using (SolidBrush myBrush = new SolidBrush(Color.Gray))
+            {
+                foreach (PointF[] polyPoints in SubElementPoints)
+                {
+                    e.Graphics.DrawPolygon(blackPen, polyPoints);
+                    e.Graphics.FillPolygon(myBrush, polyPoints);
+                }
+                foreach (Rectangle subElRect in SubElementRectangles)
+                {
+                    e.Graphics.DrawRectangle(blackPen, subElRect);
+                    e.Graphics.FillRectangle(myBrush, subElRect);
+                }
+            }
+        }
+
         private void InitializeComponent()
         {
             this.panelSubItem = new Panel();
@@ -438,6 +461,7 @@ namespace Brease1
             this.panelSubItem.Name = "panelSubItem";
             this.panelSubItem.Size = new Size(625, 440);
             this.panelSubItem.TabIndex = 0;
+            this.panelSubItem.Paint += new PaintEventHandler(this.panelSubItem_Paint);
             // 
             // FormBridgeItemPicture
             // 

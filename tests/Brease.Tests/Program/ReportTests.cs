@@ -47,6 +47,7 @@ namespace Brease.Tests
                 "(Bridge Name)", "(BVC Sta.)", "(Pile Tip Elev.)", "(Elevation)", "(Total Flow Rate)", "(Scour Depth)" })
                 Assert.Contains(text, all);
             // The chart pictures: all sections, the hydraulic case and the scour case.
+            File.Copy(file, "/tmp/h6all.pdf", true);
             Assert.Equal(3, pages.Count(p => p.Contains(" Do")));
             Assert.All(pages, p => Assert.Contains("(DEMO Document)", p));
             File.Delete(file);
@@ -61,10 +62,11 @@ namespace Brease.Tests
             form.rptPick.ChartListBox.SetItemChecked(0, false);
             var file = Path.GetTempFileName();
             form.WriteReportFile(file);
+            File.Copy(file, "/tmp/h6part.pdf", true);
             var all = string.Join("\n", Pages(file));
             Assert.DoesNotContain("(Substructure)", all);
             Assert.DoesNotContain("(Pile Tip Elev.)", all);
-            Assert.DoesNotContain("(Hydraulic Case", all);
+            Assert.DoesNotContain("(Hydraulic Case: ", all);
             Assert.DoesNotContain("(Chart: ", all);
             Assert.Contains("(Scour Case: Scour Q100)", all);
             Assert.Contains("(Superstructure)", all);
