@@ -40,7 +40,8 @@ namespace Brease1
             var doc = new Document(PageSize.Letter, 36, 36, 36, 36);
             using (var fs = new FileStream(fileName, FileMode.Create, FileAccess.Write))
             {
-                PdfWriter.GetInstance(doc, fs);
+                // A picture too tall for the rest of a page moves to the next one ahead of what follows.
+                PdfWriter.GetInstance(doc, fs).StrictImageSequence = true;
                 doc.Open();
                 Write(doc, "Bridge Report", Element.ALIGN_CENTER, Bold(18));
                 Write(doc, "Br. No. " + BridgeId + "  " + BridgeName, Element.ALIGN_CENTER, Normal(12));
@@ -97,13 +98,14 @@ namespace Brease1
         }
 
         /// <summary>
-        /// Draws the chart with BuildChart into a bitmap of panel's size and adds it as a picture
-        /// fitted to the page width. shownOn is the panel the chart is drawn for (its Panel).
+        /// Draws the chart with BuildChart at panel's scale, as the paint handler of shownOn (the
+        /// chart's Panel) does, into a bitmap that holds both panels, and adds it as a picture
+        /// fitted to the page width.
         /// </summary>
         private static void AddChartPicture(Document doc, Chart chart, Panel panel, Panel shownOn)
         {
             byte[] png;
-            using (var bmp = new System.Drawing.Bitmap(panel.Width, panel.Height))
+            using (var bmp = new System.Drawing.Bitmap(Math.Max(panel.Width, shownOn.Width), Math.Max(panel.Height, shownOn.Height)))
             using (var g = System.Drawing.Graphics.FromImage(bmp))
             using (var ms = new MemoryStream())
             {

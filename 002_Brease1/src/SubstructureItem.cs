@@ -17,17 +17,17 @@ namespace Brease1
         public int ItemIndex { get; set; }
         public string ItemNumber { get; set; }
         public string Name { get; set; }
-        public string StationString { get; set; } = "";
+        public string StationString { get; set; }
         /// <summary>
         /// LStation is the station typed for the item; EStation is LStation moved by the skew
         /// across the cross-slope distance (the edge station).
         /// </summary>
         public double LStation { get; set; }
         public double EStation { get; set; }
-        public string BridgeSkew { get; set; } = "";
-        public string VsdLeft { get; set; } = "";
-        public string VsdRight { get; set; } = "";
-        public string FoundationType { get; set; } = "";
+        public string BridgeSkew { get; set; }
+        public string VsdLeft { get; set; }
+        public string VsdRight { get; set; }
+        public string FoundationType { get; set; }
 
         public string ColumnTopWidth { get; set; } = "";
         public string ColumnBottomWidth { get; set; } = "";

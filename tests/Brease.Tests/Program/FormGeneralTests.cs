@@ -1,12 +1,13 @@
 /*
  * FormGeneral as the user drives it: the sample opened through the form's reader fills every tab
  * and, saved through File > Save, opens again to the same tab values; a cross-section point added
- * through the point input; a substructure item saved, duplicated and given its own station; empty
- * and non-numeric inputs; a project file with a malformed Station/Elev. field; missing pile data
- * when the chart is asked for.
+ * through the point input; a substructure item saved, duplicated and given its own station, and
+ * previewed; empty and non-numeric inputs; a project file with a malformed Station/Elev. field;
+ * missing pile data when the chart is asked for.
  */
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -146,6 +147,30 @@ namespace Brease.Tests
             Assert.Equal(new[] { "10+50.00", "11+00.00", "11+50.00" }, form.SubItemsList.Select(i => i.StationString));
             SubstructureItem copy = form.SubItemsList[1];
             Assert.Equal(("Abut.", "SF", "9", "90", 1100.0), (copy.Name, copy.FoundationType, copy.FootingWidth, copy.FootingBottomElevation, copy.LStation));
+            form.Dispose();
+        }
+
+        [Fact]
+        public void PreviewDrawsTheWholeItemInsideThePicture()
+        {
+            var form = Open(LoaderTests.Sample);
+            ShowTab(form, "Substructure");
+            Get<ComboBox>(form, "comboSubEntryNumber").SelectedIndex = 1;    // the pier on piles
+            Click(form, "btnPreviewBridgeItem_Click");
+            var preview = Application.OpenForms.OfType<FormBridgeItemPicture>().Single();
+            var panel = Get<Panel>(preview, "panelSubItem");
+            // The column, then the footing and four piles, all within the panel.
+            Assert.Single(preview.SubElementPoints);
+            Assert.Equal(5, preview.SubElementRectangles.Count);
+            Assert.All(preview.SubElementRectangles, r => Assert.True(panel.ClientRectangle.Contains(r), r.ToString()));
+            // A repaint draws them again: the middle of the footing is grey.
+            Rectangle footing = preview.SubElementRectangles[0];
+            using (var bitmap = new Bitmap(panel.Width, panel.Height))
+            {
+                panel.DrawToBitmap(bitmap, panel.ClientRectangle);
+                Assert.Equal(Color.Gray.ToArgb(), bitmap.GetPixel(footing.X + footing.Width / 2, footing.Y + footing.Height / 2).ToArgb());
+            }
+            preview.Close();
             form.Dispose();
         }
 

@@ -1,8 +1,8 @@
 /*
- * The program's model classes: opening the sample and saving it writes the vertical alignment,
- * cross slope, superstructure, substructure, LOTB and cross-section blocks as the sample holds
- * them, and the saved file opens to the same values; the substructure missing-data rules by
- * foundation type, the varying cross slope units, and the section date and point helpers.
+ * The program's model classes: opening the sample and saving it keeps the entered values (the
+ * column tops and channel point elevations are worked out again from the deck) and the saved
+ * file opens and saves unchanged; the substructure missing-data rules by foundation type, the
+ * varying cross slope units, and the section date and point helpers.
  */
 using System;
 using System.IO;
@@ -29,22 +29,33 @@ namespace Brease.Tests
             return File.ReadAllText(FormGeneral.BreaseFile).Replace("\r\n", "\n");
         }
 
+        static FormGeneral Open(string file)
+        {
+            var form = new FormGeneral { SuppressReadErrorDialogs = true };
+            form.ReadInCbzFile(file);
+            Assert.Empty(form.ReadErrorMessages);
+            return form;
+        }
+
         [Fact]
         public void SampleOpensAndSavesToTheSameModelValues()
         {
-            var form = new FormGeneral { SuppressReadErrorDialogs = true };
-            form.ReadInCbzFile(LoaderTests.Sample);
-            Assert.Empty(form.ReadErrorMessages);
-            string saved = Save(form);
+            string saved = Save(Open(LoaderTests.Sample));
             string sample = File.ReadAllText(LoaderTests.Sample).Replace("\r\n", "\n");
-            foreach (var header in new[] { "#VERTICAL ALIGNMENT DATA#", "#CROSS SLOPE DATA#", "#SUPERSTRUCTURE DATA#", "#SUBSTRUCTURE DATA#", "#LOTB DATA#", "#CROSS SECTION DATA#" })
+            foreach (var header in new[] { "#VERTICAL ALIGNMENT DATA#", "#CROSS SLOPE DATA#", "#SUPERSTRUCTURE DATA#", "#LOTB DATA#" })
                 Assert.Equal(Block(sample, header), Block(saved, header));
 
-            var reopened = new FormGeneral { SuppressReadErrorDialogs = true };
-            reopened.ReadInCbzFile(FormGeneral.BreaseFile);
+            var reopened = Open(FormGeneral.BreaseFile);
             Assert.Equal(saved, Save(reopened));
+            // Opening recomputes column tops and channel point elevations from the deck: at 10+50
+            // the first curve gives 100.8125 and the 2 % cross slope over 20 adds 0.4.
+            Assert.Equal(101.2125 - 4, reopened.SubItemsList[0].ColumnTopElevation, 6);
             var pier = reopened.SubItemsList[1];
-            Assert.Equal(("Pier", "11+50.00", "PC", 1150.0, "85", 88.0, 60.0), (pier.Name, pier.StationString, pier.FoundationType, pier.LStation, pier.FootingBottomElevation, pier.FootingTopElevation, pier.ItemBottomElevation));
+            Assert.Equal(("Pier", "11+50.00", "PC", "10", "85", 88.0, "60", "4"), (pier.Name, pier.StationString, pier.FoundationType, pier.FootingWidth, pier.FootingBottomElevation, pier.FootingTopElevation, pier.PileTipElevation, pier.PileNumber));
+            var face = reopened.XList[0].Data[0];
+            Assert.Equal((0.0, 5.0, "Face of Abutment", 1050.0), (face.HDist, face.VDist, face.Description, face.Station));
+            Assert.Equal(101.2125 - 5, face.Elevation, 6);
+            Assert.Equal(95, reopened.XList[1].Data[0].Elevation);   // plans points keep their elevation
             Assert.Equal(new[] { 0.02, -0.01 }, reopened.VertCurveList.Select(c => c.BvcGrade / 100));
             var log = Assert.Single(reopened.ProjectLotbs);
             Assert.Equal(("B-1", "11+50.00", 55f), (log.Name, log.Station, log.Layers[1].BotElev));

@@ -6,6 +6,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Brease1;
 using iTextSharp.text.pdf;
 using Xunit;
@@ -48,7 +49,7 @@ namespace Brease.Tests
                 Assert.Contains(text, all);
             // The chart pictures: all sections, the hydraulic case and the scour case.
             File.Copy(file, "/tmp/h6all.pdf", true);
-            Assert.Equal(3, pages.Count(p => p.Contains(" Do")));
+            Assert.Equal(3, pages.Count(p => Regex.IsMatch(p, @"/\S+ Do\b")));
             Assert.All(pages, p => Assert.Contains("(DEMO Document)", p));
             File.Delete(file);
         }

@@ -92,13 +92,13 @@ namespace Brease.Tests
             Assert.Equal(baseDepth * 1.22475, solve(), 3);
 
             // Rectangular debris H = 2, W = 10: ae = (0.79*2*10 + (6 - 0.79*2)*3) / 6 = 4.84333;
-            // ys = 2.0 * 1.1 * 4.84333 * (6/4.84333)^0.35 * 0.32375^0.43 = 7.0715.
+            // ys = 2.0 * 1.1 * 4.84333 * (6/4.84333)^0.35 * 0.32375^0.43 = 7.07146.
             Set(grid, "Pier Type", "Single Column");
             Set(grid, "Has Debris", true);
             Set(grid, "Debris Shape", "Rectangular");
             Set(grid, "Debris Height", "2");
             Set(grid, "Debris Width", "10");
-            Assert.Equal(7.0715, solve(), 3);
+            Assert.Equal(7.07146, solve(), 4);
             Assert.Equal(4.84333, pier.DebrisData.EffectivePierWidth, 4);
 
             // Wide pier a = 10 (y/a = 0.6, a/D50 = 5000, Fr < 1), V/Vc = 4.5/1.8971 >= 1:
