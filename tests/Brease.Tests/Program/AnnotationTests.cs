@@ -142,7 +142,7 @@ namespace Brease.Tests
             chart.Words = "Riprap";
             Down(chart, 300, 300);
             chart.Comments = false;
-            var text = Drawn(chart).First();
+            var text = Drawn(chart).Last();
 
             // Hovering the text selects it and offers Delete, Move and Rotate on the context menu;
             // a drag in rotation mode turns it about its anchor by the angle swept.

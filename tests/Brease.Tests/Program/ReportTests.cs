@@ -15,11 +15,12 @@ namespace Brease.Tests
 {
     public class ReportTests
     {
-        private static FormGeneral LoadSample()
+        private static FormGeneral LoadSample(params string[] savedCharts)
         {
             LicenseValidationForm.License.CheckLicense();
             var form = new FormGeneral { SuppressReadErrorDialogs = true };
             form.ReadInCbzFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "example.cbz"));
+            foreach (var name in savedCharts) new Chart(form).SaveChart(name);
             form.rptPick = new FormReportPickList(form.ChartList, form.ChartNames, form.CaseChartList, form.CaseNames,
                 form.ScourCaseChartList, form.ScourCaseNames, form);
             return form;
@@ -48,7 +49,6 @@ namespace Brease.Tests
                 "(Bridge Name)", "(BVC Sta.)", "(Pile Tip Elev.)", "(Elevation)", "(Total Flow Rate)", "(Scour Depth)" })
                 Assert.Contains(text, all);
             // The chart pictures: all sections, the hydraulic case and the scour case.
-            File.Copy(file, "/tmp/h6all.pdf", true);
             Assert.Equal(3, pages.Count(p => Regex.IsMatch(p, @"/\S+ Do\b")));
             Assert.All(pages, p => Assert.Contains("(DEMO Document)", p));
             File.Delete(file);
@@ -57,18 +57,21 @@ namespace Brease.Tests
         [Fact]
         public void UntickedParts_AreLeftOut()
         {
-            var form = LoadSample();
+            var form = LoadSample("Profile", "Zoomed");
             form.rptPick.cbx_Substructure.Checked = false;
             form.rptPick.cbx_Hydraulics.Checked = false;
-            form.rptPick.ChartListBox.SetItemChecked(0, false);
+            form.rptPick.ChartListBox.SetItemChecked(1, false);
             var file = Path.GetTempFileName();
             form.WriteReportFile(file);
-            File.Copy(file, "/tmp/h6part.pdf", true);
-            var all = string.Join("\n", Pages(file));
+            var pages = Pages(file);
+            var all = string.Join("\n", pages);
             Assert.DoesNotContain("(Substructure)", all);
             Assert.DoesNotContain("(Pile Tip Elev.)", all);
+            // Unticking Hydraulics unticks its cases.
             Assert.DoesNotContain("(Hydraulic Case: ", all);
-            Assert.DoesNotContain("(Chart: ", all);
+            Assert.Contains("(Chart: Profile)", all);
+            Assert.DoesNotContain("(Chart: Zoomed)", all);
+            Assert.Equal(2, pages.Count(p => Regex.IsMatch(p, @"/\S+ Do\b")));
             Assert.Contains("(Scour Case: Scour Q100)", all);
             Assert.Contains("(Superstructure)", all);
             File.Delete(file);
