@@ -731,6 +731,7 @@ namespace Brease1 {
             // this point.
             if (e.KeyChar == 27) {
                 Poly = false;
+                PolyActive = false;
                 AnnotationPtNo = 1;
                 TempLine = false;
                 AnnotationPolygonList.RemoveAt(AnnotationPolygonList.Count - 1);

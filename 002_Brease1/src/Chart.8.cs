@@ -623,7 +623,7 @@ namespace Brease1
 
         public PointF CommentLocation { get; set; }
 
-        public double FontSize { get; set; }
+        public double FontSize { get; set; } = 10;
 
         //===========================================================
         //
@@ -634,7 +634,7 @@ namespace Brease1
 
         public string LineType { get; set; }
 
-        public double LineSize { get; set; }
+        public double LineSize { get; set; } = 1;
 
         //===========================================================
         //
