@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Brease1;
@@ -15,16 +14,6 @@ namespace Brease.Tests
 {
     public class AnnotationTests
     {
-        private static FormGeneral OpenSample()
-        {
-            string file = Path.Combine(Path.GetTempPath(), "annot_" + Guid.NewGuid().ToString("N") + ".cbz");
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "example.cbz"), file);
-            var form = new FormGeneral { SuppressReadErrorDialogs = true };
-            form.ReadInCbzFile(file);
-            form.LoadValuesToForm();
-            return form;
-        }
-
         private static Chart ShowChart(FormGeneral form)
         {
             var chart = new Chart(form);
@@ -56,7 +45,7 @@ namespace Brease.Tests
         [Fact]
         public void LinePlacedMovedBySelectionAndUndone()
         {
-            var chart = ShowChart(OpenSample());
+            var chart = ShowChart(App.OpenSample(false));
             chart.InitiateAnnotation("Lines", new List<string> { "", "Single Arrow" });
             Down(chart, 100, 100);
             Assert.Empty(Drawn(chart));
@@ -84,7 +73,7 @@ namespace Brease.Tests
         [Fact]
         public void EachKindSavedWithTheChartReopensFromTheProjectFile()
         {
-            var form = OpenSample();
+            var form = App.OpenSample(false);
             var chart = ShowChart(form);
             chart.InitiateAnnotation("Comments", new List<string> { "" });
             Down(chart, 60, 60);
@@ -114,8 +103,7 @@ namespace Brease.Tests
             chart.SaveChart("With notes");
             form.TimerAutoSaveOn = true;
             form.WriteCbzFile();
-            var reopened = new FormGeneral { SuppressReadErrorDialogs = true };
-            reopened.ReadInCbzFile(FormGeneral.BreaseFile);
+            var reopened = App.Read(FormGeneral.BreaseFile);
             var saved = Assert.Single(reopened.ChartList);
             Assert.Equal(Drawn(chart).Select(a => a.Type + a.Attribute + Math.Round(a.BegSta, 2) + Math.Round(a.EndElev, 2)),
                 Drawn(saved).Select(a => a.Type + a.Attribute + a.BegSta + a.EndElev));
@@ -134,7 +122,7 @@ namespace Brease.Tests
         [Fact]
         public void TextIsRotatedMovedAndDeletedThroughItsSelectionAndUndoSkipsWhatIsGone()
         {
-            var chart = ShowChart(OpenSample());
+            var chart = ShowChart(App.OpenSample(false));
             chart.InitiateAnnotation("Rocks", new List<string> { "" });
             Down(chart, 100, 200); Down(chart, 160, 200);
             chart.InitiateAnnotation("Comments", new List<string> { "" });

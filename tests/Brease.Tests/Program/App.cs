@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Brease1;
 
 namespace Brease.Tests
@@ -32,6 +34,41 @@ namespace Brease.Tests
         }
 
         internal static FormGeneral OpenSample(bool show = true) => Open(SampleCopy(), show);
+
+        /// <summary>The form's reader alone, without filling the tabs.</summary>
+        internal static FormGeneral Read(string file)
+        {
+            var form = new FormGeneral { SuppressReadErrorDialogs = true };
+            form.ReadInCbzFile(file);
+            return form;
+        }
+
+        /// <summary>Runs open(), which shows a modal dialog; every 200 ms tick() drives the dialog
+        /// until it returns true.</summary>
+        internal static void WithDialog(Action open, Func<bool> tick)
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) => { timer.Stop(); if (!tick()) timer.Start(); };
+            timer.Start();
+            open();
+            timer.Stop();
+        }
+
+        /// <summary>Runs open(); the first message box it shows is answered with the given result and
+        /// its caption and text returned.</summary>
+        internal static string AnswerMessageBox(Action open, DialogResult answer)
+        {
+            string text = null;
+            WithDialog(open, () =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == "MessageBoxForm");
+                if (box == null) return false;
+                text = box.Text + ": " + Get<string>(box, "msgbox_text");
+                box.DialogResult = answer;
+                return true;
+            });
+            return text;
+        }
 
         /// <summary>A field or property, public or not, declared on the object's class or a base.</summary>
         internal static T Get<T>(object o, string name)

@@ -7,9 +7,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Brease1;
 using Xunit;
@@ -18,24 +16,10 @@ namespace Brease.Tests
 {
     public class ChartTests
     {
-        private const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        private static FormGeneral OpenSample() => OpenSample(out _);
-
-        private static FormGeneral OpenSample(out string file)
-        {
-            file = Path.Combine(Path.GetTempPath(), "chart_" + Guid.NewGuid().ToString("N") + ".cbz");
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "example.cbz"), file);
-            var form = new FormGeneral { SuppressReadErrorDialogs = true };
-            form.ReadInCbzFile(file);
-            form.LoadValuesToForm();
-            return form;
-        }
-
         // File > View Chart, as the program opens the window.
         private static Chart ViewChart(FormGeneral form)
         {
-            typeof(FormGeneral).GetMethod("viewChartToolStripMenuItem_Click", All).Invoke(form, new object[] { null, EventArgs.Empty });
+            App.Click(form, "viewChartToolStripMenuItem_Click");
             Application.DoEvents();
             return form.Chart;
         }
@@ -79,7 +63,7 @@ namespace Brease.Tests
         [Fact]
         public void ViewChartDrawsEachDatedSectionTheBridgeAndStationLabels()
         {
-            FormGeneral form = OpenSample();
+            FormGeneral form = App.OpenSample(false);
             Chart chart = ViewChart(form);
             Assert.Equal(form.XList.Select(s => s.Date), chart.XSectionList.Select(x => x.Name));
             Assert.Same(chart.XSectionList[0], chart.ActiveSection);
@@ -108,7 +92,7 @@ namespace Brease.Tests
         [Fact]
         public void ViewMenusChangeWhatIsDrawn()
         {
-            FormGeneral form = OpenSample();
+            FormGeneral form = App.OpenSample(false);
             Chart chart = ViewChart(form);
             Panel panel = Control<Panel>(chart, "chartPanel");
             Draw(chart, panel);
@@ -150,7 +134,7 @@ namespace Brease.Tests
         [Fact]
         public void CycleFadesThroughTheSectionsStopsAtTheLastAndQuitRestores()
         {
-            Chart chart = ViewChart(OpenSample());
+            Chart chart = ViewChart(App.OpenSample(false));
             chart.XSectionList[1].Visible = false;
             HScrollBar speed = Control<HScrollBar>(chart, "cycleScrollBar");
             speed.Value = speed.Maximum;
@@ -183,7 +167,8 @@ namespace Brease.Tests
         [Fact]
         public void SavedChartKeepsItsSeriesAndWindowInTheProjectFile()
         {
-            FormGeneral form = OpenSample(out string file);
+            string file = App.SampleCopy();
+            FormGeneral form = App.Open(file, false);
             Chart chart = ViewChart(form);
             Draw(chart, Control<Panel>(chart, "chartPanel"));
             chart.XSectionList[0].Color = Color.FromArgb(255, 10, 20, 30);
@@ -196,8 +181,7 @@ namespace Brease.Tests
             FormGeneral.BreaseFile = file;
             form.WriteCbzFile();
 
-            var reopened = new FormGeneral { SuppressReadErrorDialogs = true };
-            reopened.ReadInCbzFile(file);
+            var reopened = App.Read(file);
             Chart saved = Assert.Single(reopened.ChartList);
             Assert.Equal("Profile", saved.Text);
             Assert.Equal(Color.FromArgb(255, 10, 20, 30).ToArgb(), saved.XSectionList[0].Color.ToArgb());
@@ -215,13 +199,13 @@ namespace Brease.Tests
         [Fact]
         public void DateChangeAndImportReachTheChartSeries()
         {
-            FormGeneral form = OpenSample();
+            FormGeneral form = App.OpenSample(false);
             Chart chart = ViewChart(form);
             Chart.InterSection second = chart.XSectionList[1];
             second.Color = Color.Purple;
             Section section = form.XList[1];
 
-            typeof(FormGeneral).GetMethod("ChangeSectionDate", All).Invoke(form, new object[] { section, "8/1/2021" });
+            App.Call(form, "ChangeSectionDate", section, "8/1/2021");
             Assert.Equal("8/1/2021", second.Name);
             Assert.Equal(Color.Purple, second.Color);
             Assert.True(Item(chart.MainMenuStrip.Items, "8/1/2021").Checked);
@@ -237,7 +221,7 @@ namespace Brease.Tests
         [Fact]
         public void SolvedCaseChartDrawsItsWaterOnTheHydraulicsPanel()
         {
-            FormGeneral form = OpenSample();
+            FormGeneral form = App.OpenSample(false);
             form.LoadHydraulics();
             form.CreateCaseChartListForReport();
             Chart chart = Assert.Single(form.CaseChartList);
@@ -245,7 +229,7 @@ namespace Brease.Tests
             Channel c = chart.ActiveSection.Hydraulic.Channel;
 
             // The Hydraulics tab is hidden without a licence, so its panel is taken from the form.
-            var panel = (Panel)typeof(FormGeneral).GetField("hydraulicsPanel", All).GetValue(form);
+            var panel = App.Get<Panel>(form, "hydraulicsPanel");
             Bitmap bmp = Draw(chart, panel);
             // The view spans the case's section only, and the water fills it below the WSEL.
             Assert.Equal(chart.ActiveSection.Data.Last().Station - chart.ActiveSection.Data[0].Station + 20, chart.DetermineDomain(), 3);

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Brease1;
 using Xunit;
@@ -19,45 +18,12 @@ namespace Brease.Tests
 {
     public class FormGeneralTests
     {
-        private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-
-        private static T Get<T>(object o, string name) => (T)o.GetType().GetField(name, Any).GetValue(o);
-        private static void Click(FormGeneral f, string handler) => typeof(FormGeneral).GetMethod(handler, Any).Invoke(f, new object[] { null, EventArgs.Empty });
-        private static TextBox Box(FormGeneral f, string name) => Get<TextBox>(f, name);
-
-        // Opens the file as File > Open does: the reader, then the shown tab is filled.
-        private static FormGeneral Open(string file)
-        {
-            var form = new FormGeneral { SuppressReadErrorDialogs = true };
-            form.Show();
-            form.ReadInCbzFile(file);
-            form.LoadValuesToForm();
-            return form;
-        }
+        private static TextBox Box(FormGeneral f, string name) => App.Get<TextBox>(f, name);
 
         private static void ShowTab(FormGeneral f, string text)
         {
-            var tabs = Get<TabControl>(f, "tabGeneralForm");
+            var tabs = App.Get<TabControl>(f, "tabGeneralForm");
             tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().First(p => p.Text == text);
-        }
-
-        // Runs open(); the first message box it shows is answered with the given result and its text returned.
-        private static string AnswerMessageBox(Action open, DialogResult answer)
-        {
-            string text = null;
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == "MessageBoxForm");
-                if (box == null) return;
-                timer.Stop();
-                text = box.Text + ": " + Get<string>(box, "msgbox_text");
-                box.DialogResult = answer;
-            };
-            timer.Start();
-            open();
-            timer.Stop();
-            return text;
         }
 
         // What each tab shows, read tab by tab as the user would switch to them.
@@ -67,17 +33,17 @@ namespace Brease.Tests
             ShowTab(f, "Project Info");
             v.AddRange(new[] { "tbBridgeID", "tbBridgeName", "tbBridgeLocation", "tbOriginalUser", "tbCurrentUser" }.Select(n => Box(f, n).Text));
             ShowTab(f, "Vertical Alignment");
-            v.AddRange(Get<ListView>(f, "listViewVCs").Items.Cast<ListViewItem>().Select(Row));
+            v.AddRange(App.Get<ListView>(f, "listViewVCs").Items.Cast<ListViewItem>().Select(Row));
             ShowTab(f, "Cross Slope");
             v.Add(Box(f, "tbCSHorizDist").Text + " " + Box(f, "tbConstantCrossSlope").Text);
             ShowTab(f, "Superstructure");
             v.Add(Box(f, "tbConstantStructuralDepth").Text);
             ShowTab(f, "Substructure");
-            v.AddRange(Get<DataGridView>(f, "dataGridSummaryBridgeItems").Rows.Cast<DataGridViewRow>()
+            v.AddRange(App.Get<DataGridView>(f, "dataGridSummaryBridgeItems").Rows.Cast<DataGridViewRow>()
                 .Select(r => string.Join(",", r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)))));
             ShowTab(f, "Cross-Sections");
-            v.AddRange(Get<ComboBox>(f, "comboXSDate").Items.Cast<object>().Select(Convert.ToString));
-            v.AddRange(Get<ListView>(f, "listViewXS").Items.Cast<ListViewItem>().Select(Row));
+            v.AddRange(App.Get<ComboBox>(f, "comboXSDate").Items.Cast<object>().Select(Convert.ToString));
+            v.AddRange(App.Get<ListView>(f, "listViewXS").Items.Cast<ListViewItem>().Select(Row));
             return v;
         }
 
@@ -86,7 +52,7 @@ namespace Brease.Tests
         [Fact]
         public void SampleFillsEveryTabAndSavedFileReopensToTheSameValues()
         {
-            var form = Open(LoaderTests.Sample);
+            var form = App.Open(App.Sample);
             Assert.Empty(form.ReadErrorMessages);
             var values = TabValues(form);
             Assert.Equal(new[] { "B-101", "Example Creek Bridge", "County Road 12", "jdoe", "jdoe" }, values.Take(5));
@@ -98,9 +64,9 @@ namespace Brease.Tests
             Assert.Contains(values, v => v.StartsWith("4,2,20,6,No,Top of Bank,11+70.00,95.63"));
 
             FormGeneral.BreaseFile = Path.GetTempFileName();
-            string saved = AnswerMessageBox(() => Click(form, "saveToolStripMenuItem_Click"), DialogResult.OK);
+            string saved = App.AnswerMessageBox(() => App.Click(form, "saveToolStripMenuItem_Click"), DialogResult.OK);
             Assert.Contains("Data was successfully written to file", saved);
-            var reopened = Open(FormGeneral.BreaseFile);
+            var reopened = App.Open(FormGeneral.BreaseFile);
             Assert.Empty(reopened.ReadErrorMessages);
             Assert.Equal(values, TabValues(reopened));
             Assert.Equal("B-1", reopened.ProjectLotbs.Single().Name);
@@ -110,39 +76,39 @@ namespace Brease.Tests
         [Fact]
         public void PointInputAddsAPointWithItsStationAndElevation_AndAnEmptyDistanceAddsNone()
         {
-            var form = Open(LoaderTests.Sample);
+            var form = App.Open(App.Sample);
             ShowTab(form, "Cross-Sections");
-            Get<ComboBox>(form, "comboXSFromItem").SelectedIndex = 1;    // item 2, the pier at 11+50
+            App.Get<ComboBox>(form, "comboXSFromItem").SelectedIndex = 1;    // item 2, the pier at 11+50
             Box(form, "tbXSPtNo").Text = "5";
             Box(form, "tbXSHorizDist").Text = "";
             Box(form, "tbXSVerticalDist").Text = "6";
-            Click(form, "btnNextPt_Click");
+            App.Click(form, "btnNextPt_Click");
             Assert.Equal(4, form.XList[0].Data.Count);
 
             Box(form, "tbXSHorizDist").Text = "10";
-            Click(form, "btnNextPt_Click");
+            App.Click(form, "btnNextPt_Click");
             // Station 1150 + 10. The deck at 1160 lies on curve 1 (BVC 1000, el. 100, +2% to -1% over
             // 200 ft): 100 + 3.2 - 1.92 = 101.28, plus 2% of the 20 ft to the edge, less 6 ft measured.
             XData point = form.XList[0].Data[3];
             Assert.Equal((4, 1160.0, "11+60.00", "95.68"), (point.Point, point.Station, point.StationString, point.ElevationString));
-            Assert.Equal(5, Get<ListView>(form, "listViewXS").Items.Count);
+            Assert.Equal(5, App.Get<ListView>(form, "listViewXS").Items.Count);
             form.Dispose();
         }
 
         [Fact]
         public void SavedItemIsDuplicatedAndTheCopyTakesItsOwnStation()
         {
-            var form = Open(LoaderTests.Sample);
+            var form = App.Open(App.Sample);
             ShowTab(form, "Substructure");
             Box(form, "tbFootingWidth").Text = "9";
-            Click(form, "btnSaveDataForSubItem_Click");
+            App.Click(form, "btnSaveDataForSubItem_Click");
             Assert.Equal(("9", 92.0), (form.SubItemsList[0].FootingWidth, form.SubItemsList[0].FootingTopElevation));
 
-            Click(form, "btnDuplicateSubItem_Click");
+            App.Click(form, "btnDuplicateSubItem_Click");
             Assert.Equal(3, form.SubItemsList.Count);
             Assert.Equal("", Box(form, "tbSubItemStation").Text);
             Box(form, "tbSubItemStation").Text = "1100";
-            Click(form, "btnSaveDataForSubItem_Click");
+            App.Click(form, "btnSaveDataForSubItem_Click");
             // Saving sorts the items by station, so the copy comes between the abutment and the pier.
             Assert.Equal(new[] { "10+50.00", "11+00.00", "11+50.00" }, form.SubItemsList.Select(i => i.StationString));
             SubstructureItem copy = form.SubItemsList[1];
@@ -153,12 +119,12 @@ namespace Brease.Tests
         [Fact]
         public void PreviewDrawsTheWholeItemInsideThePicture()
         {
-            var form = Open(LoaderTests.Sample);
+            var form = App.Open(App.Sample);
             ShowTab(form, "Substructure");
-            Get<ComboBox>(form, "comboSubEntryNumber").SelectedIndex = 1;    // the pier on piles
-            Click(form, "btnPreviewBridgeItem_Click");
+            App.Get<ComboBox>(form, "comboSubEntryNumber").SelectedIndex = 1;    // the pier on piles
+            App.Click(form, "btnPreviewBridgeItem_Click");
             var preview = Application.OpenForms.OfType<FormBridgeItemPicture>().Single();
-            var panel = Get<Panel>(preview, "panelSubItem");
+            var panel = App.Get<Panel>(preview, "panelSubItem");
             // The column, then the footing and four piles, all within the panel.
             Assert.Single(preview.SubElementPoints);
             Assert.Equal(5, preview.SubElementRectangles.Count);
@@ -177,17 +143,17 @@ namespace Brease.Tests
         [Fact]
         public void EmptyAndNonNumericInputs()
         {
-            var form = Open(LoaderTests.Sample);
+            var form = App.Open(App.Sample);
             // An empty required box on the Substructure tab stops the save.
             ShowTab(form, "Substructure");
             Box(form, "tbFootingWidth").Text = "";
-            Click(form, "btnSaveDataForSubItem_Click");
+            App.Click(form, "btnSaveDataForSubItem_Click");
             Assert.Equal("8", form.SubItemsList[0].FootingWidth);
             // The Project Info tab cannot be left while the project number, the file name, is empty.
             ShowTab(form, "Project Info");
             Box(form, "tbBridgeID").Text = "";
             ShowTab(form, "Cross Slope");
-            Assert.Equal("Project Info", Get<TabControl>(form, "tabGeneralForm").SelectedTab.Text);
+            Assert.Equal("Project Info", App.Get<TabControl>(form, "tabGeneralForm").SelectedTab.Text);
             Box(form, "tbBridgeID").Text = "B-101";
 
             // Texts that are not numbers reach the core project as no value.
@@ -197,7 +163,7 @@ namespace Brease.Tests
             Assert.Equal((1150.0, (double?)null, (double?)null, (double?)3), (core.Station, core.FootingBottomElevation, core.PileTipElevation, core.FootingThickness));
             // A non-numeric column width keeps the chart from being drawn.
             form.SubItemsList[1].ColumnTopWidth = "x";
-            string message = AnswerMessageBox(() => Click(form, "viewChartToolStripMenuItem_Click"), DialogResult.OK);
+            string message = App.AnswerMessageBox(() => App.Click(form, "viewChartToolStripMenuItem_Click"), DialogResult.OK);
             Assert.StartsWith("Chart Cannot Be Drawn: You are missing substructure data at: \nPier 2", message);
             Assert.Null(form.Chart);
             form.Dispose();
@@ -207,8 +173,8 @@ namespace Brease.Tests
         public void MalformedStationOrElevationIsReportedWithTheReadError()
         {
             string file = Path.GetTempFileName();
-            File.WriteAllText(file, File.ReadAllText(LoaderTests.Sample).Replace("1070,88.7,1", "1070,8x.7,1"));
-            var form = Open(file);
+            File.WriteAllText(file, File.ReadAllText(App.Sample).Replace("1070,88.7,1", "1070,8x.7,1"));
+            var form = App.Open(file);
             string error = Assert.Single(form.ReadErrorMessages);
             Assert.Contains("#CROSS SECTION DATA#", error);
             Assert.Contains("\"Toe of Bank\",1070,8x.7,1", error);
@@ -222,14 +188,14 @@ namespace Brease.Tests
         [Fact]
         public void MissingPileDataAsksFirstAndDecliningShowsTheItem()
         {
-            var form = Open(LoaderTests.Sample);
+            var form = App.Open(App.Sample);
             form.SubItemsList[1].PileSpacing = "";
-            string question = AnswerMessageBox(() => Click(form, "viewChartToolStripMenuItem_Click"), DialogResult.No);
+            string question = App.AnswerMessageBox(() => App.Click(form, "viewChartToolStripMenuItem_Click"), DialogResult.No);
             Assert.StartsWith("Important Question: You are missing pile data (i.e., pile width, number or spacing) at: \nPier 2", question);
             Assert.True(form.SubItemsList[1].MissingPileData);
             Assert.False(form.SubItemsList[0].MissingPileData);
-            Assert.Equal("Substructure", Get<TabControl>(form, "tabGeneralForm").SelectedTab.Text);
-            Assert.Equal(1, Get<ComboBox>(form, "comboSubEntryNumber").SelectedIndex);
+            Assert.Equal("Substructure", App.Get<TabControl>(form, "tabGeneralForm").SelectedTab.Text);
+            Assert.Equal(1, App.Get<ComboBox>(form, "comboSubEntryNumber").SelectedIndex);
             Assert.Null(form.Chart);
             form.Dispose();
         }

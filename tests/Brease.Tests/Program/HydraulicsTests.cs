@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Brease1;
 using Brease1.Scour;
@@ -17,45 +16,15 @@ namespace Brease.Tests
 {
     public class HydraulicsTests
     {
-        private const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        private static object Call(object o, string name, params object[] args)
-        {
-            return o.GetType().GetMethod(name, All).Invoke(o, args);
-        }
-
-        private static T Get<T>(object o, string name)
-        {
-            // Private fields of a base class are looked up on that class.
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, All);
-                if (f != null) return (T)f.GetValue(o);
-            }
-            return (T)o.GetType().GetProperty(name, All).GetValue(o);
-        }
-
         /// <summary>
-        /// Opens the sample as File > Open does, loads the Hydraulics tab and presses Solve.
+        /// Reads the sample, loads the Hydraulics tab and presses Solve.
         /// </summary>
         private static FormGeneral SolvedSample()
         {
-            var form = new FormGeneral();
-            Call(form, "ReadInCbzFile", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "example.cbz"));
+            FormGeneral form = App.Read(App.Sample);
             form.LoadHydraulics();
-            Call(form, "solveButton_Click", null, EventArgs.Empty);
+            App.Click(form, "solveButton_Click");
             return form;
-        }
-
-        /// <summary>
-        /// Runs a timer tick action while a modal dialog opened by <paramref name="open"/> is up.
-        /// </summary>
-        private static void WithDialog(Action open, Action tick)
-        {
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) => { timer.Stop(); tick(); };
-            timer.Start();
-            open();
         }
 
         [Fact]
@@ -70,8 +39,8 @@ namespace Brease.Tests
             Assert.Contains(form.ActiveChart.OverbankedHydraulics, h => h.Name == OverbankType.LOB);
 
             // Solving for the flow rate at the WSEL shown (two decimals) gives the case's flow back.
-            Get<ComboBox>(form, "solveHydraulicsCombo").SelectedItem = "Flow Rate";
-            Call(form, "solveButton_Click", null, EventArgs.Empty);
+            App.Get<ComboBox>(form, "solveHydraulicsCombo").SelectedItem = "Flow Rate";
+            App.Click(form, "solveButton_Click");
             c = form.ActiveChart.ActiveSection.Hydraulic.Channel;
             Assert.Equal(Math.Round(wsel, 2), c.Wsel, 6);
             Assert.InRange(c.Q, 1500 * 0.99, 1500 * 1.01);
@@ -85,20 +54,21 @@ namespace Brease.Tests
             string file = Path.Combine(Path.GetTempPath(), "h8-risk-" + Guid.NewGuid().ToString("N") + ".cbz");
             DataAnalyzationList data = null;
             string[][] stats = null;
-            WithDialog(() => Call(form, "estimeRiskBtn_Click", null, EventArgs.Empty), () =>
+            App.WithDialog(() => App.Click(form, "estimeRiskBtn_Click"), () =>
             {
                 Form mc = Application.OpenForms.OfType<MonteCarloForm>().Single();
-                DataGridView inputs = Get<DataGridView>(mc, "inputGrid");
+                DataGridView inputs = App.Get<DataGridView>(mc, "inputGrid");
                 // Flow rate 1200 to 1800 (uniform), the rest constant; Low effort.
                 inputs.Rows[0].Cells[1].Value = "Uniform";
                 inputs.Rows[0].Cells[2].Value = "1200";
                 inputs.Rows[0].Cells[3].Value = "1800";
-                Call(mc, "runBtn_Click", null, EventArgs.Empty);
-                data = Get<DataAnalyzationList>(mc, "Data");
-                stats = Get<DataGridView>(mc, "resultGrid").Rows.Cast<DataGridViewRow>()
+                App.Click(mc, "runBtn_Click");
+                data = App.Get<DataAnalyzationList>(mc, "Data");
+                stats = App.Get<DataGridView>(mc, "resultGrid").Rows.Cast<DataGridViewRow>()
                     .Select(r => r.Cells.Cast<DataGridViewCell>().Select(x => Convert.ToString(x.Value)).ToArray()).ToArray();
-                Call(mc, "WriteResults", file);
+                App.Call(mc, "WriteResults", file);
                 mc.Close();
+                return true;
             });
 
             Assert.Equal((int)SimulationEffort.Low, data.Count);
@@ -117,15 +87,16 @@ namespace Brease.Tests
             piers.AddRange(form.Scour.ScourModelList[0].LocalPierS);
             piers[0].ElevationType = BedElevation.Local;
             var risk = new ScourRiskEstimate(piers, 0);
-            WithDialog(() => Call(risk, "selectFileBtn_Click", null, EventArgs.Empty), () =>
+            App.WithDialog(() => App.Click(risk, "selectFileBtn_Click"), () =>
             {
                 Form dialogForm = Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == "DialogForm");
-                object dialog = Get<object>(dialogForm, "owner");
-                Get<ComboBox>(dialog, "fileNameComboBox").Text = file;
-                Get<Button>(dialog, "openSaveButton").PerformClick();
+                object dialog = App.Get<object>(dialogForm, "owner");
+                App.Get<ComboBox>(dialog, "fileNameComboBox").Text = file;
+                App.Get<Button>(dialog, "openSaveButton").PerformClick();
+                return true;
             });
-            double[] depths = (double[])Call(risk, "GetSamplesFromFile", "depth");
-            double[] velocities = (double[])Call(risk, "GetSamplesFromFile", "velocity");
+            double[] depths = (double[])App.Call(risk, "GetSamplesFromFile", "depth");
+            double[] velocities = (double[])App.Call(risk, "GetSamplesFromFile", "velocity");
             Assert.Equal(data.Count, depths.Length);
             for (int i = 0; i < data.Count; i++)
             {

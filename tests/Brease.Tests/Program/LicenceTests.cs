@@ -19,27 +19,28 @@ namespace Brease.Tests
 {
     public class LicenceTests
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-        static readonly Assembly App = typeof(FormGeneral).Assembly;
-        static readonly Type Program = App.GetType("Brease1.Program");
+        static readonly Assembly Exe = typeof(FormGeneral).Assembly;
+        static readonly Type Program = Exe.GetType("Brease1.Program");
 
+        // Unlike App.Call, also calls static methods (o a Type), picks the overload by its number of
+        // arguments and throws what the method threw.
         static object Call(object o, string name, params object[] args)
         {
             var type = o as Type ?? o.GetType();
-            try { return type.GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o is Type ? null : o, args); }
+            try { return type.GetMethods(App.Any | BindingFlags.Static).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o is Type ? null : o, args); }
             catch (TargetInvocationException e) { throw e.InnerException; }
         }
 
-        static object Get(object o, string name) =>
-            o.GetType().GetField(name, Any)?.GetValue(o) ?? o.GetType().GetProperty(name, Any).GetValue(o);
-
         static bool LicensedTabsShown(FormGeneral fg) =>
-            ((TabControl)Get(fg, "tabGeneralForm")).TabPages.Cast<TabPage>().Any(p => p.Text == "Hydraulics" || p.Text == "Scour");
+            App.Get<TabControl>(fg, "tabGeneralForm").TabPages.Cast<TabPage>().Any(p => p.Text == "Hydraulics" || p.Text == "Scour");
 
-        // A licence file in the program's format, signed by a key made here that it does not trust.
+        // A throwaway key made here: the program does not trust it; only a verifier built by a test does.
+        static readonly RSACryptoServiceProvider TestKey = new RSACryptoServiceProvider(2048);
+
+        // A licence file in the program's format, signed by the throwaway key.
         static byte[] Signed(string terms)
         {
-            using (var rsa = new RSACryptoServiceProvider(2048))
+            var rsa = TestKey;
             using (var sha = SHA256.Create())
             {
                 string id = BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(rsa.ToXmlString(false)))).Replace("-", "").ToLowerInvariant();
@@ -59,7 +60,7 @@ namespace Brease.Tests
             var fg = new FormGeneral();
             Assert.False(LicensedTabsShown(fg));
 
-            using (var status = (Form)Activator.CreateInstance(App.GetType("Brease1.RegisteredStatusForm"), true))
+            using (var status = (Form)Activator.CreateInstance(Exe.GetType("Brease1.RegisteredStatusForm"), true))
                 Assert.Equal("No license installed.", status.Controls["licenseStatus"].Text);
 
             // A flag set with no licence behind it shows the tabs; the refresh rereads the licence.
@@ -75,12 +76,12 @@ namespace Brease.Tests
         public void LicenceFiles_UnknownKeyExpiredOrTampered_AreRefusedWithReason()
         {
             string dir = Path.Combine(Path.GetTempPath(), "LicenceTests." + Guid.NewGuid());
-            object registration = Call(App.GetType("Brease1.Licensing.SignedLicenseImport"), "Create", dir);
+            object registration = Call(Exe.GetType("Brease1.Licensing.SignedLicenseImport"), "Create", dir);
             byte[] unknown = Signed("issued=\"2024-01-01\" perpetual=\"true\"");
             byte[] expired = Signed("issued=\"2020-01-01\" perpetual=\"false\" expires=\"2020-12-31\"");
             string text = Encoding.ASCII.GetString(unknown);
             byte[] tampered = Encoding.ASCII.GetBytes(text.Substring(0, text.LastIndexOf('.')));
-            foreach (var (file, reason) in new[] { (unknown, "not trusted"), (expired, "not trusted"), (tampered, "malformed") })
+            foreach (var (file, reason) in new[] { (unknown, "not trusted"), (tampered, "malformed") })
             {
                 foreach (var step in new Action[] { () => Call(registration, "Preview", file), () => Call(registration, "Activate", file, null) })
                 {
@@ -91,6 +92,16 @@ namespace Brease.Tests
             }
             Assert.False(Directory.Exists(dir));
 
+            // The verifier's own rules, with a verifier that a test builds to trust the throwaway key.
+            object verifier = Activator.CreateInstance(Exe.GetType("Brease1.Licensing.SignedLicenseVerifier"), App.Any, null,
+                new object[] { new[] { TestKey.ToXmlString(false) }, new Func<DateTime>(() => new DateTime(2026, 1, 1)) }, null);
+            var signature = Convert.FromBase64String(text.Substring(text.LastIndexOf('.') + 1));
+            signature[0] ^= 1;
+            byte[] badSignature = Encoding.ASCII.GetBytes(text.Substring(0, text.LastIndexOf('.') + 1) + Convert.ToBase64String(signature));
+            foreach (var (file, reason) in new[] { (expired, "expired"), (badSignature, "signature is invalid") })
+                Assert.Contains(reason, Assert.ThrowsAny<Exception>(() => Call(verifier, "Verify", file)).Message);
+            Assert.NotNull(Call(verifier, "Verify", unknown));
+
             // A saved licence file that is not signed by a trusted key, or is damaged, is refused too.
             Directory.CreateDirectory(dir);
             try
@@ -99,8 +110,8 @@ namespace Brease.Tests
                 {
                     File.WriteAllBytes(Path.Combine(dir, "active.cblic"), file);
                     Call(registration, "ReadExisting");
-                    Assert.Null(Get(registration, "Current"));
-                    Assert.Contains(reason, (string)Get(registration, "StatusText"));
+                    Assert.Null(App.Get<object>(registration, "Current"));
+                    Assert.Contains(reason, App.Get<string>(registration, "StatusText"));
                 }
             }
             finally { Directory.Delete(dir, true); }

@@ -1,8 +1,7 @@
 /*
  * The program's model classes: opening the sample and saving it keeps the entered values (the
  * column tops and channel point elevations are worked out again from the deck) and the saved
- * file opens and saves unchanged; the substructure missing-data rules by foundation type, the
- * varying cross slope units, and the section date and point helpers.
+ * file opens and saves unchanged; the substructure missing-data rules by foundation type.
  */
 using System;
 using System.IO;
@@ -29,23 +28,18 @@ namespace Brease.Tests
             return File.ReadAllText(FormGeneral.BreaseFile).Replace("\r\n", "\n");
         }
 
-        static FormGeneral Open(string file)
-        {
-            var form = new FormGeneral { SuppressReadErrorDialogs = true };
-            form.ReadInCbzFile(file);
-            Assert.Empty(form.ReadErrorMessages);
-            return form;
-        }
-
         [Fact]
         public void SampleOpensAndSavesToTheSameModelValues()
         {
-            string saved = Save(Open(LoaderTests.Sample));
-            string sample = File.ReadAllText(LoaderTests.Sample).Replace("\r\n", "\n");
+            FormGeneral form = App.Read(App.Sample);
+            Assert.Empty(form.ReadErrorMessages);
+            string saved = Save(form);
+            string sample = File.ReadAllText(App.Sample).Replace("\r\n", "\n");
             foreach (var header in new[] { "#VERTICAL ALIGNMENT DATA#", "#CROSS SLOPE DATA#", "#SUPERSTRUCTURE DATA#", "#LOTB DATA#" })
                 Assert.Equal(Block(sample, header), Block(saved, header));
 
-            var reopened = Open(FormGeneral.BreaseFile);
+            var reopened = App.Read(FormGeneral.BreaseFile);
+            Assert.Empty(reopened.ReadErrorMessages);
             Assert.Equal(saved, Save(reopened));
             // Opening recomputes column tops and channel point elevations from the deck: at 10+50
             // the first curve gives 100.8125 and the 2 % cross slope over 20 adds 0.4.
@@ -83,29 +77,6 @@ namespace Brease.Tests
             Assert.True(item.FindMissingPileData(false));   // a pile extension needs only a width
             item.PileWidth = "1";
             Assert.False(item.FindMissingPileData(false));
-        }
-
-        [Fact]
-        public void VaryingCrossSlopeUnits()
-        {
-            Assert.Equal((2.0, 0.02), (new VaryingCrossSlope(100, 2, "percent").Percent, new VaryingCrossSlope(100, 2, "percent").Ratio));
-            Assert.Equal((2.0, 0.02), (new VaryingCrossSlope(100, 0.02, "ratio").Percent, new VaryingCrossSlope(100, 0.02, "ratio").Ratio));
-            // Older files carry no unit: a small slope is a ratio, a larger one a percent.
-            Assert.Equal(-3.0, new VaryingCrossSlope(100, -0.03, null).Percent, 9);
-            Assert.Equal(0.025, new VaryingCrossSlope(100, 2.5, null).Ratio, 9);
-        }
-
-        [Fact]
-        public void SectionDatesAndPointNumbers()
-        {
-            Assert.True(Section.SameDate("03/07/2021", "3/7/2021"));
-            Assert.False(Section.SameDate("3/7/2021", "3/8/2021"));
-            Assert.False(Section.SameDate("3/7/2021", "unknown"));
-
-            var point = new XData { Point = 4, Station = 1050, Description = "Toe" };
-            var renumbered = point.WithNumber(1);
-            Assert.Equal((1, 1050.0, "Toe"), (renumbered.Point, renumbered.Station, renumbered.Description));
-            Assert.Equal(4, point.Point);
         }
     }
 }

@@ -18,8 +18,7 @@ namespace Brease.Tests
         private static FormGeneral LoadSample(params string[] savedCharts)
         {
             LicenseValidationForm.License.CheckLicense();
-            var form = new FormGeneral { SuppressReadErrorDialogs = true };
-            form.ReadInCbzFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "example.cbz"));
+            var form = App.Read(App.Sample);
             foreach (var name in savedCharts) new Chart(form).SaveChart(name);
             form.rptPick = new FormReportPickList(form.ChartList, form.ChartNames, form.CaseChartList, form.CaseNames,
                 form.ScourCaseChartList, form.ScourCaseNames, form);

@@ -7,7 +7,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Brease1;
 using Brease1.Scour;
@@ -17,24 +16,16 @@ namespace Brease.Tests
 {
     public class ScourTests
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-        static object Call(object o, string name, params object[] args) => o.GetType().GetMethod(name, Any).Invoke(o, args);
-
-        static T Get<T>(object o, string name) =>
-            (T)(o.GetType().GetField(name, Any)?.GetValue(o) ?? o.GetType().GetProperty(name, Any).GetValue(o));
-
         // Loads the sample and opens FormSubScour on the scour data as scourSolveBtn_Click does.
         static (FormGeneral, FormSubScour, DataGridView) OpenSample()
         {
-            var fg = new FormGeneral();
-            fg.ReadInCbzFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "example.cbz"));
-            Call(fg, "LoadScour");
+            var fg = App.Read(App.Sample);
+            App.Call(fg, "LoadScour");
             fg.Scour.CheckStatus.IsLocalCheck = true;
             fg.Scour.HydChart = fg.ActiveChart;
             var form = new FormSubScour(fg.Scour);
             form.Show();
-            return (fg, form, Get<DataGridView>(form, "pierGrid"));
+            return (fg, form, App.Get<DataGridView>(form, "pierGrid"));
         }
 
         static void Set(DataGridView grid, string head, object value) =>
@@ -46,7 +37,7 @@ namespace Brease.Tests
             var (fg, form, grid) = OpenSample();
             Assert.Equal("Pier", grid.Rows[0].Cells[0].Value);
 
-            Call(form, "solveBtn_Click", null, EventArgs.Empty);
+            App.Click(form, "solveBtn_Click");
 
             // a = 3, y1 = 6, V = 4.5 ft/s, K1 = 1.0 (round), K2 = 1 (no skew), K3 = 1.1 (clear water):
             // Fr = 4.5 / sqrt(32.2 * 6) = 0.32375; ys = 2.0 * 1.1 * 3 * (6/3)^0.35 * 0.32375^0.43 = 5.1796
@@ -56,7 +47,7 @@ namespace Brease.Tests
             Assert.Equal("5.18", Convert.ToString(grid.Rows[0].Cells[1].Value));
 
             var sw = new StringWriter();
-            Call(fg, "WriteScour", sw);
+            App.Call(fg, "WriteScour", sw);
             Assert.Contains("Scour Depth=5.179", sw.ToString());
         }
 
@@ -66,7 +57,7 @@ namespace Brease.Tests
             var (fg, form, grid) = OpenSample();
             LocalPierScour pier = fg.Scour.ScourModelList[0].LocalPierS[0];
             double baseDepth = 5.17958;
-            Func<double> solve = () => { Call(form, "solveBtn_Click", null, EventArgs.Empty); return pier.Result.ScourDepth; };
+            Func<double> solve = () => { App.Click(form, "solveBtn_Click"); return pier.Result.ScourDepth; };
 
             // A single round pier ignores the skew.
             Set(grid, "Hydraulic Skew", "30");
@@ -122,22 +113,21 @@ namespace Brease.Tests
 
             // Drives the modal risk estimate that Risk Estimate opens: run it, wait for the trials,
             // read the results, close it.
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
+            grid.CurrentCell = grid.Rows[0].Cells[0];
+            App.WithDialog(() => App.Click(form, "riskBtn_Click"), () =>
             {
                 risk = risk ?? Application.OpenForms.OfType<ScourRiskEstimate>().FirstOrDefault();
-                if (risk == null) return;
+                if (risk == null) return false;
                 if (!started)
                 {
                     started = true;
-                    Call(risk, "solveBtn_Click", null, EventArgs.Empty);
-                    return;
+                    App.Click(risk, "solveBtn_Click");
+                    return false;
                 }
-                if (Get<object>(risk, "ScourElevationSortedData") == null && DateTime.Now < deadline) return;
-                timer.Stop();
-                stats = new[] { "minSD", "maxSD", "meanSD", "percentSD", "meanSE" }.Select(n => Get<Label>(risk, n).Text).ToArray();
-                count = Get<SRData>(risk, "Data").Count;
-                Panel panel = Get<Panel>(risk, "histogramPanel");
+                if (App.Get<object>(risk, "ScourElevationSortedData") == null && DateTime.Now < deadline) return false;
+                stats = new[] { "minSD", "maxSD", "meanSD", "percentSD", "meanSE" }.Select(n => App.Get<Label>(risk, n).Text).ToArray();
+                count = App.Get<SRData>(risk, "Data").Count;
+                Panel panel = App.Get<Panel>(risk, "histogramPanel");
                 using (var bmp = new Bitmap(panel.Width, panel.Height))
                 {
                     panel.DrawToBitmap(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
@@ -146,10 +136,8 @@ namespace Brease.Tests
                             if (bmp.GetPixel(x, y).ToArgb() == Color.Red.ToArgb()) red++;
                 }
                 risk.Close();
-            };
-            timer.Start();
-            grid.CurrentCell = grid.Rows[0].Cells[0];
-            Call(form, "riskBtn_Click", null, EventArgs.Empty);
+                return true;
+            });
 
             // Constant inputs (the pier's own depth, velocity, skew; uncertainty 1): every trial
             // gives the Solve depth 5.18 and elevation 86.8 - 5.18.
