@@ -18,8 +18,10 @@ namespace Brease1
             {
                 if (formLotb.ShowDialog(this) == DialogResult.OK)
                 {
+                    // The dialog works on this same list, so its copy is taken before clearing.
+                    var lotbs = formLotb.GetLotbs();
                     ProjectLotbs.Clear();
-                    ProjectLotbs.AddRange(formLotb.GetLotbs());
+                    ProjectLotbs.AddRange(lotbs);
                 }
             }
         }

@@ -1,4 +1,3 @@
-global using StationDepthPoint = Fenvafen.Core.Models.StationDepthPoint;  // the core type serves every file of the program
 using System;
 using System.Collections.Generic;
 using System.Drawing;

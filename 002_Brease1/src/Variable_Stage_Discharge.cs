@@ -1,4 +1,3 @@
-global using VariablePts = Fenvafen.Core.Models.VariablePts;  // the core type serves every file of the program
 using System.Collections.Generic;
 
 namespace Brease1

@@ -45,8 +45,8 @@ namespace Fenvafen.Core.Utilities
         {
             string sign = station < 0 ? "-" : "";
             double a = Math.Round(Math.Abs(station), decimals);
-            // For 325.456 with 2 decimals, i is 3 and f is 25.456, giving "3+25.46". A value of
-            // 5.5 gives "0+05.50".
+            // The value is rounded first, so a remainder that rounds up carries into the station:
+            // 325.456 gives "3+25.46" and 1099.999 gives "11+00.00". A value of 5.5 gives "0+05.50".
             int i = (int)Math.Floor(a / 100.0);
             double f = a - i * 100.0;
             var fStr = f.ToString("00." + new string('0', decimals), CultureInfo.InvariantCulture);
