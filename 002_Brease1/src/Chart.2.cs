@@ -367,7 +367,7 @@ namespace Brease1 {
         /// Like TryParseDouble, except that it does not trim or reject empty text beforehand. Any
         /// parse failure leaves result at 0.
         /// </summary>
-        private static bool TryParseFiniteDouble(string value, out double result) {
+        internal static bool TryParseFiniteDouble(string value, out double result) {
             if (double.TryParse(value, out result))
                 return !double.IsNaN(result) && !double.IsInfinity(result);
 

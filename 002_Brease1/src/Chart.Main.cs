@@ -113,15 +113,10 @@ namespace Brease1
 
         private static void FillSeries(InterSection x, Section section)
         {
-            var stations = new XStationList();
-            var elevations = new XElevationList();
-            foreach (XData d in section.Data.OrderBy(d => d.Station))
-            {
-                if (double.IsNaN(d.Station) || double.IsInfinity(d.Station) || double.IsNaN(d.Elevation) || double.IsInfinity(d.Elevation)) continue;
-                stations.Add(d.Station);
-                elevations.Add(d.Elevation);
-            }
-            x.Data = stations.Select((s, k) => new InterSectionData { Station = s, Elevation = elevations[k] }).ToList();
+            x.Data = section.Data
+                .Where(d => !double.IsNaN(d.Station) && !double.IsInfinity(d.Station) && !double.IsNaN(d.Elevation) && !double.IsInfinity(d.Elevation))
+                .OrderBy(d => d.Station)
+                .Select(d => new InterSectionData { Station = d.Station, Elevation = d.Elevation }).ToList();
         }
 
         /// <summary>
@@ -176,7 +171,7 @@ namespace Brease1
                 x = new InterSection { Name = section.Date, Color = Colors[Math.Max(index, 0) % Colors.Count] };
                 FillSeries(x, section);
                 if (x.Data.Count == 0) return;
-                XSectionList.Insert(SeriesInProjectOrder().Count(s => Brease.XList.FindIndex(p => p.Date == s.Name) < index), x);
+                XSectionList.Insert(XSectionList.Count(s => Brease.XList.FindIndex(p => p.Date == s.Name) < index), x);
                 AddSectionMenuItems();
             }
             else FillSeries(x, section);
@@ -282,16 +277,11 @@ namespace Brease1
                 foreach (SubstructureItem item in Brease.SubItemsList)
                 {
                     double half = FindMaxItemWidth(item) / 2;
-                    TryParseFiniteDouble(item.BridgeSkew, out double skew);
-                    double edge = item.LStation + Brease.CrossSlopeHorizDist * Math.Tan(skew * Math.PI / 180);
-                    Widen(Math.Min(item.LStation, edge) - half, item.ColumnTopElevation);
-                    Widen(Math.Max(item.LStation, edge) + half, double.NaN);
+                    Widen(Math.Min(item.LStation, item.EStation) - half, item.ColumnTopElevation);
+                    Widen(Math.Max(item.LStation, item.EStation) + half, double.NaN);
                     FindMaxItemHeight(item);
                 }
             }
-            if (double.IsInfinity(_staLo)) { _staLo = 0; _staHi = 100; }
-            if (double.IsInfinity(MinY)) { MinY = 0; MaxY = 10; }
-            if (MaxY - MinY < 1) { MinY -= 0.5; MaxY += 0.5; }
             YBuffer = (float)((MaxY - MinY) / 10);
             if (WBuffer == null) WBuffer = new[] { -10f, -10f, -YBuffer, -YBuffer };
         }
@@ -318,7 +308,7 @@ namespace Brease1
 
         /// <summary>
         /// Draws the chart on g at the size of panel: grid, solid earth, roughness zones, water,
-        /// the series, overbanks, the bridge, annotations, axis labels, the legend or case title,
+        /// the series, overbanks, the bridge, annotations, axis labels, the case title,
         /// and the tracer. A chart drawn for the first time builds its series and its Bridge and
         /// Annotate menus. With the rating chart switched on (and solved) it draws that instead.
         /// </summary>
@@ -335,12 +325,6 @@ namespace Brease1
 
             double domain = DetermineDomain();
             double range = DetermineRange();
-            if (domain <= 0 || range <= 0)
-            {
-                WBuffer = null;
-                domain = DetermineDomain();
-                range = DetermineRange();
-            }
             Xscale = panel.Width / domain;
             Yscale = panel.Height / range;
             Aspect = Yscale / Xscale;
@@ -386,17 +370,8 @@ namespace Brease1
                 DrawCaseTitle(g, panel);
                 g.Restore(state);
             }
-            else if (!HydraulicView) DrawLegend(g, panel);
 
             if (Trace && (BridgePolygon != null || !SuperVisible || Mannings || OverLeft || OverRight)) Tracer(g);
-            if (Zoom && MouseD)
-            {
-                // The zoom box being dragged, from the press point to the mouse.
-                var box = Rectangle.FromLTRB(Math.Min(OldMouse.X, CurMouse.X), Math.Min(OldMouse.Y, CurMouse.Y),
-                    Math.Max(OldMouse.X, CurMouse.X), Math.Max(OldMouse.Y, CurMouse.Y));
-                using (var brush = new SolidBrush(Color.FromArgb(10, Color.Black))) g.FillRectangle(brush, box);
-                g.DrawRectangle(Pens.Black, box);
-            }
         }
 
         /// <summary>
@@ -420,26 +395,6 @@ namespace Brease1
                         else if (x.ShapeStyle != "None") g.FillRectangle(brush, p.X - size / 2, p.Y - size / 2, size, size);
                     }
             }
-        }
-
-        /// <summary>
-        /// The name and colour of each visible series in the top right corner of the panel.
-        /// </summary>
-        private void DrawLegend(Graphics g, Panel panel)
-        {
-            var shown = XSectionList.Where(x => x.Visible).ToList();
-            if (shown.Count == 0) return;
-            float width = shown.Max(x => g.MeasureString(x.Name, DefaultFont).Width) + 24;
-            float left = panel.Width - width - 10;
-            int y = 8;
-            foreach (InterSection x in shown)
-            {
-                using (var brush = new SolidBrush(Color.FromArgb(x.Opacity, x.Color)))
-                    g.FillRectangle(brush, left, y + 4, 16, 5);
-                g.DrawString(x.Name, DefaultFont, TextBrush, left + 20, y);
-                y += DefaultFont.Height;
-            }
-            LegendHeight = y;
         }
 
         /// <summary>
@@ -501,27 +456,6 @@ namespace Brease1
         {
             base.OnPaint(e);
             if (chartPanel != null) DrawTitlesAxes(e.Graphics, chartPanel);
-        }
-
-        /// <summary>
-        /// Places the panel to leave room for the titles: the bridge titles above it, the
-        /// elevation title on its left and the station title below it, over the status strip.
-        /// The strip is given its height with text (24) even while empty, so that a status
-        /// message does not rescale the chart.
-        /// </summary>
-        protected override void OnLayout(LayoutEventArgs e)
-        {
-            base.OnLayout(e);
-            if (chartPanel == null || chartMenu == null || chartStatusStrip == null) return;
-            using (var title = new Font(FontFamily.GenericSansSerif, TitleFontSize))
-            using (var axes = new Font(FontFamily.GenericSansSerif, AxesFontSize))
-            {
-                Rectangle bounds = Rectangle.FromLTRB(axes.Height + 10, chartMenu.Bottom + title.Height + 2,
-                    ClientSize.Width - 10, ClientSize.Height - 24 - axes.Height - 10);
-                if (bounds.Width <= 0 || bounds.Height <= 0 || chartPanel.Bounds == bounds) return;
-                chartPanel.Bounds = bounds;
-                Invalidate();
-            }
         }
 
         #region Cycle X-Sections

@@ -114,18 +114,7 @@ namespace Brease1
             // so footings, seals and piles lie on top of them.
             this.Refresh();
             // Done last into order to draw above the any transparent panels:
-            foreach (PointF[] polyPoints in SubElementPoints)
-            {
-                g.DrawPolygon(blackPen, polyPoints);
-                g.FillPolygon(myBrush, polyPoints);
-                
-            }
-
-            foreach (Rectangle subElRect in SubElementRectangles)
-            {
-                g.DrawRectangle(blackPen, subElRect);
-                g.FillRectangle(myBrush, subElRect);
-            }
+            DrawShapes(g);
 
             blackPen.Dispose();
             myBrush.Dispose();
@@ -433,18 +422,23 @@ namespace Brease1
         /// </summary>
         private void panelSubItem_Paint(object sender, PaintEventArgs e)
         {
+            DrawShapes(e.Graphics);
+        }
+
+        private void DrawShapes(Graphics g)
+        {
             using (Pen blackPen = new Pen(Color.Black, 2))
             using (SolidBrush myBrush = new SolidBrush(Color.Gray))
             {
                 foreach (PointF[] polyPoints in SubElementPoints)
                 {
-                    e.Graphics.DrawPolygon(blackPen, polyPoints);
-                    e.Graphics.FillPolygon(myBrush, polyPoints);
+                    g.DrawPolygon(blackPen, polyPoints);
+                    g.FillPolygon(myBrush, polyPoints);
                 }
                 foreach (Rectangle subElRect in SubElementRectangles)
                 {
-                    e.Graphics.DrawRectangle(blackPen, subElRect);
-                    e.Graphics.FillRectangle(myBrush, subElRect);
+                    g.DrawRectangle(blackPen, subElRect);
+                    g.FillRectangle(myBrush, subElRect);
                 }
             }
         }

@@ -1036,12 +1036,19 @@ namespace Brease1
             // constant grade values are zeroed.
             ClearControlsText(tabVerticalAlignment.Controls);
 
-            listViewVCs.Clear();
             // Unchecking a radio that was checked raises its CheckedChanged handler, so the
             // handlers above may run during this reset and set TypeOfAlignment again.
             radioConstantGrade.Checked = false;
             radioLevel.Checked = false;
             radioVerticalCurves.Checked = false;
+            // After those handlers: the old project's curves, their boxes (in a panel, which
+            // ClearControlsText skips) and rows go, and the combo offers curve 1 as on a new form.
+            // Items only: listViewVCs.Clear() would also drop the columns.
+            VertCurveList.Clear();
+            ClearVerticalCurveData();
+            listViewVCs.Items.Clear();
+            comboVerticalCurveNumber.Items.Clear();
+            comboVerticalCurveNumber.Items.Add(1);
             LGrade.Elevation = 0;
             CGrade.Elevation = 0;
             CGrade.Station = 0;
@@ -1066,9 +1073,11 @@ namespace Brease1
         private void radioVerticalCurves_CheckedChanged(object sender, EventArgs e)
         {
             SetupVerticalCurves();
-            // The item added is the curve count after SetupVerticalCurves has run, and selecting
-            // index 0 picks the first item in the list.
-            comboVerticalCurveNumber.Items.Add(VertCurveList.Count);
+            // Only an empty combo gets a number: this runs on every check and uncheck, and a number
+            // added each time left more numbers than curves, so the next save appended a copy.
+            // Selecting index 0 picks the first item in the list.
+            if (comboVerticalCurveNumber.Items.Count == 0)
+                comboVerticalCurveNumber.Items.Add(VertCurveList.Count);
             comboVerticalCurveNumber.SelectedIndex = 0;
             Alignment.TypeOfAlignment = 3;
         }

@@ -626,6 +626,8 @@ namespace Brease1
             else if (XSectionSide == "Downstream") radioDownstream.Checked = true;
             if (UnitSystem == "English") radioEnglish.Checked = true;
             else if (UnitSystem == "Metric") radioMetric.Checked = true;
+            // Setting Checked raises no Click, so the labels are relabelled for the loaded units here.
+            radioMetric_Click(radioMetric, EventArgs.Empty);
             tbOriginalUser.Text = OriginalUser;
             tbCurrentUser.Text = CurrentUser;
             ResizeForm(tabGeneralForm, 850, 650);

@@ -63,7 +63,13 @@ namespace Brease1
 			// The row index matches the VertCurveList position because FillListView adds one row
 			// per curve in list order.
 			VertCurveList.RemoveAt(listViewItem.Index);
-
+			// The curves are renumbered 1..Count and the combo and boxes rebuilt to show curve 1,
+			// so the combo again holds one number per curve and the next save edits the curve
+			// shown instead of appending a copy.
+			for(var j = 0; j < VertCurveList.Count; j++)
+				VertCurveList[j].Number = j + 1;
+			VIndex = currentVCIndex = 0;
+			LoadVerticalAlignmentForm();
 			FillListView();
 		}
 		#endregion
@@ -88,6 +94,9 @@ namespace Brease1
 				if(VIndex != count - 1)
 					vcComboBox.Items.RemoveAt(count - 1);
 
+			// The next save edits this curve, even after VIndex moves on. Set before the return
+			// below, so that with one saved curve the new one's save does not go into the first.
+			currentVCIndex = VIndex;
 			// With zero or one saved curve the boxes are left as they are.
 			if(count2 <= 1) return;
 
@@ -103,9 +112,6 @@ namespace Brease1
 			//when clicking creat new vertical curve
 			else if(VIndex == VertCurveList.Count)
 				ClearVerticalCurveData();
-
-			// The next save edits this curve, even after VIndex moves on.
-			currentVCIndex = VIndex;
 		}
 		#endregion
 

@@ -2,7 +2,7 @@
  * FormGeneral's project lists and reader state: the project's boring logs and the cursor the LOTB
  * table reader keeps across lines, the read error messages and cross-section field issues of the
  * last load, the elevation fallback messages, the last BreaseProject built from the form, and the
- * finite-number parse helpers.
+ * finite-number test.
  */
 using System.Collections.Generic;
 using Fenvafen.Core.Validation;
@@ -36,17 +36,6 @@ namespace Brease1
         /// The project that ToBreaseProject built last.
         /// </summary>
         public Fenvafen.Core.Models.BreaseProject CurrentProject { get; private set; }
-
-        /// <summary>
-        /// Parses the text as it stands; a failure or a NaN/infinite value gives false, a failure
-        /// with result 0.
-        /// </summary>
-        private static bool TryParseFiniteDouble(string value, out double result)
-        {
-            if (double.TryParse(value, out result)) return IsFinite(result);
-            result = 0;
-            return false;
-        }
 
         private static bool IsFinite(double value) => !double.IsNaN(value) && !double.IsInfinity(value);
     }

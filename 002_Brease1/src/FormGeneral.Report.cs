@@ -83,8 +83,7 @@ namespace Brease1
         /// </summary>
         private static void AddPairTable(Document doc, string header, IEnumerable<string> pairs)
         {
-            var table = new PdfPTable(4) { WidthPercentage = 100, SpacingBefore = 8 };
-            if (header != null) AddTableHeader(table, header, Bold(11), 4);
+            var table = NewTable(4, header);
             AddToTable(table, pairs);
             table.CompleteRow();
             doc.Add(table);

@@ -485,7 +485,7 @@ namespace Brease1
             {
                 var itemFirst = SubItemsList[i];
 
-                TryParseFiniteDouble(itemFirst.ColumnTopWidth, out var colFirstTop);
+                Chart.TryParseFiniteDouble(itemFirst.ColumnTopWidth, out var colFirstTop);
                 double item1Top = itemFirst.EStation - (i == 0 ? colFirstTop / 2 : 0);
 
                 // Use the next item's station, or the column edge if it's the last one
@@ -528,17 +528,17 @@ namespace Brease1
                 var subItem = SubItemsList[index];
                 // The last item is paired with itself, so its span covers only its own column.
                 var nextItem = index == SubItemsList.Count - 1 ? subItem : SubItemsList[index + 1];
-                TryParseFiniteDouble(subItem.ColumnTopWidth, out var colWidth);
+                Chart.TryParseFiniteDouble(subItem.ColumnTopWidth, out var colWidth);
                 var pier = colWidth / 2;
 
                 var start = subItem.EStation - (index == 0 ? pier : 0);
                 var end = nextItem.EStation + (nextItem == subItem ? pier : 0);
                 if (end == start && start == 0) return;
 
-                // FindIndex gives -1 for an unknown name, so VsdRight and VsdLeft must be "None"
-                // or the name of an existing template.
-                var vRight = subItem.VsdRight == "None" ? null : VSDList[VSDList.FindIndex(x => x.NameOfVsd == subItem.VsdRight)];
-                var vLeft = nextItem.VsdLeft == "None" ? null : VSDList[VSDList.FindIndex(x => x.NameOfVsd == nextItem.VsdLeft)];
+                // "None", a blank (an item never saved since templates were made) or a name no
+                // template has gives no template.
+                var vRight = VSDList.Find(x => x.NameOfVsd == subItem.VsdRight);
+                var vLeft = VSDList.Find(x => x.NameOfVsd == nextItem.VsdLeft);
 
                 // Every template must hold at least one point, or Min throws.
                 var minDepth = VSDList.Count > 0 ? VSDList.Min(t => t.Min(p => p.Depth)) : -1D;
