@@ -144,9 +144,9 @@ namespace Brease1
                         }
                         else
                         {
-                            // Item numbers are mirrored: with 5 items, FromItem 1 becomes 5 and 5
-                            // becomes 1.
-                            fromItem = lastBentNum - myData[i].FromItem + 1;
+                            // Item numbers (list index + 1) are mirrored: with 5 items, item 1
+                            // (FromItem 0) becomes 5 and item 5 becomes 1.
+                            fromItem = lastBentNum - myData[i].FromItem;
                             horzDist = Brease.SubItemsList[myData[i].FromItem].EStation - myData[i].HDist;
                         }
                         if (verticalDistanceFromDeck)
@@ -196,9 +196,9 @@ namespace Brease1
                         }
                         else
                         {
-                            fromItem = item.FromItem;
-                            // The point's stored item number and horizontal distance are written
-                            // as they are.
+                            // FromItem is the item's list index; the column shows its number.
+                            // The horizontal distance is written as stored.
+                            fromItem = item.FromItem + 1;
                             horzDist = item.HDist;
                         }
                         if (verticalDistanceFromDeck)

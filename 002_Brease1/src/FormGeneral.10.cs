@@ -1053,6 +1053,7 @@ namespace Brease1
             CGrade.Elevation = 0;
             CGrade.Station = 0;
             CGrade.Grade = 0;
+            Alignment.TypeOfAlignment = 0;
         }
         /// <summary>
         /// Method for displaying the constant alignment controls and removomg the other alignment controls.

@@ -695,6 +695,8 @@ namespace Brease1
             tbBridgeID.Focus();
             Delete_All_Data();
             Text = "New Project";
+            // The new project has no file yet, so its first save asks for a name.
+            BreaseFile = null;
         }
 
         private void saveToolStripMenuItem_Click(object sender, EventArgs e)
@@ -734,6 +736,7 @@ namespace Brease1
             if (s.ShowDialog() != DialogResult.OK) return;
             BreaseFile = s.FileName;
 
+            AssignCurrentPageToVariables(tabGeneralForm.SelectedTab.Name);
             CalculateAllXSections();
             WriteCbzFile();
 

@@ -607,7 +607,7 @@ namespace Brease1
             this.toolStripStatusLabel1});
             this.statusStrip1.Location = new System.Drawing.Point(0, 572);
             this.statusStrip1.Name = "statusStrip1";
-            this.statusStrip1.Size = new System.Drawing.Size(1121, 170);
+            this.statusStrip1.Size = new System.Drawing.Size(1121, 25);
             this.statusStrip1.TabIndex = 9;
             // 
             // toolStripStatusLabel1
@@ -1035,7 +1035,7 @@ namespace Brease1
             this.btnExportXSection.ForeColor = System.Drawing.Color.Black;
             this.helpProvider1.SetHelpKeyword(this.btnExportXSection, "60");
             this.helpProvider1.SetHelpNavigator(this.btnExportXSection, System.Windows.Forms.HelpNavigator.TopicId);
-            this.btnExportXSection.Location = new System.Drawing.Point(290, 445);
+            this.btnExportXSection.Location = new System.Drawing.Point(195, 445);
             this.btnExportXSection.Name = "btnExportXSection";
             this.helpProvider1.SetShowHelp(this.btnExportXSection, true);
             this.btnExportXSection.Size = new System.Drawing.Size(89, 27);

@@ -863,12 +863,13 @@ namespace Brease1
         }        //create new substructure item
 
         /// <summary>
-        /// Clears the list and every substructure control. Cross-section points that refer to items
-        /// are left as they are.
+        /// Clears the list, the boring logs and every substructure control. Cross-section points that
+        /// refer to items are left as they are.
         /// </summary>
         public void Delete_All_Substructure_Items()
         {
             SubItemsList.Clear();
+            ProjectLotbs.Clear();
             dataGridSummaryBridgeItems.Rows.Clear();
             ClearControlsText(tabSubstructure.Controls);
             comboSubEntryNumber.Text = "";
@@ -955,6 +956,9 @@ namespace Brease1
         private void comboSubEntryNumber_SelectedIndexChanged(object sender, EventArgs e)
         {
             IsUpdatingSubForm = true;
+            // Mono also raises this with -1 when the selected entry is removed or the entries
+            // cleared; the current index is kept, as Delete Item goes on to use it.
+            if (comboSubEntryNumber.SelectedIndex < 0) return;
             SubIndex = comboSubEntryNumber.SelectedIndex;
             // With an empty list, indexing would fail, so the handler returns before SubItem is
             // touched.

@@ -41,8 +41,8 @@ namespace Brease1
            MoveAndResizeBox(listViewVariableCrossSlope, 572, 92, 192, 377);
         }
         /// <summary>
-        /// Unchecking both radio buttons leaves no type chosen in the form, but CrossSlopeType
-        /// itself is not reset here.
+        /// Unchecking both radio buttons leaves no type chosen in the form; the stored type,
+        /// distance and slope go back to a new form's values too.
         /// </summary>
         public void Delete_All_CrossSlopeValues()
         {
@@ -52,6 +52,8 @@ namespace Brease1
             listViewVariableCrossSlope.Items.Clear();
             radioConstantCrossSlope.Checked = false;
             radioVaryingCrossSlope.Checked = false;
+            CrossSlopeType = null;
+            CrossSlopeHorizDist = ConstCrossSlope = 0;
         }
         private void deleteCrossSlopeEntryToolStripMenuItem_Click(object sender, EventArgs e)
         {

@@ -648,6 +648,8 @@ namespace Brease1
         public void Delete_All_Hydraulics()
         {
             cList.Clear();
+            // Scour cases belong to the hydraulic cases; a new form has no list.
+            Scour.ScourModelList = null;
             ClearHydraulicControls();
             chartHydraulicsCombo.Text = string.Empty;
             XSHydraulicsCombo.Text = string.Empty;

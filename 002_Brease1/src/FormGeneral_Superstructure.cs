@@ -103,6 +103,7 @@ namespace Brease1
             cboxConstantStructuralDepth.Checked = true;
             cboxVaryingStructuralDepth.Checked = false;
             VSDList.Clear();
+            BridgeSuperstructure.Thickness = 0;
 
             ClearControlsText(tabSuperstructure.Controls);
         }
