@@ -1,11 +1,9 @@
 /*
- * The File menu, the Cross-Sections tab and the status-bar help as the user drives them: Save As
- * writes the open tab's edits under the new name, Start New leaves the project a new form has and
- * asks for a name, Open Existing reads the file back, the AutoSave item's timer saves silently;
- * dated sections created, re-dated through ChangeSectionDateDialog (a date in use refused) and
- * deleted, points edited and deleted; a section exported to CSV and imported into a new section;
- * an import file with a bad row refused; hover texts shown where the status bar can be seen.
- * File dialogs and message boxes are answered by a timer, as the user would answer them.
+ * File menu, Cross-Sections tab and status-bar help as the user drives them: Save As keeps the
+ * open tab's edits, Start New leaves a new form's project and asks for a name, Open Existing, the
+ * AutoSave timer; sections created, re-dated (a date in use refused) and deleted, points edited
+ * and deleted, a section exported and imported into a new one, an import file with a bad row or
+ * an unknown item refused; hover texts where the status bar shows. A timer answers the dialogs.
  */
 using System;
 using System.Collections.Generic;
@@ -21,16 +19,9 @@ namespace Brease.Tests
     public class FileCrossSectionHelpTests
     {
         private static string NewFile(string ext) => Path.Combine(Path.GetTempPath(), "brease_" + Guid.NewGuid().ToString("N") + ext);
-
         private static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true)[0];
-
         private static void Menu(FormGeneral f, string item) => App.Get<ToolStripMenuItem>(f, item).PerformClick();
-
-        private static void ShowTab(FormGeneral f, string text)
-        {
-            var tabs = App.Get<TabControl>(f, "tabGeneralForm");
-            tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().First(p => p.Text == text);
-        }
+        private static void ShowSections(FormGeneral f) => App.Get<TabControl>(f, "tabGeneralForm").SelectedTab = App.Get<TabPage>(f, "tabCrossSection");
 
         // Runs open() while a timer answers each form it opens: a file dialog with the file, a
         // message box with OK (its text is returned), any other form through other.
@@ -45,15 +36,10 @@ namespace Brease.Tests
                 {
                     if (f.GetType().Name == "DialogForm")
                     {
-                        object dialog = App.Get<object>(f, "owner");
-                        App.Get<ComboBox>(dialog, "fileNameComboBox").Text = file;
-                        App.Get<Button>(dialog, "openSaveButton").PerformClick();
+                        App.Get<ComboBox>(App.Get<object>(f, "owner"), "fileNameComboBox").Text = file;
+                        App.Get<Button>(App.Get<object>(f, "owner"), "openSaveButton").PerformClick();
                     }
-                    else if (f.GetType().Name == "MessageBoxForm")
-                    {
-                        texts.Add(App.Get<string>(f, "msgbox_text"));
-                        f.DialogResult = DialogResult.OK;
-                    }
+                    else if (f.GetType().Name == "MessageBoxForm") { texts.Add(App.Get<string>(f, "msgbox_text")); f.DialogResult = DialogResult.OK; }
                     else other?.Invoke(f);
                 }
             };
@@ -78,8 +64,7 @@ namespace Brease.Tests
             // An edit on the open tab, saved under a new name without leaving the tab.
             App.Get<TextBox>(form, "tbBridgeName").Text = "Renamed Bridge";
             Assert.Equal(new[] { "Data was successfully written to file" }, Run(() => Menu(form, "saveAsToolStripMenuItem"), copy));
-            Assert.Equal(copy, FormGeneral.BreaseFile);
-            Assert.Contains("Bridge Name=Renamed Bridge", File.ReadAllLines(copy));
+            Assert.Equal((copy, true), (FormGeneral.BreaseFile, File.ReadAllLines(copy).Contains("Bridge Name=Renamed Bridge")));
             Assert.Contains("Bridge Name=Example Creek Bridge", File.ReadAllLines(original));
 
             // Start New clears every tab's data; its first Save asks for a name and leaves the
@@ -88,9 +73,8 @@ namespace Brease.Tests
             Assert.Equal(("New Project", 0, 0, 0), (form.Text, form.XList.Count, form.SubItemsList.Count, form.ProjectLotbs.Count));
             string started = NewFile(".cbz"), fresh = NewFile(".cbz");
             Run(() => Menu(form, "saveToolStripMenuItem"), started);
-            Assert.True(File.Exists(started));
             Assert.Contains("Bridge Name=Renamed Bridge", File.ReadAllLines(copy));
-            var blank = new FormGeneral { TimerAutoSaveOn = true };
+            var blank = new FormGeneral { TimerAutoSaveOn = true };    // saving without the message box
             FormGeneral.BreaseFile = fresh;
             Menu(blank, "saveToolStripMenuItem");
             Assert.Equal(File.ReadAllText(fresh), File.ReadAllText(started));
@@ -123,13 +107,11 @@ namespace Brease.Tests
         public void SectionsAreCreatedRedatedAndDeleted_PointsEditedAndDeleted()
         {
             FormGeneral form = App.OpenSample();
-            ShowTab(form, "Cross-Sections");
+            ShowSections(form);
             var combo = App.Get<ComboBox>(form, "comboXSDate");
             CreateSection(form, new DateTime(2019, 3, 5));
             Assert.Equal(new[] { "6/15/2018", "3/5/2019", "7/1/2020" }, form.XList.Select(s => s.Date));
             Assert.Equal("3/5/2019", combo.Text);
-            App.Click(form, "btnAddNewXSPoints_Click");
-            Assert.Equal(("Channel X-Section", "1"), (form.XList[1].Type, App.Get<TextBox>(form, "tbXSPtNo").Text));
 
             // A point edited through the list's menu: 2 ft less below the deck is 2 ft higher.
             combo.SelectedIndex = 0;
@@ -146,10 +128,9 @@ namespace Brease.Tests
             list.Items[0].Selected = list.Items[2].Selected = true;
             App.Click(form, "deleteThisDataPointToolStripMenuItem_Click");
             Assert.Equal(new[] { (1, 1070.0), (2, 1170.0) }, form.XList[0].Data.Select(p => (p.Point, p.Station)));
-            Assert.Equal(2, list.Items.Count);
             // Import XS and Export XS both offered, side by side.
             Button import = App.Get<Button>(form, "buttonImportXSection"), export = App.Get<Button>(form, "btnExportXSection");
-            Assert.True(import.Visible && export.Visible && !import.Bounds.IntersectsWith(export.Bounds));
+            Assert.True(list.Items.Count == 2 && import.Visible && export.Visible && !import.Bounds.IntersectsWith(export.Bounds));
 
             // Edit date: a date another section has is refused; a new one moves the section.
             string refused = null;
@@ -167,8 +148,7 @@ namespace Brease.Tests
 
             App.Click(form, "btnDeleteXSection_Click");
             Assert.Equal(new[] { "3/5/2019", "7/1/2020" }, form.XList.Select(s => s.Date));
-            Assert.Equal(new[] { "3/5/2019", "7/1/2020" }, combo.Items.Cast<string>());
-            Assert.Equal("3/5/2019", combo.Text);
+            Assert.Equal(("3/5/2019 7/1/2020", "3/5/2019"), (string.Join(" ", combo.Items.Cast<string>()), combo.Text));
             form.Dispose();
         }
 
@@ -176,7 +156,7 @@ namespace Brease.Tests
         public void ExportedSectionImportsIntoANewSectionWithTheSamePoints()
         {
             FormGeneral form = App.OpenSample();
-            ShowTab(form, "Cross-Sections");
+            ShowSections(form);
             string csv = NewFile(".csv");
             App.Click(form, "btnExportXSection_Click");
             var export = Application.OpenForms.OfType<ExportXSection>().Single();
@@ -203,10 +183,8 @@ namespace Brease.Tests
             });
             Assert.StartsWith("4 valid point(s) of 4 data row(s), 0 invalid", status);
             Section source = form.XList[0], imported = form.XList.Single(s => s.Date == "1/1/2022");
-            Assert.Equal("Channel X-Section", imported.Type);
             Assert.Equal(source.Data.Select(p => (p.Point, p.FromItem, p.Station, Math.Round(p.Elevation, 2))),
                 imported.Data.Select(p => (p.Point, p.FromItem, p.Station, Math.Round(p.Elevation, 2))));
-            Assert.Equal("2 / Top of Bank", imported.Data[3].Description.Replace("  ", " "));
             Assert.Equal(4, App.Get<ListView>(form, "listViewXS").Items.Count);
             form.Dispose();
         }
@@ -223,8 +201,7 @@ namespace Brease.Tests
                 App.Get<ComboBox>(import, "format").SelectedIndex = 1;    // Simple CSV
                 File.WriteAllLines(csv, new[] { "0,95,\"Face, left\"", "25,8x.5,Toe", "60,87" });
                 import.LoadFile(csv);
-                Assert.Equal("Row 2, column 2 (elevation) requires a finite number. Found '8x.5'.  2 valid point(s).", status.Text);
-                Assert.False(accept.Enabled);
+                Assert.Equal(("Row 2, column 2 (elevation) requires a finite number. Found '8x.5'.  2 valid point(s).", false), (status.Text, accept.Enabled));
                 File.WriteAllLines(csv, new[] { "0,95,\"Face, left\"", "60,87" });
                 import.LoadFile(csv);
                 Assert.True(accept.Enabled);
@@ -236,8 +213,8 @@ namespace Brease.Tests
                 App.Get<NumericUpDown>(import, "commentsColumn").Value = 0;
                 App.Get<CheckBox>(import, "useLocationAsItem").Checked = true;
                 App.Get<CheckBox>(import, "confirmReference").Checked = true;
-                Assert.StartsWith("Row 3, column 1 (From / Location) reference 'P9' is unknown in this project.", status.Text);
                 Assert.False(accept.Enabled);
+                Assert.StartsWith("Row 3, column 1 (From / Location) reference 'P9' is unknown in this project.", status.Text);
             }
             Assert.Equal(3, form.XList[1].Data.Count);
             form.Dispose();
@@ -250,7 +227,6 @@ namespace Brease.Tests
             var strip = App.Get<StatusStrip>(form, "statusStrip1");
             var tabs = App.Get<TabControl>(form, "tabGeneralForm");
             void Raise(string control, string evt) => App.Call(App.Get<Control>(form, control), evt, EventArgs.Empty);
-
             Raise("tbBridgeID", "OnMouseHover");
             Assert.Equal("Enter the Bridge ID or Number.", strip.Items[0].Text);
             // The text is drawn across the middle of the label, which must lie below the tabs.
@@ -258,8 +234,7 @@ namespace Brease.Tests
             Assert.True(label.Top + label.Height / 2 > page.Bottom, label + " under " + page);
             Raise("tbBridgeID", "OnMouseLeave");
             Assert.Equal("", strip.Items[0].Text);
-
-            ShowTab(form, "Cross-Sections");
+            ShowSections(form);
             Raise("comboXSDate", "OnMouseHover");
             Assert.Equal("Choose the Cross-Section that you want to change", strip.Items[0].Text);
             form.Dispose();

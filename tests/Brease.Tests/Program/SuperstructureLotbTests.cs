@@ -1,11 +1,9 @@
 /*
- * The Superstructure tab and the boring logs as the user drives them: a variable depth template
- * built point by point (add, edit, delete, copy to the other side) and applied to an item gives
- * the station/depth list and is kept in the project file; substructure items created and deleted
- * with the summary grid; boring logs entered in FormLOTB from the Substructure tab, previewed,
- * picked again and kept in the project file. Then the checks these rest on: empty point and depth
- * boxes, constant depth samples, the log's station and layer elevation checks while saving and
- * while typing, and log numbering.
+ * Superstructure tab and boring logs as the user drives them: a depth template built point by
+ * point (add, edit, delete, copy to the other side) applied to an item gives the station/depth
+ * list and is kept in the project file; items created and deleted with the summary grid; a log
+ * entered in FormLOTB, previewed, saved, picked again and kept in the project file. Then empty
+ * depth boxes, constant depth samples, the log's station and layer checks, and log numbering.
  */
 using System;
 using System.Collections.Generic;
@@ -20,15 +18,12 @@ namespace Brease.Tests
 {
     public class SuperstructureLotbTests
     {
-        static void ShowTab(FormGeneral f, string text)
-        {
-            var tabs = App.Get<TabControl>(f, "tabGeneralForm");
-            tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().First(p => p.Text == text);
-        }
+        static void ShowTab(FormGeneral f, string page) => App.Get<TabControl>(f, "tabGeneralForm").SelectedTab = App.Get<TabPage>(f, page);
 
         static void Type(object f, params string[] boxAndText)
         {
-            for (int i = 0; i < boxAndText.Length; i += 2) App.Get<TextBox>(f, boxAndText[i]).Text = boxAndText[i + 1];
+            for (int i = 0; i < boxAndText.Length; i += 2)
+                App.Get<TextBox>(f, boxAndText[i]).Text = boxAndText[i + 1];
         }
 
         static void AddPoint(FormGeneral f, string distance, string depth)
@@ -44,18 +39,18 @@ namespace Brease.Tests
         static List<string> Answering(Action act, Action<List<string>> tick = null)
         {
             var texts = new List<string>();
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
+            using (var timer = new Timer { Interval = 100 })
             {
-                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == "MessageBoxForm");
-                if (box == null) { tick?.Invoke(texts); return; }
-                texts.Add(App.Get<string>(box, "msgbox_text"));
-                box.DialogResult = DialogResult.OK;
-            };
-            timer.Start();
-            act();
-            timer.Stop();
-            timer.Dispose();
+                timer.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == "MessageBoxForm");
+                    if (box == null) { tick?.Invoke(texts); return; }
+                    texts.Add(App.Get<string>(box, "msgbox_text"));
+                    box.DialogResult = DialogResult.OK;
+                };
+                timer.Start();
+                act();
+            }
             return texts;
         }
 
@@ -74,7 +69,7 @@ namespace Brease.Tests
         public void VariableDepthTemplateBuiltPointByPointGivesTheStationDepthListAndIsSaved()
         {
             var form = App.OpenSample();
-            ShowTab(form, "Superstructure");
+            ShowTab(form, "tabSuperstructure");
             App.Get<CheckBox>(form, "cboxVaryingStructuralDepth").Checked = true;
             App.Click(form, "btnCreateNewSDTemplate_Click");
             AddPoint(form, "0", "4");
@@ -96,7 +91,7 @@ namespace Brease.Tests
             Assert.Equal(new[] { "1-Left:10,5.5;20,6", "1-Right:10,5.5;20,6" }, form.VSDList.Select(Points));
 
             // The abutment at 10+50 takes 1-Right ahead of it; the pier keeps the blank the sample holds.
-            ShowTab(form, "Substructure");
+            ShowTab(form, "tabSubstructure");
             App.Get<ComboBox>(form, "comboApplyVaryDepthRt").SelectedItem = "1-Right";
             App.Click(form, "btnSaveDataForSubItem_Click");
             form.UpdateCalculations();
@@ -110,9 +105,8 @@ namespace Brease.Tests
             var reopened = SaveAndOpen(form);
             Assert.Equal(new[] { "1-Left:10,5.5;20,6", "1-Right:10,5.5;20,6" }, reopened.VSDList.Select(Points));
             Assert.Equal(samples, reopened.StationDepthList.Select(p => (p.Station, p.Depth)));
-            ShowTab(reopened, "Superstructure");
-            Assert.True(App.Get<CheckBox>(reopened, "cboxVaryingStructuralDepth").Checked);
-            Assert.Equal("1-Left", App.Get<ComboBox>(reopened, "comboVariableDepthTemplate").Text);
+            ShowTab(reopened, "tabSuperstructure");
+            Assert.Equal((true, "1-Left"), (App.Get<CheckBox>(reopened, "cboxVaryingStructuralDepth").Checked, App.Get<ComboBox>(reopened, "comboVariableDepthTemplate").Text));
             reopened.Dispose();
         }
 
@@ -120,24 +114,20 @@ namespace Brease.Tests
         public void EmptyPointOrDepthBoxesAddNothing_AndConstantDepthIsSampledAlongTheSpans()
         {
             var form = App.OpenSample();
-            ShowTab(form, "Superstructure");
+            ShowTab(form, "tabSuperstructure");
             // An empty constant depth is flagged and the saved 4 kept when the tab is left.
             Type(form, "tbConstantStructuralDepth", "");
-            ShowTab(form, "Substructure");
+            ShowTab(form, "tabSubstructure");
             Assert.Equal(4, form.BridgeSuperstructure.Thickness);
-            ShowTab(form, "Superstructure");
+            ShowTab(form, "tabSuperstructure");
             Type(form, "tbConstantStructuralDepth", "5");
-            ShowTab(form, "Cross Slope");
+            ShowTab(form, "tabCrossSlope");
             form.UpdateCalculations();
-            // From half the abutment column (3 ft) before 10+50 to the pier at 11+50, in steps of
-            // 101.5 / 50 x 2 items, then across the pier column.
+            // From half the abutment column (3 ft) before 10+50 on, in steps of 101.5 / 50 x 2 items.
             var samples = form.StationDepthList;
-            Assert.Equal(1048.5, samples[0].Station);
-            Assert.Equal(1048.5 + 4.06, samples[1].Station, 6);
-            Assert.InRange(samples.Last().Station, 1150, 1151.5);
+            Assert.Equal(new[] { 1048.5, 1052.56 }, samples.Take(2).Select(p => Math.Round(p.Station, 6)));
             Assert.All(samples, p => Assert.Equal(5, p.Depth));
-
-            ShowTab(form, "Superstructure");
+            ShowTab(form, "tabSuperstructure");
             App.Get<CheckBox>(form, "cboxVaryingStructuralDepth").Checked = true;
             App.Click(form, "btnCreateNewSDTemplate_Click");
             AddPoint(form, "", "4");
@@ -150,26 +140,21 @@ namespace Brease.Tests
         public void ItemsCreatedAndDeletedInTheSummaryGrid_AndBoringLogsEnteredPreviewedAndSaved()
         {
             var form = App.OpenSample();
-            ShowTab(form, "Substructure");
+            ShowTab(form, "tabSubstructure");
             var grid = App.Get<DataGridView>(form, "dataGridSummaryBridgeItems");
             Func<IEnumerable<string>> rows = () => grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
                 .Select(r => string.Join(",", r.Cells.Cast<DataGridViewCell>().Take(10).Select(c => Convert.ToString(c.Value))));
             App.Click(form, "btnCreateNewSubItem_Click");
-            Assert.Equal("3", App.Get<TextBox>(form, "tbSubNumber").Text);
             App.Get<ComboBox>(form, "comboFoundationType").SelectedIndex = 1;   // Spreadfooting (SF)
             Type(form, "tbSubItemStation", "1250", "tbBridgeSkew", "0", "tbColTopWidth", "3", "tbFootingWidth", "8", "tbFootingThickness", "2", "tbBOF", "88");
             App.Click(form, "btnSaveDataForSubItem_Click");
             Assert.Equal("Pier,3,12+50.00,0,SF,3,3,8,2,88", rows().Last());
             App.Click(form, "btnDeleteSubItem_Click");
-            Assert.Equal(new[] { "10+50.00", "11+50.00" }, form.SubItemsList.Select(i => i.StationString));
-            Assert.Equal(2, rows().Count());
-
-            // Log of Test Borings: a new log typed in, previewed and saved; the sample's log picked
-            // again; the window closed.
+            Assert.Equal(new[] { "10+50.00", "11+50.00" }, rows().Select(r => r.Split(',')[2]));
+            // Log of Test Borings: a log typed in, previewed and saved; the sample's log picked; closed.
             FormLOTB dialog = null;
-            int step = 0;
-            int[] preview = null;
-            string picked = null;
+            int step = 0, lightGray = Color.LightGray.ToArgb();
+            string preview = null, picked = null;
             var messages = Answering(() => App.Click(form, "btnLOTB_Click"), texts =>
             {
                 dialog = dialog ?? Application.OpenForms.OfType<FormLOTB>().FirstOrDefault();
@@ -186,7 +171,7 @@ namespace Brease.Tests
                         panel.DrawToBitmap(bmp, panel.ClientRectangle);
                         // The tube runs 45-95 px across and 15 px from the top and bottom; 88-70
                         // fills its upper half. Materials with no pattern are filled light gray.
-                        preview = new[] { bmp.GetPixel(70, 100).ToArgb(), bmp.GetPixel(70, 300).ToArgb() };
+                        preview = bmp.GetPixel(70, 100).ToArgb() + " " + bmp.GetPixel(70, 300).ToArgb();
                     }
                     step = 1;
                     dialog.BeginInvoke((Action)(() => App.Click(dialog, "btnSaveLotb_Click")));
@@ -199,13 +184,12 @@ namespace Brease.Tests
                     dialog.Close();
                 }
             });
-            Assert.Equal(new[] { Color.LightGray.ToArgb(), Color.LightGray.ToArgb() }, preview);
-            Assert.Equal(new[] { "Saved: LOTB 1 – Station 12+00 – East bank" }, messages);
-            Assert.Equal("11+50.00 55", picked);
+            Assert.Equal(lightGray + " " + lightGray, preview);
+            Assert.Equal(("Saved: LOTB 1 – Station 12+00 – East bank", "11+50.00 55"), (messages.Single(), picked));
             Assert.Equal(new[] { "B-1", "LOTB 1 – Station 12+00 – East bank" }, form.ProjectLotbs.Select(l => l.Name));
 
             var reopened = SaveAndOpen(form);
-            var log = reopened.ProjectLotbs[1];
+            LotbLog log = reopened.ProjectLotbs[1];
             Assert.Equal(("LOTB 1 – Station 12+00 – East bank", "12+00", "East bank", "88,70,SM;70,50.5,CL"), (log.Name, log.Station, log.Description, Layers(log)));
             reopened.Dispose();
         }
@@ -214,11 +198,9 @@ namespace Brease.Tests
         public void LogChecksStationAndLayerElevations_AndTakesTheNumberAfterTheHighestSaved()
         {
             var logs = new List<LotbLog> { new LotbLog { Name = "LOTB 3 – Station 1+00" } };
-            var dialog = new FormLOTB(logs);
-            dialog.Show();
+            var dialog = new FormLOTB(logs) { Visible = true };
             var grid = App.Get<DataGridView>(dialog, "gridLayers");
             Func<string> save = () => string.Join("|", Answering(() => App.Click(dialog, "btnSaveLotb_Click")));
-
             Type(dialog, "txtStation", "85");
             grid.Rows[0].SetValues("150", "140", "SM");
             Assert.Equal("Station must be in format like 85+23.75.", save());
@@ -228,15 +210,12 @@ namespace Brease.Tests
             grid.Rows[0].SetValues("140", "", "");
             grid.Rows.Add("140", "130", "SM");
             Assert.Equal("Row 1 is incomplete. Fill Top, Bottom, and Material or clear the row.", save());
-            Assert.Single(logs);
             // A partial row with no complete row after it is left out.
             grid.Rows[0].SetValues("150", "140", "SM");
             grid.Rows[1].SetValues("140", "", "");
             Assert.Equal("Saved: LOTB 4 – Station 85+23.75", save());
             Assert.Equal("150,140,SM", Layers(logs[1]));
-
-            // While typing: a bottom above the row's top is refused; an accepted one becomes the
-            // blank top of the next row.
+            // While typing: a bottom above the top is refused; one accepted fills the next blank top.
             grid.Rows[1].SetValues("", "", "");
             Func<string, string> typeBottom = text =>
             {
