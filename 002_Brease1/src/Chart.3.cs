@@ -622,9 +622,9 @@ namespace Brease1
                 beforePoints = interSectionData;
                 var point = new HydraulicSectionPoints();
 
-                // If the segment starts at or below the water, the polygon opens with a surface
-                // point directly above the start station.
-                if (eBefore <= wsel & _start)
+                // If the segment starts below the water, the polygon opens with a surface point
+                // directly above the start station.
+                if (eBefore < wsel & _start)
                 {
                     _start = false;
                     hSection = new HydraulicSection();
@@ -692,7 +692,7 @@ namespace Brease1
 
                 // end conditions
 
-                if (eAfter >= wsel & _start & isLastPoint & eBefore <= wsel)
+                if (eAfter >= wsel & _start & isLastPoint & eBefore < wsel)
                 {
 
                     // The bank at the last point rises above the water, so the closing vertex is
@@ -782,7 +782,7 @@ namespace Brease1
                 beforePoints = interSectionData;
                 var point = new HydraulicSectionPoints();
 
-                if (eBefore <= wsel & _start)
+                if (eBefore < wsel & _start)
                 {
                     _start = false;
                     hSection = new HydraulicSection();
@@ -840,7 +840,7 @@ namespace Brease1
                 }
 
                 // end conditions
-                if (eAfter >= wsel & _start & isLastPoint && eBefore <= wsel)
+                if (eAfter >= wsel & _start & isLastPoint && eBefore < wsel)
                 {
                     // TopWid is set here because SplitHydSection reads it to share slices out
                     // between polygons.

@@ -156,11 +156,12 @@ namespace Brease1
                 temp = _readLine?.Split('=');
                 pier.Result.ScourElevation = ParseToDouble(temp?[1]);
 
-                // Consumes the blank line written after every pier, plus any extra blanks, and
-                // stops on the next pier's Name line, which the next pass uses without reading it
-                // again.
-                do _readLine = sr.ReadLine(); // Read a blank line.
-                while (_readLine == "");
+                // Between piers, consumes the blank line written after the pier, plus any extra
+                // blanks, and stops on the next pier's Name line, which the next pass uses without
+                // reading it again. After the last pier the caller skips the blanks itself.
+                if (i < n - 1)
+                    do _readLine = sr.ReadLine(); // Read a blank line.
+                    while (_readLine == "");
 
                 hItem.LocalPierS.Add(pier);
             }

@@ -404,9 +404,11 @@ namespace Brease1
                 if (!IsFormValidToSolve())
                     return;
                 RecalculateHydraulics();
-                // This rebuilds ActiveChart for every case. Afterwards ActiveChart is the chart of
-                // the last case whose cross-section exists, not necessarily the selected one.
+                // The report charts are rebuilt on a new ActiveChart for every case; the tab keeps
+                // the selected case's chart.
+                Chart solved = ActiveChart;
                 CreateCaseChartListForReport();
+                ActiveChart = solved;
             }
         }
 

@@ -31,8 +31,8 @@ namespace Brease1
         }
 
         /// <summary>
-        /// Writes the parts ticked in rptPick to fileName, then stamps the watermark unless the
-        /// licence is paid.
+        /// Writes the parts ticked in rptPick to fileName (the hydraulic and scour cases only with
+        /// their licence), then stamps the watermark unless the licence is paid.
         /// </summary>
         public void WriteReportFile(string fileName)
         {
@@ -61,10 +61,10 @@ namespace Brease1
                     StartPart(doc, "Chart: " + pick.ChartListBox.Items[i]);
                     AddChartPicture(doc, chart, panel, panel);
                 }
-                if (pick.cbx_Hydraulics.Checked)
+                if (pick.cbx_Hydraulics.Checked && Program.hydLicenseEnabled)
                     foreach (int i in pick.CasesListBox.CheckedIndices)
                         ReportHydraulicCase(doc, cList.First(c => c.Name == pick.pickCasesNames[i]), pick.pickCases[i]);
-                if (pick.cbx_Scour.Checked)
+                if (pick.cbx_Scour.Checked && Program.scourLicenseEnabled)
                     foreach (int i in pick.ScourListBox.CheckedIndices)
                         ReportScourCase(doc, Scour.ScourModelList.First(s => s.Name == pick.pickScourNames[i]), pick.pickScourCases[i]);
                 doc.Close();

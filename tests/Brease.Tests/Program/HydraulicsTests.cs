@@ -48,6 +48,39 @@ namespace Brease.Tests
         }
 
         [Fact]
+        public void SolveKeepsTheSelectedCaseOnTheTab_WithAnotherCaseAfterIt()
+        {
+            string file = App.SampleCopy();
+            File.WriteAllText(file, File.ReadAllText(file).Replace("Hydraulics Cases=1", "Hydraulics Cases=2").Replace("\n#SCOUR DATA#",
+                "\nName=QE2\nXS=7/1/2020\nSolve=WSEL\nQ=2500\nWSEL=0\nManning Type=Single Value\nManning Value=0.03\nSlope=0.0015\n"
+                + "Overbanks=None\nNormalization Angle=0\nBackWater=0\nXS Split=1\n\nNumber of Manning values=0\n\tBegSta\n\n#SCOUR DATA#"));
+            FormGeneral form = App.Read(file);
+            form.LoadHydraulics();
+            Assert.Equal("Q100", App.Get<ComboBox>(form, "chartHydraulicsCombo").SelectedItem);
+            App.Click(form, "solveButton_Click");
+            // Q100's section with its two Manning zones, solved; both cases' report charts are rebuilt.
+            Chart.InterSection shown = form.ActiveChart.ActiveSection;
+            Assert.Equal(("6/15/2018", 2, 1500.0), (shown.Name, shown.Hydraulic.NList.Count, Math.Round(shown.Hydraulic.Channel.Q)));
+            Assert.Equal(new[] { "Q100", "QE2" }, form.CaseNames);
+            Assert.DoesNotContain(form.ActiveChart, form.CaseChartList);
+        }
+
+        [Fact]
+        public void FlowRateAtAWselOnAGroundPoint_TakesTheWholeWettedChannel()
+        {
+            var chart = new Chart(App.Read(App.Sample)) { ActiveSection = new Chart.InterSection() };
+            foreach (var (s, e) in new[] { (1050.0, 96.0), (1065, 90), (1090, 85), (1130, 85), (1160, 90), (1175, 96) })
+                chart.ActiveSection.Data.Add(new Chart.InterSectionData { Station = s, Elevation = e });
+            // The water surface meets the ground at 1065 and 1160 (checked first: a polygon cut there never solves).
+            Assert.Equal(95, chart.TopWidth(chart.GetChannelHydraulics(90, chart.ActiveSection)), 6);
+            chart.SolveHydraulics(1, 0, 90, 0.0015, 0.03, false, 1, "English", 0, 0);
+            Channel c = chart.ActiveSection.Hydraulic.Channel;
+            // A = (95 + 40) / 2 * 5 = 337.5, P = 2 * sqrt(25^2 + 5^2) + 40 + 2 * sqrt(30^2 + 5^2) = 95.91,
+            // Q = 1.486 / 0.03 * A * (A / P)^(2/3) * 0.0015^(1/2) = 1498.
+            Assert.Equal((337.5, 95.91, 1498), (Math.Round(c.Area, 2), Math.Round(c.Wet, 2), Math.Round(c.Q)));
+        }
+
+        [Fact]
         public void RiskAnalysisFileFeedsScourRiskEstimate()
         {
             FormGeneral form = SolvedSample();

@@ -1,6 +1,7 @@
 /*
  * File > Write Report: the sample project written as a PDF through FormReportPickList's choices
- * (FormGeneral.WriteReportFile), read back with iTextSharp's PdfReader.
+ * (FormGeneral.WriteReportFile), read back with iTextSharp's PdfReader; the hydraulic and scour cases
+ * only with their licence.
  */
 using System;
 using System.IO;
@@ -15,9 +16,14 @@ namespace Brease.Tests
 {
     public class ReportTests
     {
-        private static FormGeneral LoadSample(params string[] savedCharts)
+        static readonly Type Program = typeof(FormGeneral).Assembly.GetType("Brease1.Program");
+
+        // licensed sets the feature flags as the start does with a licence for hydraulics and scour.
+        private static FormGeneral LoadSample(bool licensed, params string[] savedCharts)
         {
             LicenseValidationForm.License.CheckLicense();
+            Program.GetField("hydLicenseEnabled").SetValue(null, licensed);
+            Program.GetField("scourLicenseEnabled").SetValue(null, licensed);
             var form = App.Read(App.Sample);
             foreach (var name in savedCharts) new Chart(form).SaveChart(name);
             form.rptPick = new FormReportPickList(form.ChartList, form.ChartNames, form.CaseChartList, form.CaseNames,
@@ -38,7 +44,7 @@ namespace Brease.Tests
         [Fact]
         public void EveryPartChosen_WritesTablesChartsAndUnlicensedWatermark()
         {
-            var form = LoadSample();
+            var form = LoadSample(true);
             var file = Path.GetTempFileName();
             form.WriteReportFile(file);
             var pages = Pages(file);
@@ -54,9 +60,23 @@ namespace Brease.Tests
         }
 
         [Fact]
+        public void WithoutLicence_HydraulicAndScourCasesAreLeftOut()
+        {
+            var form = LoadSample(false);
+            var file = Path.GetTempFileName();
+            form.WriteReportFile(file);
+            var all = string.Join("\n", Pages(file));
+            foreach (var text in new[] { "(Hydraulic Case: ", "(Total Flow Rate)", "(Scour Case: ", "(Scour Depth)" })
+                Assert.DoesNotContain(text, all);
+            Assert.Contains("(Chart: All X-Sections)", all);
+            Assert.Contains("(DEMO Document)", all);
+            File.Delete(file);
+        }
+
+        [Fact]
         public void UntickedParts_AreLeftOut()
         {
-            var form = LoadSample("Profile", "Zoomed");
+            var form = LoadSample(true, "Profile", "Zoomed");
             form.rptPick.cbx_Substructure.Checked = false;
             form.rptPick.cbx_Hydraulics.Checked = false;
             form.rptPick.ChartListBox.SetItemChecked(1, false);
