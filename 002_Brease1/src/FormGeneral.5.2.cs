@@ -695,8 +695,13 @@ namespace Brease1
             tbBridgeID.Focus();
             Delete_All_Data();
             Text = "New Project";
-            // The new project has no file yet, so its first save asks for a name.
+            // The new project has no file yet, so its first save asks for a name, and AutoSave is
+            // off until it has one, as at the start.
             BreaseFile = null;
+            timerAutoSave.Stop();
+            TimerAutoSaveOn = false;
+            autoSavetoolStripMenuItem.Checked = false;
+            autoSavetoolStripMenuItem.Enabled = false;
         }
 
         private void saveToolStripMenuItem_Click(object sender, EventArgs e)
@@ -748,9 +753,8 @@ namespace Brease1
             ofd.Filter = "CBZ Files|*.cbz";
 
             if (ofd.ShowDialog() != DialogResult.OK) return;
-            // Old data is cleared before loading only when a file was opened before, so any
-            // entries made in a new project stay until the file overwrites them.
-            if (IsFileLoaded) Delete_All_Data();
+            // Old data is cleared before loading, so the opened project holds only its file.
+            Delete_All_Data();
             string fileName = ofd.FileName;
             ReadInCbzFile(fileName);
             LoadValuesToForm();

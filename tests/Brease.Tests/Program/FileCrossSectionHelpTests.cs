@@ -1,7 +1,8 @@
 /*
  * File menu, Cross-Sections tab and status-bar help as the user drives them: Save As keeps the
  * open tab's edits, Start New leaves a new form's project and asks for a name, Open Existing, the
- * AutoSave timer; sections created, re-dated (a date in use refused) and deleted, points edited
+ * AutoSave timer; Open Existing after an item made in a new project holds only the file, Start New
+ * turns AutoSave off; sections created, re-dated (a date in use refused) and deleted, points edited
  * and deleted, a section exported and imported into a new one, an import file with a bad row or
  * an unknown item refused; hover texts where the status bar shows. A timer answers the dialogs.
  */
@@ -100,6 +101,35 @@ namespace Brease.Tests
             Assert.Equal(60000, timer.Interval);
             Menu(form, "autoSavetoolStripMenuItem");
             Assert.False(form.TimerAutoSaveOn || timer.Enabled);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void OpenExistingAfterAnItemMadeInANewProject_HoldsOnlyTheFile()
+        {
+            FormGeneral.IsFileLoaded = false;   // as at the start
+            var form = new FormGeneral { TimerAutoSaveOn = true };
+            form.Show();
+            // The first item asks whether to reverse the numbering (answered No).
+            Run(() => App.Click(form, "btnCreateNewSubItem_Click"));
+            Run(() => { Menu(form, "openExistingBridgeToolStripMenuItem"); Menu(form, "saveToolStripMenuItem"); }, App.SampleCopy());
+            string[] saved = File.ReadAllLines(FormGeneral.BreaseFile);
+            Assert.Contains("Number of Substructure Items=2", saved);
+            // The sections' points measure from the file's item 1 (at 1050).
+            Assert.Contains(saved, l => l.StartsWith("\t1,0,0,5,False,\"Face of Abutment\",1050,"));
+            form.Dispose();
+        }
+
+        [Fact]
+        public void StartNewTurnsAutoSaveOff()
+        {
+            FormGeneral form = App.OpenSample();
+            var timer = App.Get<Timer>(form, "timerAutoSave");
+            var item = App.Get<ToolStripMenuItem>(form, "autoSavetoolStripMenuItem");
+            Menu(form, "autoSavetoolStripMenuItem");
+            Assert.True(form.TimerAutoSaveOn && timer.Enabled && item.Checked);
+            Menu(form, "startNewBridgeToolStripMenuItem");
+            Assert.Equal((false, false, false, false), (form.TimerAutoSaveOn, timer.Enabled, item.Checked, item.Enabled));
             form.Dispose();
         }
 
