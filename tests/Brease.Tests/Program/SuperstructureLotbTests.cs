@@ -153,7 +153,7 @@ namespace Brease.Tests
             Assert.Equal(new[] { "10+50.00", "11+50.00" }, rows().Select(r => r.Split(',')[2]));
             // Log of Test Borings: a log typed in, previewed and saved; the sample's log picked; closed.
             FormLOTB dialog = null;
-            int step = 0, lightGray = Color.LightGray.ToArgb();
+            int step = 0, materials = 0, white = Color.White.ToArgb();
             string preview = null, picked = null;
             var messages = Answering(() => App.Click(form, "btnLOTB_Click"), texts =>
             {
@@ -162,15 +162,21 @@ namespace Brease.Tests
                 var layers = App.Get<DataGridView>(dialog, "gridLayers");
                 if (step == 0)
                 {
+                    // The test host runs from the SDK's folder, so the material pictures are read
+                    // from beside the tests, as the program reads them beside Brease1.exe.
+                    LotbMaterialCatalog.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LOTB Images"));
+                    App.Call(dialog, "BindMaterialColumn");
+                    materials = LotbMaterialCatalog.Materials.Count;
                     Type(dialog, "txtStation", "12+00", "txtLotbDescription", "East bank");
                     layers.Rows[0].SetValues("88", "70", "SM");
                     layers.Rows.Add("70", "50.5", "CL");
+                    layers.Rows.Add("50.5", "40", "Igneous Rock");
                     var panel = App.Get<Panel>(dialog, "panelPreview");
                     using (var bmp = new Bitmap(panel.Width, panel.Height))
                     {
                         panel.DrawToBitmap(bmp, panel.ClientRectangle);
-                        // The tube runs 45-95 px across and 15 px from the top and bottom; 88-70
-                        // fills its upper half. Materials with no pattern are filled light gray.
+                        // The tube runs 45-95 px across and 15 px from the top and bottom; each
+                        // layer is filled with its material's (blank placeholder) pattern.
                         preview = bmp.GetPixel(70, 100).ToArgb() + " " + bmp.GetPixel(70, 300).ToArgb();
                     }
                     step = 1;
@@ -184,13 +190,13 @@ namespace Brease.Tests
                     dialog.Close();
                 }
             });
-            Assert.Equal(lightGray + " " + lightGray, preview);
+            Assert.Equal((33, white + " " + white), (materials, preview));
             Assert.Equal(("Saved: LOTB 1 – Station 12+00 – East bank", "11+50.00 55"), (messages.Single(), picked));
             Assert.Equal(new[] { "B-1", "LOTB 1 – Station 12+00 – East bank" }, form.ProjectLotbs.Select(l => l.Name));
 
             var reopened = SaveAndOpen(form);
             LotbLog log = reopened.ProjectLotbs[1];
-            Assert.Equal(("LOTB 1 – Station 12+00 – East bank", "12+00", "East bank", "88,70,SM;70,50.5,CL"), (log.Name, log.Station, log.Description, Layers(log)));
+            Assert.Equal(("LOTB 1 – Station 12+00 – East bank", "12+00", "East bank", "88,70,SM;70,50.5,CL;50.5,40,Igneous Rock"), (log.Name, log.Station, log.Description, Layers(log)));
             reopened.Dispose();
         }
 
