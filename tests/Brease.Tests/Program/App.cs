@@ -35,6 +35,19 @@ namespace Brease.Tests
 
         internal static FormGeneral OpenSample(bool show = true) => Open(SampleCopy(), show);
 
+        /// <summary>Saves the project to a new temporary file (no message box) and opens that file in a
+        /// new form, which must read it without an error.</summary>
+        internal static FormGeneral SaveAndOpen(FormGeneral form)
+        {
+            FormGeneral.BreaseFile = Path.GetTempFileName();
+            form.TimerAutoSaveOn = true;
+            form.WriteCbzFile();
+            form.Dispose();
+            var reopened = Open(FormGeneral.BreaseFile);
+            Xunit.Assert.Empty(reopened.ReadErrorMessages);
+            return reopened;
+        }
+
         /// <summary>The form's reader alone, without filling the tabs.</summary>
         internal static FormGeneral Read(string file)
         {

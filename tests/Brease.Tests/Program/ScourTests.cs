@@ -56,11 +56,7 @@ namespace Brease.Tests
         {
             var fg = App.Read(App.Sample);
             fg.Scour.ScourModelList.Add(new ScourModel { Name = "SC2", HydCase = "Q100", LocalPierS = { new LocalPierScour { Pier = "Pier", PierWidth = 4, FlowDepth = 7 } } });
-            FormGeneral.BreaseFile = Path.GetTempFileName();
-            fg.TimerAutoSaveOn = true;
-            fg.WriteCbzFile();
-            var reopened = App.Read(FormGeneral.BreaseFile);
-            Assert.Empty(reopened.ReadErrorMessages);
+            var reopened = App.SaveAndOpen(fg);
             Assert.Equal(new[] { "Scour Q100|Q100|Pier,3,6", "SC2|Q100|Pier,4,7" }, reopened.Scour.ScourModelList.Select(s =>
                 s.Name + "|" + s.HydCase + "|" + string.Join(";", s.LocalPierS.Select(p => p.Pier + "," + p.PierWidth + "," + p.FlowDepth))));
         }

@@ -54,17 +54,6 @@ namespace Brease.Tests
             return texts;
         }
 
-        static FormGeneral SaveAndOpen(FormGeneral form)
-        {
-            FormGeneral.BreaseFile = Path.GetTempFileName();
-            form.TimerAutoSaveOn = true;
-            form.WriteCbzFile();
-            form.Dispose();
-            var reopened = App.Open(FormGeneral.BreaseFile);
-            Assert.Empty(reopened.ReadErrorMessages);
-            return reopened;
-        }
-
         [Fact]
         public void VariableDepthTemplateBuiltPointByPointGivesTheStationDepthListAndIsSaved()
         {
@@ -102,7 +91,7 @@ namespace Brease.Tests
             Assert.Equal(new[] { (1060.0, 5.5), (1070.0, 6.0) }, samples.Where(p => p.Station > 1050 && p.Station <= 1070));
             Assert.All(samples.Where(p => p.Station > 1070), p => Assert.Equal(5.5, p.Depth));
 
-            var reopened = SaveAndOpen(form);
+            var reopened = App.SaveAndOpen(form);
             Assert.Equal(new[] { "1-Left:10,5.5;20,6", "1-Right:10,5.5;20,6" }, reopened.VSDList.Select(Points));
             Assert.Equal(samples, reopened.StationDepthList.Select(p => (p.Station, p.Depth)));
             ShowTab(reopened, "tabSuperstructure");
@@ -194,7 +183,7 @@ namespace Brease.Tests
             Assert.Equal(("Saved: LOTB 1 – Station 12+00 – East bank", "11+50.00 55"), (messages.Single(), picked));
             Assert.Equal(new[] { "B-1", "LOTB 1 – Station 12+00 – East bank" }, form.ProjectLotbs.Select(l => l.Name));
 
-            var reopened = SaveAndOpen(form);
+            var reopened = App.SaveAndOpen(form);
             LotbLog log = reopened.ProjectLotbs[1];
             Assert.Equal(("LOTB 1 – Station 12+00 – East bank", "12+00", "East bank", "88,70,SM;70,50.5,CL;50.5,40,Igneous Rock"), (log.Name, log.Station, log.Description, Layers(log)));
             reopened.Dispose();
