@@ -1119,33 +1119,33 @@ namespace Fenvafen.Core.Geometry
             switch (symbol)
             {
                 case "circle":
-                    return $@"<circle cx=""{x:0.###}"" cy=""{y:0.###}"" r=""2.9""
-                fill=""{color}"" stroke=""black"" stroke-width=""0.7"" />";
+                    return FormattableString.Invariant($@"<circle cx=""{x:0.###}"" cy=""{y:0.###}"" r=""2.9""
+                fill=""{color}"" stroke=""black"" stroke-width=""0.7"" />");
 
                 case "square":
-                    return $@"<rect x=""{x - 2.9:0.###}"" y=""{y - 2.9:0.###}""
+                    return FormattableString.Invariant($@"<rect x=""{x - 2.9:0.###}"" y=""{y - 2.9:0.###}""
                 width=""5.8"" height=""5.8""
-                fill=""{color}"" stroke=""black"" stroke-width=""0.7"" />";
+                fill=""{color}"" stroke=""black"" stroke-width=""0.7"" />");
 
                 case "triangle":
-                    return $@"<polygon points=""{x:0.###},{y - 3.3:0.###} {x + 3.1:0.###},{y + 2.7:0.###} {x - 3.1:0.###},{y + 2.7:0.###}""
-                fill=""{color}"" stroke=""black"" stroke-width=""0.7"" />";
+                    return FormattableString.Invariant($@"<polygon points=""{x:0.###},{y - 3.3:0.###} {x + 3.1:0.###},{y + 2.7:0.###} {x - 3.1:0.###},{y + 2.7:0.###}""
+                fill=""{color}"" stroke=""black"" stroke-width=""0.7"" />");
 
                 case "diamond":
-                    return $@"<polygon points=""{x:0.###},{y - 3.3:0.###} {x + 3.3:0.###},{y:0.###} {x:0.###},{y + 3.3:0.###} {x - 3.3:0.###},{y:0.###}""
-                fill=""{color}"" stroke=""black"" stroke-width=""0.7"" />";
+                    return FormattableString.Invariant($@"<polygon points=""{x:0.###},{y - 3.3:0.###} {x + 3.3:0.###},{y:0.###} {x:0.###},{y + 3.3:0.###} {x - 3.3:0.###},{y:0.###}""
+                fill=""{color}"" stroke=""black"" stroke-width=""0.7"" />");
 
                 case "x":
-                    return $@"<g>
+                    return FormattableString.Invariant($@"<g>
                 <line x1=""{x - 3:0.###}"" y1=""{y - 3:0.###}"" x2=""{x + 3:0.###}"" y2=""{y + 3:0.###}""
                       stroke=""{color}"" stroke-width=""1.3"" />
                 <line x1=""{x + 3:0.###}"" y1=""{y - 3:0.###}"" x2=""{x - 3:0.###}"" y2=""{y + 3:0.###}""
                       stroke=""{color}"" stroke-width=""1.3"" />
-               </g>";
+               </g>");
 
                 default:
-                    return $@"<circle cx=""{x:0.###}"" cy=""{y:0.###}"" r=""2.9""
-                fill=""{color}"" stroke=""black"" stroke-width=""0.7"" />";
+                    return FormattableString.Invariant($@"<circle cx=""{x:0.###}"" cy=""{y:0.###}"" r=""2.9""
+                fill=""{color}"" stroke=""black"" stroke-width=""0.7"" />");
             }
         }
 
@@ -1170,7 +1170,7 @@ namespace Fenvafen.Core.Geometry
             // 5.5 px circle.
             if (symbol == "x")
             {
-                return $@"<g>
+                return FormattableString.Invariant($@"<g>
     <line x1=""{x - 6:0.###}"" y1=""{y - 6:0.###}"" x2=""{x + 6:0.###}"" y2=""{y + 6:0.###}""
           stroke=""{color}"" stroke-width=""2.6"" />
     <line x1=""{x + 6:0.###}"" y1=""{y - 6:0.###}"" x2=""{x - 6:0.###}"" y2=""{y + 6:0.###}""
@@ -1181,10 +1181,10 @@ namespace Fenvafen.Core.Geometry
       <animate attributeName=""opacity"" values=""0.15;1;0.15"" dur=""1s"" repeatCount=""indefinite"" />
       <animate attributeName=""r"" values=""6;10;6"" dur=""1s"" repeatCount=""indefinite"" />
     </circle>
-</g>";
+</g>");
             }
 
-            return $@"<g>
+            return FormattableString.Invariant($@"<g>
     <circle cx=""{x:0.###}"" cy=""{y:0.###}"" r=""5.5""
             fill=""{color}"" stroke=""black"" stroke-width=""1.2"" />
     <circle cx=""{x:0.###}"" cy=""{y:0.###}"" r=""9""
@@ -1192,7 +1192,7 @@ namespace Fenvafen.Core.Geometry
       <animate attributeName=""opacity"" values=""0.15;1;0.15"" dur=""1s"" repeatCount=""indefinite"" />
       <animate attributeName=""r"" values=""6;10;6"" dur=""1s"" repeatCount=""indefinite"" />
     </circle>
-</g>";
+</g>");
         }
 
         /// <summary>
@@ -1542,7 +1542,7 @@ namespace Fenvafen.Core.Geometry
 
                 var y = edgeElev - p.depth;
 
-                parts.Add($"{mapX(sta):0.###},{mapY(y):0.###}");
+                parts.Add(FormattableString.Invariant($"{mapX(sta):0.###},{mapY(y):0.###}"));
             }
 
             return string.Join(" ", parts);
@@ -2331,9 +2331,9 @@ namespace Fenvafen.Core.Geometry
             /// </summary>
             public void Rect(double x, double y, double width, double height, string fill, string stroke, double strokeWidth)
             {
-                _sb.AppendLine($@"
+                _sb.AppendLine(FormattableString.Invariant($@"
   <rect x=""{x:F1}"" y=""{y:F1}"" width=""{width:F1}"" height=""{height:F1}""
-        fill=""{fill}"" stroke=""{stroke}"" stroke-width=""{strokeWidth.ToString(CultureInfo.InvariantCulture)}"" />");
+        fill=""{fill}"" stroke=""{stroke}"" stroke-width=""{strokeWidth.ToString(CultureInfo.InvariantCulture)}"" />"));
             }
 
             /// <summary>
@@ -2342,9 +2342,9 @@ namespace Fenvafen.Core.Geometry
             public void Line(double x1, double y1, double x2, double y2, string stroke, double strokeWidth, string lineCap = "butt", string? dashArray = null)
             {
                 var dash = string.IsNullOrWhiteSpace(dashArray) ? string.Empty : $" stroke-dasharray=\"{dashArray}\"";
-                _sb.AppendLine($@"
+                _sb.AppendLine(FormattableString.Invariant($@"
   <line x1=""{x1:F1}"" y1=""{y1:F1}"" x2=""{x2:F1}"" y2=""{y2:F1}""
-        stroke=""{stroke}"" stroke-width=""{strokeWidth.ToString(CultureInfo.InvariantCulture)}"" stroke-linecap=""{lineCap}""{dash} />");
+        stroke=""{stroke}"" stroke-width=""{strokeWidth.ToString(CultureInfo.InvariantCulture)}"" stroke-linecap=""{lineCap}""{dash} />"));
             }
 
             /// <summary>
@@ -2352,9 +2352,9 @@ namespace Fenvafen.Core.Geometry
             /// </summary>
             public void Text(double x, double y, string text, double fontSize, string fill, string anchor = "start")
             {
-                _sb.AppendLine($@"
+                _sb.AppendLine(FormattableString.Invariant($@"
   <text x=""{x:F1}"" y=""{y:F1}""
-        text-anchor=""{anchor}"" font-size=""{fontSize.ToString(CultureInfo.InvariantCulture)}"" fill=""{fill}"">{text}</text>");
+        text-anchor=""{anchor}"" font-size=""{fontSize.ToString(CultureInfo.InvariantCulture)}"" fill=""{fill}"">{text}</text>"));
             }
 
             /// <summary>
@@ -2363,11 +2363,11 @@ namespace Fenvafen.Core.Geometry
             /// </summary>
             public void RotatedText(double x, double y, string text, double angle, double fontSize, string fill, string anchor = "start")
             {
-                _sb.AppendLine($@"
+                _sb.AppendLine(FormattableString.Invariant($@"
   <text x=""{x:F1}"" y=""{y:F1}""
         text-anchor=""{anchor}""
         transform=""rotate({angle.ToString(CultureInfo.InvariantCulture)} {x:F1} {y:F1})""
-        font-size=""{fontSize.ToString(CultureInfo.InvariantCulture)}"" fill=""{fill}"">{EscapeXml(text)}</text>");
+        font-size=""{fontSize.ToString(CultureInfo.InvariantCulture)}"" fill=""{fill}"">{EscapeXml(text)}</text>"));
             }
 
             public void Polyline(IEnumerable<PlotPoint> points, string stroke, double strokeWidth, string? dashArray = null, string lineCap = "butt", string lineJoin = "miter")
@@ -2419,7 +2419,7 @@ namespace Fenvafen.Core.Geometry
             private static string FormatPoints(IEnumerable<(double X, double Y)> points)
             {
                 return string.Join(" ",
-                    points.Select(p => $"{p.X:0.###},{p.Y:0.###}"));
+                    points.Select(p => FormattableString.Invariant($"{p.X:0.###},{p.Y:0.###}")));
             }
         }
     }
