@@ -949,7 +949,7 @@ namespace Fenvafen.Core.Readers
               DateTime.TryParse(lineDate, CultureInfo.InvariantCulture, DateTimeStyles.None, out dtm))
             {
               // Normalize to M/d/yyyy
-              string[] split = dtm.ToString("M/d/yyyy").Split(' ');
+              string[] split = dtm.ToString("M/d/yyyy", CultureInfo.InvariantCulture).Split(' ');
               xItem.Date = split[0];
             }
           }
