@@ -32,7 +32,7 @@ namespace Fenvafen.Core.Utilities
                 if (!double.TryParse(b, NumberStyles.Float, CultureInfo.InvariantCulture, out double f))
                     return false;
 
-                station = i * 100.0 + f;                   // 3+25.x -> 325.x
+                station = a.StartsWith("-", StringComparison.Ordinal) && f >= 0 ? i * 100.0 - f : i * 100.0 + f; // 3+25.x -> 325.x, -3+25 -> -325
                 return true;
             }
 
@@ -68,9 +68,15 @@ namespace Fenvafen.Core.Utilities
                 StationLabelDisplayMode.DecimalStation => "00.##",
                 _ => throw new ArgumentOutOfRangeException(nameof(mode), mode, "Unsupported station label display mode.")
             };
+            var remainderText = remainder.ToString(remainderFormat, CultureInfo.InvariantCulture);
+            if (remainderText.StartsWith("100", StringComparison.Ordinal))
+            {
+                whole += 1;
+                remainderText = remainderText.Substring(1);
+            }
             return whole.ToString("0", CultureInfo.InvariantCulture)
                 + "+"
-                + remainder.ToString(remainderFormat, CultureInfo.InvariantCulture);
+                + remainderText;
         }
     }
 }
