@@ -44,7 +44,7 @@ namespace Fenvafen.Core.Validation
                 .Select(FormatIssue)
                 .ToList();
 
-            if (malformedIssues.Count > maxRows)
+            if (malformedIssues.Count > Math.Max(maxRows, 0))
                 lines.Add(FormatMoreLine(malformedIssues.Count - Math.Max(maxRows, 0)));
 
             return lines;
