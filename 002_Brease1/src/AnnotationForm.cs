@@ -33,6 +33,10 @@ namespace Brease1
         {
             this.Chart = chart;
             InitializeComponent();
+            foreach (DataGridViewColumn column in dataGridAnnotations.Columns)
+            {
+                column.SortMode = DataGridViewColumnSortMode.NotSortable;
+            }
             LoadAnnotationTable();
         }
 
@@ -73,9 +77,14 @@ namespace Brease1
             // This is the chart's own list object, so edits apply to it directly.
             List<Chart.Annotation> _modifiedAnnotationList = Chart.AnnotationList;
 
-            for (int i = 0; i < dataGridAnnotations.RowCount - 1; i++)
+            for (int i = 0; i < Math.Min(_modifiedAnnotationList.Count, dataGridAnnotations.RowCount - 1); i++)
             {
-                _modifiedAnnotationList[i].Size = Convert.ToDouble(dataGridAnnotations[6, i].Value.ToString());
+                double size;
+                object sizeValue = dataGridAnnotations[6, i].Value;
+                if (sizeValue != null && double.TryParse(sizeValue.ToString(), out size))
+                {
+                    _modifiedAnnotationList[i].Size = size;
+                }
                 _modifiedAnnotationList[i].Attribute = (string)dataGridAnnotations[7, i].Value;
             }
         }
