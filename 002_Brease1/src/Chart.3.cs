@@ -798,6 +798,11 @@ namespace Brease1
                 if (eAfter <= wsel & _start)
                 {
                     _start = false;
+                    if (hSection != null)
+                    {
+                        hSection.TopWid = TopWidth(hSection);
+                        list.Add(hSection);
+                    }
                     hSection = new HydraulicSection();
                     var m = (eAfter - eBefore) / (sAfter - sBefore);
                     var x = (wsel - eBefore + m * sBefore) / m;
