@@ -291,6 +291,7 @@ namespace Brease1
                             {
                                 g.FillPolygon(Brush, colPoints);
                             }
+                            Brush.Dispose();
                         }
                     }
                     FillBrush.Color = Color.FromArgb(Transparency, ftg.Color);
@@ -308,6 +309,7 @@ namespace Brease1
                             {
                                 Brush = new TextureBrush(ftg.Material);
                                 g.FillPolygon(Brush, footingPoints);
+                                Brush.Dispose();
                             }
                         }
                     }
@@ -325,6 +327,7 @@ namespace Brease1
                             {
                                 Brush = new TextureBrush(tremie.Material);
                                 g.FillPolygon(Brush, tremieSealPoints);
+                                Brush.Dispose();
                             }
                         }
                     }
@@ -354,6 +357,7 @@ namespace Brease1
                                 g.DrawPolygon(BoundaryPen, pilePoints);
                                 Brush = new TextureBrush(pile.Material);
                                 g.FillPolygon(Brush, pilePoints);
+                                Brush.Dispose();
                             }
                         }
                     }
@@ -361,7 +365,8 @@ namespace Brease1
                     foreach (Rectangle rectangle in SubElementRectangles)
                     {
                         g.DrawRectangle(BoundaryPen, rectangle);
-                        g.FillRectangle(new SolidBrush(Color.FromArgb(Transparency, col.Color)), rectangle);
+                        using (var rectBrush = new SolidBrush(Color.FromArgb(Transparency, col.Color)))
+                            g.FillRectangle(rectBrush, rectangle);
                     }
                     // The point lists are refilled by DrawSubstructureItem for each item. Clearing
                     // them keeps the next item from repainting this item's shapes in its own
@@ -372,6 +377,8 @@ namespace Brease1
                     PilePoints.Clear();
                     SubElementRectangles.Clear();
                     FillBrush.Dispose();
+                    FillBrushPiles.Dispose();
+                    i++;
                 }
                 // Labels are created once. An existing "Bridge Label" annotation stops them from
                 // being added again on every repaint.
@@ -409,6 +416,7 @@ namespace Brease1
             if (SuperVisible == false)
             {
                 BoundaryPen.Dispose();
+                BoundaryPen1.Dispose();
                 return;
             }
             // The polygon is rebuilt on each paint, so deck edits show on the next Refresh.
@@ -429,6 +437,7 @@ namespace Brease1
                 Brush.Dispose();
             }
             BoundaryPen.Dispose();
+            BoundaryPen1.Dispose();
             Brush.Dispose();
         }
 
@@ -855,14 +864,14 @@ namespace Brease1
                 double ftgBotElev = Convert.ToDouble(subItem.FootingBottomElevation);
                 double ftgTopElev = Convert.ToDouble(subItem.FootingTopElevation);
                 MinY = ftgBotElev < MinY ? ftgBotElev : MinY;
-                MaxY = ftgBotElev > MaxY ? ftgTopElev : MaxY;
+                MaxY = ftgTopElev > MaxY ? ftgTopElev : MaxY;
             }
 
             if (subItem.TremieSealBottomElevation != "")
             {
                 double ftgTopElev = Convert.ToDouble(subItem.FootingTopElevation);
                 double ftgBotElev = Convert.ToDouble(subItem.TremieSealBottomElevation);
-                MaxY = ftgBotElev > MaxY ? ftgTopElev : MaxY;
+                MaxY = ftgTopElev > MaxY ? ftgTopElev : MaxY;
             }
 
             if (subItem.PileTipElevation == "")
