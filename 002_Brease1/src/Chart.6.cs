@@ -156,8 +156,9 @@ namespace Brease1
         }
         private void FormChart_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // The close is cancelled and the form only hidden, so the instance and its
+            // A close by the user is cancelled and the form only hidden, so the instance and its
             // annotations, lists and mode settings survive to be shown again.
+            if (e.CloseReason != CloseReason.UserClosing) return;
             e.Cancel = true;
             this.Hide();
         }
