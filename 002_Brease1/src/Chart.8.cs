@@ -30,7 +30,7 @@ namespace Brease1
             // The grid line width is divided by the horizontal DPI, so the drawn line stays thin
             // on high-DPI surfaces.
             Pen gridPen = new Pen(Color.Black, 2f / g.DpiX);
-            if (LightMode) gridPen = new Pen(Color.LightSteelBlue, 2f / g.DpiX);
+            if (LightMode) { gridPen.Dispose(); gridPen = new Pen(Color.LightSteelBlue, 2f / g.DpiX); }
 
             Font legendFont = new Font(FontFamily.GenericSansSerif, (float)(LegendFontSize), FontStyle.Regular);
             Font axesFont = new Font(FontFamily.GenericSansSerif, (float)(AxesFontSize), FontStyle.Regular);
@@ -252,6 +252,10 @@ namespace Brease1
                 // pixels right of the begin station. This keeps each label on the outer side of
                 // its marker.
                 g.DrawString(overTitle, overFont, TextBrush, P(endSta, 0).X - 45, MaxP.Y + 20);
+                overFont.Dispose();
+                axesPen.Dispose();
+                overPen.Dispose();
+                cap.Dispose();
             }
             if (ActiveSection.Hydraulic.ORight != null && !left && ActiveSection.Hydraulic.ORight.IsVisible)
             {
@@ -272,6 +276,10 @@ namespace Brease1
                 g.DrawLine(axesPen, P(endSta, 0).X, overElev.Y, P(endSta, 0).X, MaxP.Y);
                 g.DrawLine(overPen, P(begSta, 0).X, MaxP.Y + 20, P(endSta, 0).X, MaxP.Y + 20);
                 g.DrawString(overTitle, overFont, TextBrush, P(begSta, 0).X + 10, MaxP.Y + 20);
+                overFont.Dispose();
+                axesPen.Dispose();
+                overPen.Dispose();
+                cap.Dispose();
             }
 
         }
@@ -357,6 +365,7 @@ namespace Brease1
                 Brease.ChartNames.RemoveAt(index);
                 Brease.ChartList.Add(this);
                 Brease.ChartNames.Add(name);
+                this.Text = name;
             }
             else
             {
@@ -516,14 +525,23 @@ namespace Brease1
             // area is copied.
             panelSize.Height = panelSize.Height - chartMenu.Height - chartStatusLabel.Height - 5;
             Graphics panelGraphics = myChartPanel.CreateGraphics();
+            Bitmap previousImage = SavedImage;
             SavedImage = new Bitmap(panelSize.Width, panelSize.Height, panelGraphics);
+            if (previousImage != null) previousImage.Dispose();
+            panelGraphics.Dispose();
             panelGraphics = Graphics.FromImage(SavedImage);
             Point point1_arc = this.PointToScreen(myChartPanel.Location);
             
             // The source is offset down by the menu height so the copy starts below the menu. A
             // 3-pixel black frame is then drawn around the image.
             panelGraphics.CopyFromScreen(point1_arc.X, point1_arc.Y + chartMenu.Height, 0, 0, panelSize);
-            panelGraphics.DrawRectangle(new Pen(Brushes.Black, 3), new Rectangle(0, 0, panelSize.Width, panelSize.Height));
+            using (Pen framePen = new Pen(Brushes.Black, 3))
+            {
+                panelGraphics.DrawRectangle(framePen, new Rectangle(0, 0, panelSize.Width, panelSize.Height));
+            }
+            panelGraphics.Dispose();
+            this.Controls.Remove(myChartPanel);
+            myChartPanel.Dispose();
         }
         public Bitmap GetFormImageWithoutBorders(Form frm, Bitmap img)
         {
@@ -535,14 +553,14 @@ namespace Brease1
                 int lftBrsz = frm.Left;
                 int topBrsz = frm.Top;
 
-                Point ptCB = frm.PointToScreen(new Point(lftBrsz, topBrsz));
+                Point ptCB = frm.PointToScreen(new Point(n, n));
                 Chart myForm = this;
                 Rectangle bounds = new Rectangle(n, n, this.Width, this.Height);
 
                 Bitmap bmp = new Bitmap(bounds.Width, bounds.Height);
                 using (Graphics gfx = Graphics.FromImage(bmp))
                 {
-                    gfx.CopyFromScreen(myForm.PointToScreen(ptCB), myForm.PointToScreen(ptCB), bounds.Size);
+                    gfx.CopyFromScreen(ptCB, Point.Empty, bounds.Size);
                 }
 
                 return bmp;
@@ -578,6 +596,7 @@ namespace Brease1
     
            
             e.Graphics.DrawImage(newImage, newBounds);
+            newImage.Dispose();
         }
 
         private void panningAndZoomingToolStripMenuItem_Click(object sender, EventArgs e)
@@ -689,6 +708,7 @@ namespace Brease1
                         // An annotation becomes active only when nothing else is active, so
                         // hovering does not steal the selection from an item being edited.
                         if (ActiveAnnotation == null && ActivePencilAnnotation == null && ActivePolygonAnnotation == null) ActiveAnnotation = annotation;
+                        if (ActiveAnnotation == null) break;
 
                         if (ActiveAnnotation.Type == "Comment")
                         {
@@ -728,6 +748,7 @@ namespace Brease1
                     if (WithinAnnotationRange(box1))
                     {
                         if (ActiveAnnotation == null && ActivePencilAnnotation == null && ActivePolygonAnnotation == null) ActiveAnnotation = annotation;
+                        if (ActiveAnnotation == null) break;
 
                         annotation.ActiveNode = 1;
                         ActiveAnnotation.NodeRectangle = new Rectangle((int)box1[0].X, (int)box1[0].Y, 10, 10);
@@ -740,6 +761,7 @@ namespace Brease1
                     if (WithinAnnotationRange(box2))
                     {
                         if (ActiveAnnotation == null && ActivePencilAnnotation == null && ActivePolygonAnnotation == null) ActiveAnnotation = annotation;
+                        if (ActiveAnnotation == null) break;
 
                         annotation.ActiveNode = 2;
                         ActiveAnnotation.NodeRectangle = new Rectangle((int)box2[0].X, (int)box2[0].Y, 10, 10);
@@ -755,6 +777,7 @@ namespace Brease1
                         {
                             ActiveAnnotation = annotation;
                         }
+                        if (ActiveAnnotation == null) break;
                         annotation.ActiveNode = 3;
                         ActiveAnnotation.NodeRectangle = new Rectangle((int)box3[0].X, (int)box3[0].Y, 10, 10);
                         DeleteAnnotation();
