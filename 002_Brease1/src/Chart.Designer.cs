@@ -89,6 +89,7 @@ namespace Brease1
         {
           BegSta = Math.Round(X, 2);
         }
+        drawFont.Dispose();
         BegElev = Math.Round(Y, 2);
         EndSta = BegSta;
         EndElev = BegElev;
@@ -210,6 +211,8 @@ namespace Brease1
         var myPen = new Pen(Color.Transparent);
         g.DrawPolygon(myPen, points);
         g.FillPolygon(myBrush, points);
+        myBrush.Dispose();
+        myPen.Dispose();
         g.DrawLine(Pens.Black, P(hydSection.EndSta, hydSection.Wsel), P(hydSection.EndSta, hydSection.EndEl));
         if (ActiveSection.Hydraulic.HydSections.Count > 1)
         {
