@@ -34,8 +34,12 @@ namespace Brease1
             // The 6 by 6 square is centred on the mouse's X pixel and the given Y pixel p, so the
             // marker follows the cursor horizontally and sits on the traced value vertically.
             Rectangle r = new Rectangle(CurMouse.X - 3, p - 3, 6, 6);
-            g.DrawRectangle(new Pen(Color.Black), r);
-            g.FillRectangle(new SolidBrush(c), r);
+            using (Pen pen = new Pen(Color.Black))
+            using (SolidBrush brush = new SolidBrush(c))
+            {
+                g.DrawRectangle(pen, r);
+                g.FillRectangle(brush, r);
+            }
         }
         /// <summary>
         /// Desc.: Draws outline and text in legend.
@@ -49,8 +53,12 @@ namespace Brease1
         private void DrawTraceLegendRect(Graphics g, String date, double el, int p, int x, Color c)
         {
             Rectangle r = new Rectangle(x - 3, p - 3, 6, 6);
-            g.DrawRectangle(new Pen(Color.Black), r);
-            g.FillRectangle(new SolidBrush(c), r);
+            using (Pen pen = new Pen(Color.Black))
+            using (SolidBrush brush = new SolidBrush(c))
+            {
+                g.DrawRectangle(pen, r);
+                g.FillRectangle(brush, r);
+            }
             // The legend reads "label : elevation" with one decimal, so an elevation of 12.345
             // shows as 12.3.
             string s = string.Format("{0} : {1:0.0}", date, el);
@@ -211,7 +219,7 @@ namespace Brease1
                         MouseD = false;
                     }
 
-                    if (OverLeft || OverRight && ActiveSection != null)
+                    if ((OverLeft || OverRight) && ActiveSection != null)
                     {
                         Refresh();
                         MouseD = false;
@@ -693,14 +701,16 @@ namespace Brease1
             var hits = new List<double>();
             foreach (InterSectionData xD in xd)
             {
-                // A point counts when its elevation is at or below el while up is true. For each
-                // such point, the crossing station is interpolated on the segment from the
-                // previous point to it.
+                // A point counts when its elevation is at or below el while up is true, or at or
+                // above el while up is false, and each hit flips up. For each such point, the
+                // crossing station is interpolated on the segment from the previous point to it;
+                // the first point has no previous point, so its own station is used.
                 if (xD.Elevation <= el && up || xD.Elevation >= el && !up)
                 {
 
-                    double xInterp = InterpolateEl(xd[i - 1 < 0 ? 0 : i - 1], xD, el);
+                    double xInterp = i == 0 ? xD.Station : InterpolateEl(xd[i - 1], xD, el);
                     hits.Add(xInterp);
+                    up = !up;
                 }
                 i++;
             }
