@@ -102,7 +102,7 @@ namespace Brease1
                 // With several zones a single composite n replaces the input roughness. With one
                 // zone, its value is used.
                 if (_ManningList.Count > 1) _Manning = CompositeMannings(_ManningList);
-                else _Manning = _ManningList[0].Value;
+                else if (_ManningList.Count == 1) _Manning = _ManningList[0].Value;
 
             }
 
