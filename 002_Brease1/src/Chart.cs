@@ -381,7 +381,7 @@ namespace Brease1 {
       // 3 are not visited.
       if(toolAdd.ToString() == "Entire Substructure") {
         var x = (ToolStripMenuItem)toolAdd.OwnerItem;
-        for(int i=1; i < 4; i++) {
+        for(int i=1; i < 4 && i < x.DropDownItems.Count; i++) {
           var y = (ToolStripMenuItem)x.DropDownItems[i];
           y.DropDownItems[1].BackColor = dlg.Color;
           var z = (ToolStripMenuItem)y.DropDownItems[1];
@@ -435,12 +435,13 @@ namespace Brease1 {
           if(col.Visible) {
             // note to self: the polygon is stored as a set of points, the lines are drawn between the points
             g.DrawPolygon(blackPen, i);
-            Brush = new TextureBrush(col.Material);
             if(!col.UseMaterial) {
               g.FillPolygon(myBrush, i);
             }
             else {
+              Brush = new TextureBrush(col.Material);
               g.FillPolygon(Brush, i);
+              Brush.Dispose();
             }
           }}
             // myBrush is reused for each part by changing only its colour, keeping the same alpha.
@@ -455,6 +456,7 @@ namespace Brease1 {
               else {
                 Brush = new TextureBrush(ftg.Material);
                 g.FillPolygon(Brush, i);
+                Brush.Dispose();
               }
           }}
           myBrush.Color = Color.FromArgb(val, tre.Color);
@@ -467,6 +469,7 @@ namespace Brease1 {
             else {
               Brush = new TextureBrush(tre.Material);
               g.FillPolygon(Brush, i);
+              Brush.Dispose();
             }
           }}
           myBrush.Color = Color.FromArgb(val, pil.Color);
@@ -489,14 +492,16 @@ namespace Brease1 {
             else {
               g.DrawPolygon(blackPen, i);
               Brush = new TextureBrush(pil.Material);
-              g.FillPolygon(Brush, i);}
+              g.FillPolygon(Brush, i);
+              Brush.Dispose();}
             }}
           
           // Extra rectangles are outlined and filled with the column colour at the substructure
           // alpha.
           foreach(Rectangle r in SubElementRectangles) {
             g.DrawRectangle(blackPen, r);
-            g.FillRectangle(new SolidBrush(Color.FromArgb(val, col.Color)),r);
+            using(SolidBrush rectBrush = new SolidBrush(Color.FromArgb(val, col.Color)))
+              g.FillRectangle(rectBrush, r);
           }
           // Clearing after each item stops the next item from redrawing these polygons with its
           // own styles. ColumnData is not cleared here, so it keeps growing across draws.
@@ -506,6 +511,7 @@ namespace Brease1 {
           PilePoints.Clear();
           SubElementRectangles.Clear(); 
           myBrush.Dispose();
+          myBrush2.Dispose();
         }
         // Labels are created only once. If any "Bridge Label" annotation already exists, none are
         // added. Otherwise, when annotation is visible, each sub item gets "Name ItemNumber"
@@ -527,6 +533,7 @@ namespace Brease1 {
       // With the deck hidden, the method returns before building the deck polygon.
       if(!SuperVisible) {
         blackPen.Dispose();
+        blackPen2.Dispose();
         return;
       }
       // The deck polygon is rebuilt on every draw from the current StationDepthList.
@@ -549,7 +556,8 @@ namespace Brease1 {
         }
         
       blackPen.Dispose();
-      Brush.Dispose();
+      blackPen2.Dispose();
+      if(Brush != null) Brush.Dispose();
     }
 
 
