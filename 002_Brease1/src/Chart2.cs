@@ -53,6 +53,7 @@ namespace Brease1
                 CommentFont = new Font(FontFamily.GenericSansSerif, FontSize, FontStyle.Regular);
                 chartPanel.Refresh();
                 g.DrawString(Words, CommentFont, TextBrush, CurMouse);
+                g.Dispose();
             }
             else if (Lines)
             {
@@ -251,9 +252,10 @@ namespace Brease1
                             Words = Words.Substring(0, Words.Length - 1);
                         }
                     }
-                    Font myFont = new Font(FontFamily.GenericSansSerif, FontSize, FontStyle.Regular);
-                    g.DrawString(Words, myFont, TextBrush, CurMouse);
+                    using (Font myFont = new Font(FontFamily.GenericSansSerif, FontSize, FontStyle.Regular))
+                        g.DrawString(Words, myFont, TextBrush, CurMouse);
                 }
+                g.Dispose();
             }
             else if (SelectAnnotationFlag)
             {
@@ -308,7 +310,9 @@ namespace Brease1
                 TempLine = false;
                 // Escape discards the polygon currently being drawn, which is always the last one
                 // in the list.
-                AnnotationPolygonList.RemoveAt(AnnotationPolygonList.Count - 1);
+                if (PolyActive)
+                    AnnotationPolygonList.RemoveAt(AnnotationPolygonList.Count - 1);
+                PolyActive = false;
                 Refresh();
             }
         }
@@ -420,7 +424,7 @@ namespace Brease1
 
         private void Tracer (Graphics g)
         {
-            var p1 = new Pen(Color.Black);
+            var p1 = Pens.Black;
             var sta = FindMouseStation(CurMouse);
             var Xval = Brease.FormatStationString(Math.Round(sta).ToString());
 
@@ -497,7 +501,7 @@ namespace Brease1
                     // index and the next point. Sections where the cursor lies before the first
                     // point or at or after the last one are skipped.
                     var temp = intsection.Data.OrderBy(d => Convert.ToDouble(d.Station)).ToList();
-                    var index = temp.FindLastIndex(x => Convert.ToInt32(x.Station) <= (int)sta);
+                    var index = temp.FindLastIndex(x => Convert.ToDouble(x.Station) <= sta);
                     var finalIndex = index == temp.Count - 1 ? -1 : index + 1;
                     if (finalIndex == -1) continue;
                     if (index == -1) continue;
@@ -538,8 +542,12 @@ namespace Brease1
 
                 var x1 = CurMouse.X > MaxP.X - x0 - 25 ? CurMouse.X - x0 - 10 : CurMouse.X + 20;
                 var y1 = CurMouse.Y > MinP.Y - height - 10 ? (int)MinP.Y - height : CurMouse.Y + 10;
-                g.DrawPath(p1, RoundedRect(new Rectangle(x1 - 6, y1 - 10, x0, 15 * textData.Count + 20), 5));
-                g.FillPath(new SolidBrush(Color.FromArgb(200, BackColor)), RoundedRect(new Rectangle(x1 - 6, y1 - 10, x0, 15 * textData.Count + 20), 5));
+                using (var path = RoundedRect(new Rectangle(x1 - 6, y1 - 10, x0, 15 * textData.Count + 20), 5))
+                using (var fill = new SolidBrush(Color.FromArgb(200, BackColor)))
+                {
+                    g.DrawPath(p1, path);
+                    g.FillPath(fill, path);
+                }
                 g.DrawString(Xval, DefaultFont, TextBrush, x1, y1 - 5);
                 foreach (var point in rectPoints)
                 {
