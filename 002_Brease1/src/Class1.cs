@@ -101,7 +101,7 @@ namespace Brease1
             // Known LOTB material descriptions
             private static readonly Dictionary<string, string> _materialDescriptions = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
             {
-                { "SM", "Silty Gravel (w Sand)" },
+                { "SM", "Silty Sand" },
                 { "SC", "Clayey Sand" },
                 { "GP", "Poorly-Graded Gravel (w Sand)" }
             };
@@ -155,6 +155,7 @@ namespace Brease1
                     BegSta = Math.Round(this.X, 2);
                 }
 
+                font.Dispose();
                 BegElev = Math.Round(this.Y, 2);
                 EndSta = BegSta;
                 EndElev = BegElev;
@@ -316,6 +317,8 @@ namespace Brease1
                         Pen pen = new Pen(Color.Transparent);
                         g.DrawPolygon(pen, points);
                         g.FillPolygon(solidBrush, points);
+                        solidBrush.Dispose();
+                        pen.Dispose();
                         // Vertical black line at the section's right end, from the water surface
                         // down to EndEl, separating it from the next section.
                         g.DrawLine(Pens.Black, this.P(hydSection.EndSta, hydSection.Wsel), this.P(hydSection.EndSta, hydSection.EndEl));
