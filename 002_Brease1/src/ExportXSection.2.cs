@@ -71,6 +71,8 @@ namespace Brease1
 			}
 			text2 = saveFileDialog.FileName;
 			StreamWriter streamWriter = new StreamWriter(text2, append: false);
+			try
+			{
 			if (radioExportXS.Checked)
 			{
 				bool onlyRelativeAltitude = checkBoxVerticalOffset.Checked;
@@ -79,7 +81,6 @@ namespace Brease1
 				bool isChecked = checkBoxReverseLabels.Checked;
 				streamWriter.WriteLine(Brease.BridgeId ?? "");
 				streamWriter.WriteLine(section.Date ?? "");
-				streamWriter.WriteLine($"Vertical Offset: {(onlyRelativeAltitude ? 0.0 : section.VertOffset)}");
 				double num = 1.0;
 				if (flag)
 				{
@@ -89,6 +90,7 @@ namespace Brease1
 					// The column headers then show the target unit, not the project unit.
 					unitLabel = ((!(Brease.UnitSystem == "English")) ? " (ft)" : " (m)");
 				}
+				streamWriter.WriteLine($"Vertical Offset: {(onlyRelativeAltitude ? 0.0 : section.VertOffset * num)}");
 				if (isChecked)
 				{
 					streamWriter.WriteLine("Data is written out according to reversed bridge substructure label orientation.");
@@ -205,7 +207,11 @@ namespace Brease1
 					streamWriter.WriteLine($"{Math.Round(num9, 2)},{Math.Round(num10, 2)},{Math.Round(item.Elevation, 2)}");
 				}
 			}
-			streamWriter.Close();
+			}
+			finally
+			{
+				streamWriter.Close();
+			}
 			MessageBox.Show("Data was successfully written to CSV file: \r\n\r\n" + text2, "Export Status");
 			Close();
 		}
