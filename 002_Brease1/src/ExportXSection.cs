@@ -88,7 +88,8 @@ namespace Brease1
             csvFileName = saveFileWindow.FileName;
             outFilePath = Path.GetDirectoryName(csvFileName);
             // false overwrites an existing file rather than appending.
-            StreamWriter csvFile = new StreamWriter(csvFileName, false);
+            using (StreamWriter csvFile = new StreamWriter(csvFileName, false))
+            {
 
             if (radioExportXS.Checked)
             {
@@ -257,6 +258,7 @@ namespace Brease1
 
             // Closing flushes the buffered rows to disk before the confirmation is shown.
             csvFile.Close();
+            }
             MessageBox.Show("Data was successfully written to CSV file: " + "\r\n\r\n" + csvFileName, "Export Status");
             Close();
         }
