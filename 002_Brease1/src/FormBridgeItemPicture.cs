@@ -56,6 +56,12 @@ namespace Brease1
 
             if (subItem.FindMissingItemData(true))
             {
+                myPen.Dispose();
+                blackPen.Dispose();
+                myBrush.Dispose();
+                concreteBrush.Dispose();
+                sealBrush.Dispose();
+                g.Dispose();
                 return;
             }
 
@@ -116,8 +122,10 @@ namespace Brease1
             // Done last into order to draw above the any transparent panels:
             DrawShapes(g);
 
+            myPen.Dispose();
             blackPen.Dispose();
             myBrush.Dispose();
+            concreteBrush.Dispose();
             sealBrush.Dispose();
             g.Dispose();
         }
