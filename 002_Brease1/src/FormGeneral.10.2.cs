@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Collections.Generic;
+using System.Globalization;
 using Brease1.Patterns;
 using Brease1.Commands;
 using static Brease1.Units;
@@ -191,14 +192,14 @@ namespace Brease1
                 for (int k = 0; k < numCurves; k++)
                 {
                     string dataline = VertCurveList[k].Number.ToString();
-                    dataline = dataline + "," + VertCurveList[k].BvcStation;
-                    dataline = dataline + "," + VertCurveList[k].BvcElevation;
+                    dataline = dataline + "," + VertCurveList[k].BvcStation.ToString(CultureInfo.InvariantCulture);
+                    dataline = dataline + "," + VertCurveList[k].BvcElevation.ToString(CultureInfo.InvariantCulture);
                     // Grades are held in percent but written as ratios; the reader multiplies them
                     // by 100 to restore them.
-                    dataline = dataline + "," + VertCurveList[k].BvcGrade / 100.0;
-                    dataline = dataline + "," + VertCurveList[k].EvcStation;
-                    dataline = dataline + "," + VertCurveList[k].EvcElevation;
-                    dataline = dataline + "," + VertCurveList[k].EvcGrade / 100.0;
+                    dataline = dataline + "," + (VertCurveList[k].BvcGrade / 100.0).ToString(CultureInfo.InvariantCulture);
+                    dataline = dataline + "," + VertCurveList[k].EvcStation.ToString(CultureInfo.InvariantCulture);
+                    dataline = dataline + "," + VertCurveList[k].EvcElevation.ToString(CultureInfo.InvariantCulture);
+                    dataline = dataline + "," + (VertCurveList[k].EvcGrade / 100.0).ToString(CultureInfo.InvariantCulture);
                     sw.WriteLine(dataline);
                 }
             }
@@ -249,12 +250,12 @@ namespace Brease1
                     VertCurveList.Add(new VerticalCurve
                    (
                        Convert.ToInt32(vcItem[0]),
-                       Convert.ToDouble(UnformatStationString(vcItem[1])),
-                       Math.Round(Convert.ToDouble(vcItem[2]), 2),
-                       Convert.ToDouble(vcItem[3]) * 100.0,
-                       Convert.ToDouble(UnformatStationString(vcItem[4])),
-                       Math.Round(Convert.ToDouble(vcItem[5]), 2),
-                       Convert.ToDouble(vcItem[6]) * 100.0
+                       Convert.ToDouble(UnformatStationString(vcItem[1]), CultureInfo.InvariantCulture),
+                       Math.Round(Convert.ToDouble(vcItem[2], CultureInfo.InvariantCulture), 2),
+                       Convert.ToDouble(vcItem[3], CultureInfo.InvariantCulture) * 100.0,
+                       Convert.ToDouble(UnformatStationString(vcItem[4]), CultureInfo.InvariantCulture),
+                       Math.Round(Convert.ToDouble(vcItem[5], CultureInfo.InvariantCulture), 2),
+                       Convert.ToDouble(vcItem[6], CultureInfo.InvariantCulture) * 100.0
                    ));
                 }
             }
