@@ -52,7 +52,7 @@ namespace Brease1
             {
                 // The false argument means an existing file at BreaseFile is overwritten rather
                 // than appended to.
-                StreamWriter sw = new(BreaseFile, false);
+                using StreamWriter sw = new(BreaseFile, false);
 
                 // ReadInCbzFile looks for this "Version" key on line one and falls back to "1.0"
                 // when the first key is anything else.
@@ -116,15 +116,15 @@ namespace Brease1
                     // either form loads back.
                     if (item.Type == "Bridge Label")
                     {
-                        sw.WriteLine("\t" + item.Type + "," + item.Attribute + "," + Math.Round(item.X, 2).ToString() + "," + Math.Round(item.Y, 2).ToString() + "," +
-                        Math.Round(item.EndSta, 2).ToString() + "," + Math.Round(item.EndElev, 2).ToString() + "," + Math.Round(item.Size, 2).ToString() + "," + item.Visible.ToString() + "," +
-                        Math.Round(item.Angle, 2).ToString());
+                        sw.WriteLine("\t" + item.Type + "," + item.Attribute + "," + Math.Round(item.X, 2).ToString(CultureInfo.InvariantCulture) + "," + Math.Round(item.Y, 2).ToString(CultureInfo.InvariantCulture) + "," +
+                        Math.Round(item.EndSta, 2).ToString(CultureInfo.InvariantCulture) + "," + Math.Round(item.EndElev, 2).ToString(CultureInfo.InvariantCulture) + "," + Math.Round(item.Size, 2).ToString(CultureInfo.InvariantCulture) + "," + item.Visible.ToString() + "," +
+                        Math.Round(item.Angle, 2).ToString(CultureInfo.InvariantCulture));
                     }
                     else
                     {
-                        sw.WriteLine("\t" + item.Type + "," + item.Attribute + "," + Math.Round(item.BegSta, 2).ToString() + "," + Math.Round(item.BegElev, 2).ToString() + "," +
-                        Math.Round(item.EndSta, 2).ToString() + "," + Math.Round(item.EndElev, 2).ToString() + "," + Math.Round(item.Size, 2).ToString() + "," + " True" + "," +
-                        Math.Round(item.Angle, 2).ToString());
+                        sw.WriteLine("\t" + item.Type + "," + item.Attribute + "," + Math.Round(item.BegSta, 2).ToString(CultureInfo.InvariantCulture) + "," + Math.Round(item.BegElev, 2).ToString(CultureInfo.InvariantCulture) + "," +
+                        Math.Round(item.EndSta, 2).ToString(CultureInfo.InvariantCulture) + "," + Math.Round(item.EndElev, 2).ToString(CultureInfo.InvariantCulture) + "," + Math.Round(item.Size, 2).ToString(CultureInfo.InvariantCulture) + "," + " True" + "," +
+                        Math.Round(item.Angle, 2).ToString(CultureInfo.InvariantCulture));
                     }
 
                 }
@@ -404,19 +404,20 @@ namespace Brease1
             {
                 _readLine = sr.ReadLine();
                 _strVal = _readLine.Split(',');
+                if (_strVal.Length > 9) _strVal = new[] { _strVal[0], string.Join(",", _strVal, 1, _strVal.Length - 8) }.Concat(_strVal.Skip(_strVal.Length - 7)).ToArray();
                 anno = new Chart.Annotation();
                 CBChart.AnnotationList.Add(anno);
                 // Each row starts with a tab, which is stripped from the type. Fields 2 through 6
                 // always hold start station, start elevation, end station, end elevation and size.
                 anno.Type = _strVal[0].Replace("\t", "");
                 anno.Attribute = _strVal[1];
-                anno.X = anno.BegSta = Convert.ToDouble(_strVal[2]);
-                anno.Y = anno.BegElev = Convert.ToDouble(_strVal[3]);
-                anno.EndSta = Convert.ToDouble(_strVal[4]);
-                anno.EndElev = Convert.ToDouble(_strVal[5]);
-                anno.Size = Convert.ToDouble(_strVal[6]);
+                anno.X = anno.BegSta = Convert.ToDouble(_strVal[2], CultureInfo.InvariantCulture);
+                anno.Y = anno.BegElev = Convert.ToDouble(_strVal[3], CultureInfo.InvariantCulture);
+                anno.EndSta = Convert.ToDouble(_strVal[4], CultureInfo.InvariantCulture);
+                anno.EndElev = Convert.ToDouble(_strVal[5], CultureInfo.InvariantCulture);
+                anno.Size = Convert.ToDouble(_strVal[6], CultureInfo.InvariantCulture);
                 // A nine-field Comment row takes its rotation from field 8.
-                if (_strVal.Length == 9 && anno.Type == "Comment") { anno.Angle = (float)Convert.ToDouble(_strVal[8]); }
+                if (_strVal.Length == 9 && anno.Type == "Comment") { anno.Angle = (float)Convert.ToDouble(_strVal[8], CultureInfo.InvariantCulture); }
 
 
                 List<int> results = _strVal.Select(p => p.Count()).ToList();
@@ -425,7 +426,7 @@ namespace Brease1
                 if (anno.Type == "Bridge Label")
                 {
                     anno.Visible = Convert.ToBoolean(_strVal[7]);
-                    if (_strVal.Length == 9) anno.Angle = (float)Convert.ToDouble(_strVal[8]);
+                    if (_strVal.Length == 9) anno.Angle = (float)Convert.ToDouble(_strVal[8], CultureInfo.InvariantCulture);
                 }
 
             }
