@@ -115,9 +115,10 @@ namespace Brease1
             else
             {
                 // Takes the first depth point at or past the item's station; if none exists the
-                // index is -1 and the lookup throws.
+                // last depth point is used.
                 var subStructureIndex =
                     StationDepthList.FindIndex(x => x.Station >= item.EStation);
+                if (subStructureIndex < 0) subStructureIndex = StationDepthList.Count - 1;
                 sd = StationDepthList[subStructureIndex].Depth;
             }
 
@@ -333,6 +334,7 @@ namespace Brease1
                 subItem.PileTipElevation = sub2Split[1];
                 subItem.PileNumber = sub2Split[2];
                 subItem.PileSpacing = sub2Split[3];
+                if (type == "PE") subItem.ColumnBottomElevation = Convert.ToDouble(subItem.PileTipElevation);
 
                 // These checks run in order. "PC", "PCS" and "PE" all contain 'P' and resolve to
                 // the pile tip. The "FS" check does not match "SFS".
