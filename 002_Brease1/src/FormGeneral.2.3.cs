@@ -72,7 +72,8 @@ namespace Brease1
         public void Delete_All_CrossSlopeValues()
         {
             ClearControlsText(tabCrossSlope.Controls);
-            listViewVariableCrossSlope.Clear();
+            listViewVariableCrossSlope.Items.Clear();
+            VCSList.Clear();
             radioConstantCrossSlope.Checked = false;
             radioVaryingCrossSlope.Checked = false;
         }
@@ -399,7 +400,7 @@ namespace Brease1
                     {
 
                         ListViewItem lstVCS = new ListViewItem();
-                        lstVCS.SubItems[0].Text = vcs.Station.ToString();
+                        lstVCS.SubItems[0].Text = FormatStationString(vcs.Station.ToString());
                         lstVCS.SubItems.Add(vcs.Slope.ToString());
 
                         listViewVariableCrossSlope.Items.Add(lstVCS);
@@ -420,6 +421,9 @@ namespace Brease1
         {
             Date = comboXSDate.Text;
             XIndex = comboXSDate.SelectedIndex;
+
+            if (XIndex < 0)
+                return;
 
             Section xs = XList[XIndex];
             List<XData> listxD = xs.Data;
@@ -726,7 +730,7 @@ namespace Brease1
 
                     // Reorder by station
                     XList[xsIndex].Data = XList[xsIndex].Data.
-                        OrderBy(i => (int)Convert.ToDouble(i.Station)).ToList();
+                        OrderBy(i => Convert.ToDouble(i.Station)).ToList();
 
                     int count = 1;
 
