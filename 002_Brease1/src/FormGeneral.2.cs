@@ -34,7 +34,8 @@ namespace Brease1
             try
             {
                 ActiveChart.ScourData = Scour;
-                ActiveChart = CaseChartList[0];
+                if (xSectionCombo.SelectedIndex == -1)
+                    ActiveChart = CaseChartList[0];
             }
             catch (Exception) { }
             // Scour.SubstructureData ends up referring to SubItemsList, from which new scour cases
@@ -194,9 +195,11 @@ namespace Brease1
             {
                 // Needs a real scour case selected, since scourCaseCombo's index is used directly
                 // on ScourModelList.
-                Scour.ScourModelList[scourCaseCombo.SelectedIndex].HydCase = hydCasesCombo.SelectedItem.ToString();
+                if (scourCaseCombo.SelectedIndex != -1)
+                    Scour.ScourModelList[scourCaseCombo.SelectedIndex].HydCase = hydCasesCombo.SelectedItem.ToString();
                 string selectedXS = cList[selectedIndex].XS;
                 ToggleXSectionCombo(false);
+                xSectionCombo.SelectedIndex = -1;
                 xSectionCombo.SelectedItem = selectedXS;
             }
         }
