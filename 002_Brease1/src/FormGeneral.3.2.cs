@@ -75,9 +75,10 @@ namespace Brease1
         private void tbXSVertOffset_Validated(object sender, EventArgs e)
         {
             var section = XList.Find(i => i.Date == Date);
-            if (tbXSVertOffset.Text != section.VertOffset.ToString())
+            if (tbXSVertOffset.Text != section.VertOffset.ToString() &&
+                double.TryParse(tbXSVertOffset.Text, out var vertOffset))
             {
-                section.VertOffset = Convert.ToDouble(tbXSVertOffset.Text);
+                section.VertOffset = vertOffset;
                 CalculateXSection(section);
                 FillXListView();
             }
@@ -303,7 +304,7 @@ namespace Brease1
                         // Normalises every accepted input to M/d/yyyy. For example "2019-03-07" is
                         // stored as "3/7/2019". The Date comparisons used elsewhere depend on this
                         // single form.
-                        var dateEntry = date.ToString("M/d/yyyy").Split(' ');
+                        var dateEntry = date.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture).Split(' ');
                         section.Date = dateEntry[0];
                     }
                 }
@@ -718,14 +719,14 @@ namespace Brease1
 
         /// <summary>
         /// The current item is saved first so that the copy takes its values from the form. The
-        /// copy is given index SubIndex+1, but it is appended at the end of the list.
+        /// copy is appended at the end of the list and given the index of that position.
         /// </summary>
         private void btnDuplicateSubItem_Click(object sender, EventArgs e)
         {
             if (CheckValues()) return;
             AssignSubstructureToVariables(SubItem, true);
 
-            var copyItem = new SubstructureItem(SubIndex + 1);
+            var copyItem = new SubstructureItem(SubItemsList.Count);
 
             AssignSubstructureToVariables(copyItem, false);
             SubItemsList.Add(copyItem);
