@@ -87,7 +87,7 @@ namespace Brease1
         /// </summary>
         public void Delete_All_Superstructure()
         {
-            listViewVariableKeyPts.Clear();
+            listViewVariableKeyPts.Items.Clear();
             comboVariableDepthTemplate.Items.Clear();
             comboVariableDepthTemplate.Text = "";
             radioLtSide.Checked = false;
@@ -126,11 +126,11 @@ namespace Brease1
         }
 
         /// <summary>
-        /// VariableTemplate is dereferenced without a null check, so it must be set before the
-        /// right side is clicked.
+        /// Does nothing until VariableTemplate has been set.
         /// </summary>
         private void radioRtSide_Click(object sender, EventArgs e)
         {
+            if (VariableTemplate == null) return;
             if (VariableTemplate.Count != 0)
             {
                 UpdateListViewVariableKeyPts(VariableTemplate);
@@ -333,14 +333,14 @@ namespace Brease1
             var s = comboVariableDepthTemplate.Text ?? "1-Left";
             VariableTemplate template = VSDList[TemplateIndex];
 
-            if (side == "Left")
+            if (side == "Left" && !template.NameOfVsd.Contains("Left"))
             {
                 // Moving a template to the other side renumbers it after that side's count and
                 // decrements the count of the side it leaves.
                 VSDList[TemplateIndex].NameOfVsd = (++leftCnt).ToString() + "-Left";
                 rightCnt--;
             }
-            else if (side == "Right")
+            else if (side == "Right" && !template.NameOfVsd.Contains("Right"))
             {
                 VSDList[TemplateIndex].NameOfVsd = (++rightCnt).ToString() + "-Right";
                 leftCnt--;
@@ -418,6 +418,7 @@ namespace Brease1
                 {
                     // Here the interval is used so that the stations draw on the schematic picture of an abutment
                     var interval = Round(end - start, 4);
+                    if (interval == 0) continue;
                     // The step is the span divided by 50, times the number of items; for example a
                     // span of 100 with 4 items gives a step of 8.
                     for (var i = start; i <= end; i += interval /50 * SubItemsList.Count)
@@ -444,12 +445,12 @@ namespace Brease1
                         ? null : VSDList[VSDList.FindIndex(x => x.NameOfVsd == nextItem.VsdLeft)];
 
                     // maxMinSub ends up as the smallest depth across all templates and maxMinNext
-                    // as the largest; -1 marks not yet set. Every template must hold at least one
-                    // point, or Min throws.
+                    // as the largest; -1 marks not yet set. Templates with no points are skipped.
                     var maxMinSub = -1D;
                     var maxMinNext = -1D;
                     foreach (var template in VSDList)
                     {
+                        if (template.Count == 0) continue;
                         var min = template.Min(i => i.Depth);
                         if (Abs(maxMinSub - -1D) <= 0) maxMinSub = min;
                         maxMinSub = (maxMinSub < min) ? maxMinSub : min;
@@ -460,8 +461,9 @@ namespace Brease1
 
                     var endSideLt = false;
                     var endSideRt = false;
-                    // The segment is sampled in 20 steps; a zero span would make the step zero and
-                    // the loop would never end.
+                    // The segment is sampled in 20 steps; a zero span is skipped, since its step
+                    // would be zero.
+                    if (end == start) continue;
                     for (var i = start; i <= end; i += (end - start) / 20)
                     {
                         var h = new StationDepthPoint {Station = i};
@@ -504,7 +506,7 @@ namespace Brease1
                                 StationDepthList.Add(h);
                             }
 
-                            subItem.ColumnTopElevation = eElev - h.Depth;
+                            nextItem.ColumnTopElevation = eElev - h.Depth;
                             endSideLt = true;
                         }
                         else
@@ -527,7 +529,7 @@ namespace Brease1
                                         : maxMinSub;
                                 }
                                 else if (InColumnRange(nextItem.EStation, h.Station,
-                                    Convert.ToDouble(subItem.ColumnTopWidth)))
+                                    Convert.ToDouble(nextItem.ColumnTopWidth)))
                                     h.Depth = vStructuralLeft != null
                                         ? vStructuralLeft.Max(d => d.Depth)
                                         : maxMinSub;
