@@ -708,11 +708,10 @@ namespace Brease1
             // The whole outline is rebuilt on every call.
             PointF[] superstructure = (CreateSuperstructure());
             int i = 0;
-            // The walk relies on the top edge being in ascending station order. The station must
-            // be below the last top-edge station, because the underside repeats stations that are
-            // not greater, and the walk would then run past the end of the array and throw
-            // IndexOutOfRangeException.
-            while(superstructure[i].X <= station)
+            // The walk relies on the top edge being in ascending station order. It stops at the
+            // last top-edge point for a station at or beyond the last top-edge station, because
+            // the underside repeats stations that are not greater.
+            while(i < superstructure.Length / 2 - 1 && superstructure[i].X <= station)
             {
                 i++;
             }
