@@ -526,8 +526,8 @@ namespace Brease1
                     }
                 }
 
-                var monteTest = new MonteCarloForm(pierDetails, ActiveChart, chartHydraulicsCombo.SelectedItem.ToString());
-                monteTest.ShowDialog();
+                using (var monteTest = new MonteCarloForm(pierDetails, ActiveChart, chartHydraulicsCombo.SelectedItem.ToString()))
+                    monteTest.ShowDialog();
             }
             catch (Exception)
             {
@@ -715,6 +715,7 @@ namespace Brease1
                 // Adds one OBoutput per OverbankType value, in enum order. A type with no computed
                 // hydraulics still gets an empty entry, so each region's position in Overbanks is
                 // the same for every case.
+                item.HydOut.Overbanks.Clear();
                 foreach (object obtype in Enum.GetValues(typeof(OverbankType)))
                 {
                     var data = ActiveChart.OverbankedHydraulics.FirstOrDefault(a => a.Name == (OverbankType)obtype);
