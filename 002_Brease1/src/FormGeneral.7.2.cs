@@ -706,8 +706,8 @@ namespace Brease1
             // 
             // helpProvider1
             // 
-            this.helpProvider1.HelpNamespace = "D:\\Dropbox\\CBrease Working\\cbrease1.3-master\\cbrease1.3-master\\CBrease1\\bin\\Release\\" +
-    "C-BrEase.chm";
+            this.helpProvider1.HelpNamespace = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath,
+    "C-BrEase.chm");
             // 
             // gboxXSCollectionInfo
             // 
