@@ -260,9 +260,9 @@ namespace Brease1
         private void tbXSVertOffset_Validated(object sender, EventArgs e)
         {
             Section section = XList.Find(i => i.Date == Date);
-            if (tbXSVertOffset.Text != section.VertOffset.ToString())
+            if (tbXSVertOffset.Text != section.VertOffset.ToString() && double.TryParse(tbXSVertOffset.Text, out double vertOffset))
             {
-                section.VertOffset = Convert.ToDouble(tbXSVertOffset.Text);
+                section.VertOffset = vertOffset;
                 CalculateXSection(section);
                 FillXListView();
             }
@@ -273,9 +273,9 @@ namespace Brease1
         private void tbXSVertAdjust_Validated(object sender, EventArgs e)
         {
             Section section = XList.Find(i => i.Date == Date);
-            if (tbXSVertAdjust.Text != section.VertAdjustment.ToString())
+            if (tbXSVertAdjust.Text != section.VertAdjustment.ToString() && double.TryParse(tbXSVertAdjust.Text, out double vertAdjustment))
             {
-                section.VertAdjustment = Convert.ToDouble(tbXSVertAdjust.Text);
+                section.VertAdjustment = vertAdjustment;
                 CalculateXSection(section);
                 FillXListView();
             }
@@ -328,7 +328,8 @@ namespace Brease1
             {
                 if (tbConstantVerticalElevation.Text != "")
                 {
-                    section.RefConstantVerticalElevation = Convert.ToDouble(tbConstantVerticalElevation.Text);
+                    if (!double.TryParse(tbConstantVerticalElevation.Text, out double constantElevation)) return;
+                    section.RefConstantVerticalElevation = constantElevation;
                     CalculateXSection(section);
                     FillXListView();
                 }
@@ -782,6 +783,7 @@ namespace Brease1
                     }
                 }
             } while (switched == true);
+            RemapFromItems();
             // After sorting, ItemIndex is reset to list position, the value that FromItem and the
             // combo selection use.
             for (int i = 0; i < SubItemsList.Count; i++)
@@ -791,6 +793,17 @@ namespace Brease1
             // The grid is cleared before it is redrawn, so rows are not duplicated.
             dataGridSummaryBridgeItems.Rows.Clear();
             DisplayDataGridItems();
+        }
+
+        private void RemapFromItems()
+        {
+            var newIndex = new Dictionary<int, int>();
+            for (int i = 0; i < SubItemsList.Count; i++)
+                newIndex[SubItemsList[i].ItemIndex] = i;
+            foreach (Section section in XList)
+                foreach (XData data in section.Data)
+                    if (newIndex.TryGetValue(data.FromItem, out int position))
+                        data.FromItem = position;
         }
 
         private void tbSubItemStation_Validated(object sender, EventArgs e)
@@ -897,6 +910,7 @@ namespace Brease1
         {
             if (SubItemsList.Count == 0) return;
             SubItemsList.Remove(SubItem);
+            RemapFromItems();
             comboSubEntryNumber.Items.RemoveAt(SubIndex);
             UpdateComboSubItemNumber();
             ClearSubstructureData();
@@ -914,13 +928,13 @@ namespace Brease1
         /// <summary>
         /// CheckValues returning true means the input is invalid, and then nothing is copied. The
         /// current item is saved first. The same control values are then written into a new item
-        /// with index SubIndex + 1, and the station box is cleared for the copy.
+        /// with the next index, equal to the count, and the station box is cleared for the copy.
         /// </summary>
         private void btnDuplicateSubItem_Click(object sender, EventArgs e)
         {
             if (CheckValues()) return;
             AssignSubstructureToVariables(SubItem, true);
-            var duplicate = new SubstructureItem(SubIndex + 1);
+            var duplicate = new SubstructureItem(SubItemsList.Count);
             //Skip copying ItemNumber.
             AssignSubstructureToVariables(duplicate, false);
             SubItemsList.Add(duplicate);
