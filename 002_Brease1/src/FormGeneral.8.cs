@@ -446,7 +446,7 @@ namespace Brease1
                 BackgroundColor = new BaseColor(170, 170, 170),
                 Colspan = colSpan,
                 HorizontalAlignment = Element.ALIGN_CENTER,
-                VerticalAlignment = Element.ALIGN_JUSTIFIED
+                VerticalAlignment = Element.ALIGN_MIDDLE
             };
             table.AddCell(cell);
         }
