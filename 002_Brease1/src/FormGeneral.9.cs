@@ -131,7 +131,7 @@ namespace Brease1
 		{
 			var _arrPts = CreateSuperstructure();
 			var index = 0;
-			while (_arrPts[index].X <= station)
+			while (index < _arrPts.Length / 2 - 1 && _arrPts[index].X <= station)
 			{
 				index++;
 			}
