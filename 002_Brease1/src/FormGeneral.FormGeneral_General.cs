@@ -59,6 +59,7 @@ namespace Brease1
 		void deleteVerticalCurveToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			var listViewItem = listViewVCs.FocusedItem;
+			if(listViewItem == null) return;
 
 			// The row index matches the VertCurveList position because FillListView adds one row
 			// per curve in list order.
