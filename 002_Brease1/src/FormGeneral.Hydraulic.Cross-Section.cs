@@ -65,11 +65,13 @@ namespace Brease1
         /// </summary>
         private void comboXSDate_Enter(object sender, EventArgs e)
         {
+            if (XIndex < 0 || XIndex >= XList.Count) return;
             AssignXSectionToVariables(XList[XIndex]);
         }
 
         private void comboXSDate_Click(object sender, EventArgs e)
         {
+            if (XIndex < 0 || XIndex >= XList.Count) return;
             AssignXSectionToVariables(XList[XIndex]);
         }
 
@@ -160,6 +162,18 @@ namespace Brease1
             // Dates are stored as invariant "M/d/yyyy" strings, so Reorder_XList and the combo
             // lookups below parse and match the same text in any locale.
             string newDate = calendarXS.Value.ToString("M/d/yyyy", CultureInfo.InvariantCulture);
+            // A date that already has a section selects that section instead of adding another.
+            int existing = comboXSDate.FindStringExact(newDate);
+            if (existing >= 0)
+            {
+                // Going through -1 raises SelectedIndexChanged for the section already shown too,
+                // which refills the boxes that creating a section cleared.
+                comboXSDate.SelectedIndex = -1;
+                comboXSDate.SelectedIndex = existing;
+                ToggleCreateXVisible(true);
+                calendarXS.Visible = false;
+                return;
+            }
             // This item is short-lived, because Reorder_XList clears the combo and rebuilds it
             // from XList.
             comboXSDate.Items.Add(newDate);
@@ -362,11 +376,9 @@ namespace Brease1
                     if (x.Date != Date) { continue; }
                     int sectionIndex = XList.IndexOf(x);
                     XList[sectionIndex].Data.Add(newXPoint);
-                    // Points are ordered by station truncated to an integer, and OrderBy is
-                    // stable: stations 10.7 and then 10.2 both sort as 10 and keep their insertion
-                    // order. After sorting, points are renumbered from 1 to n, so a point's number
-                    // matches its position.
-                    XList[sectionIndex].Data = XList[sectionIndex].Data.OrderBy(p => (int)Convert.ToDouble(p.Station)).ToList();
+                    // Points are ordered by station. After sorting, points are renumbered from 1
+                    // to n, so a point's number matches its position.
+                    XList[sectionIndex].Data = XList[sectionIndex].Data.OrderBy(p => Convert.ToDouble(p.Station)).ToList();
                     int pointCount = 1;
                     foreach (XData point in XList[sectionIndex].Data)
                     {
