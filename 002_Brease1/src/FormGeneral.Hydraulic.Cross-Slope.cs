@@ -133,10 +133,10 @@ namespace Brease1
             }
             else
             {
-                // The input boxes are checked only while the list is empty. With entries already
-                // present, the button can be pressed with blank boxes to set the type without
+                // The input boxes are checked while the list is empty or a station is entered. With
+                // entries already present, the button can be pressed with blank boxes to set the type without
                 // adding an entry, because a blank station skips the add below.
-                if (listViewVariableCrossSlope.Items.Count == 0)
+                if (listViewVariableCrossSlope.Items.Count == 0 || tbVaryCrossSlopeStation.Text != "")
                     if (CheckControlsText(gboxVaryingCrossSlope.Controls, true)) return;
                 CrossSlopeType = "Varying Cross Slope";
 
