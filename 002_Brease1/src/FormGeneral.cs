@@ -608,7 +608,7 @@ namespace Brease1
                 }
                 while (_readLine == "");
                 _readLine = sr.ReadLine();
-                if (!string.IsNullOrWhiteSpace(_readLine)) ReadContractionData();
+                if (!string.IsNullOrWhiteSpace(_readLine)) ReadDegradationData();
 
                 // Read Contraction Data
                 do
