@@ -20,7 +20,8 @@ namespace Brease1
 
             try
             {
-                var outFile = new StreamWriter(BreaseFile, false);
+                using (var outFile = new StreamWriter(BreaseFile, false))
+                {
 
                 // The version must be the first line, because ReadInCbzFile looks only at line one
                 // for a "Version=" key and otherwise falls back to "1.0".
@@ -45,6 +46,7 @@ namespace Brease1
                 WriteScour(outFile);
 
                 outFile.Close(); // Close the stream
+                }
 
                 // Autosave runs this method silently. The confirmation box appears only for a save
                 // the user started.
