@@ -25,7 +25,7 @@ namespace Brease1
         public void Delete_All_VerticalAlignment()
         {
             ClearControlsText(tabVerticalAlignment.Controls);
-            listViewVCs.Clear();
+            listViewVCs.Items.Clear();
             radioConstantGrade.Checked = false;
             radioLevel.Checked = false;
             radioVerticalCurves.Checked = false;
@@ -47,8 +47,8 @@ namespace Brease1
         private void radioVerticalCurves_CheckedChanged(object sender, EventArgs e)
         {
             SetupVerticalCurves();
-            // Adds the current curve count as a combo item.
-            comboVerticalCurveNumber.Items.Add(VertCurveList.Count);
+            // Lists the stored curve numbers, or a placeholder for the first curve when none exist.
+            FillVerticalCurveNumbers();
             comboVerticalCurveNumber.SelectedIndex = 0;
             Alignment.TypeOfAlignment = 3;
         }
@@ -97,9 +97,14 @@ namespace Brease1
         private void deleteVerticalCurveToolStripMenuItem_Click(object sender, EventArgs e)
         {
             var f = listViewVCs.FocusedItem;
+            if (f == null)
+                return;
             // The list view is filled in VertCurveList order, so the focused item's index is the
             // curve's index.
             VertCurveList.RemoveAt(f.Index);
+            ClearVerticalCurveData();
+            FillVerticalCurveNumbers();
+            comboVerticalCurveNumber.SelectedIndex = 0;
             FillListView();
         }
 
@@ -120,7 +125,7 @@ namespace Brease1
                     cb.Items.RemoveAt(NumFormItems - 1); // remove temp item so we don't have extra
 
 
-            if (NumCurves > 1)
+            if (NumCurves > 0)
             {
                 if (VIndex <= NumCurves - 1)
                 {
@@ -254,6 +259,15 @@ namespace Brease1
                 listViewVCs.Items.Add(lvi);
             }
         }
+        private void FillVerticalCurveNumbers()
+        {
+            comboVerticalCurveNumber.Items.Clear();
+            for (var num = 1; num <= VertCurveList.Count; num++)
+                comboVerticalCurveNumber.Items.Add(num);
+            if (VertCurveList.Count == 0)
+                comboVerticalCurveNumber.Items.Add(1);
+        }
+
         private void ClearVerticalCurveData()
         {
             ClearControlsText(gboxBVC.Controls);
