@@ -219,6 +219,7 @@ namespace Brease1
 
         private void toolStripModifySelection_Click(object sender, EventArgs e)
         {
+            if (listViewVariableKeyPts.SelectedItems.Count == 0) return;
             // Get the selected ListViewItem
             selectedItem = listViewVariableKeyPts.SelectedItems[0];
 
@@ -241,6 +242,7 @@ namespace Brease1
 
         private void toolStripDeleteSelection_Click(object sender, EventArgs e)
         {
+            if (listViewVariableKeyPts.SelectedItems.Count == 0) return;
             // Get the selected ListViewItem
             selectedItem = listViewVariableKeyPts.SelectedItems[0];
 
@@ -342,7 +344,7 @@ namespace Brease1
         /// <summary>
         /// Appends a template and makes it current. It is either empty ("New VSD", always Left) or
         /// a copy of the current template's points ("Copy VSD", on the given side). Numbers are one
-        /// past the side's count in the combo. Example: combo names "1-Left", "2-Left", "1-Right"
+        /// past the side's highest number in the combo. Example: combo names "1-Left", "2-Left", "1-Right"
         /// give leftCnt 2, so the new Left template is "3-Left".
         /// </summary>
         public void AddNewStructuralDepthTemplate(string side, string reason)
@@ -352,8 +354,8 @@ namespace Brease1
 
             //Save the previous number of items in combobox so the new item can be selected
             int varyDepthCnt = VSDList.Count;
-            // Counting has to happen before naming so that the number is one past the existing
-            // count for that side.
+            // Counting has to happen before naming so that the number is one past the highest
+            // existing number for that side.
             CountNumberVSDSides();
 
             switch (reason)
@@ -386,22 +388,22 @@ namespace Brease1
         }
 
         /// <summary>
-        /// Renames the current template with the next number on the new side and lowers the other
-        /// side's counter. Example: leftCnt 2 and rightCnt 1, switching to Left gives "3-Left" and
-        /// rightCnt 0. It relies on the counters from the last count rather than recounting.
+        /// Renames the current template with the next number on the new side, counted afresh from
+        /// the combo. Example: "1-Left", "2-Left" and "1-Right", switching "1-Right" to Left gives
+        /// "3-Left". A template already on that side keeps its name.
         /// </summary>
         public void ChangeSideOfVariableSdTemplate(string side)
         {
             VariableTemplate template = VSDList[TemplateIndex];
+            if (template.NameOfVsd != null && template.NameOfVsd.Contains(side)) return;
+            CountNumberVSDSides();
             if (side == "Left")
             {
                 VSDList[TemplateIndex].NameOfVsd = (++leftCnt).ToString() + "-Left";
-                rightCnt--;
             }
             else if (side == "Right")
             {
                 VSDList[TemplateIndex].NameOfVsd = (++rightCnt).ToString() + "-Right";
-                leftCnt--;
             }
 
             UpdateComboVariableDepthNames();
@@ -420,13 +422,14 @@ namespace Brease1
             rightCnt = 0;
             foreach (var item in comboVariableDepthTemplate.Items)
             {
+                int.TryParse(item.ToString().Split('-')[0], out int number);
                 if (item.ToString().Contains("Left"))
                 {
-                    leftCnt += 1;
+                    leftCnt = Math.Max(leftCnt + 1, number);
                 }
                 else if (item.ToString().Contains("Right"))
                 {
-                    rightCnt += 1;
+                    rightCnt = Math.Max(rightCnt + 1, number);
                 }
             }
         }
