@@ -1025,8 +1025,9 @@ namespace Brease1
         /// </summary>
         public void SetLotbs(List<LotbLog> lotbs)
         {
+            var incoming = lotbs?.ToList();
             _projectLotbs.Clear();
-            if (lotbs != null) _projectLotbs.AddRange(lotbs);
+            if (incoming != null) _projectLotbs.AddRange(incoming);
 
             UpdateLotbCounterFromSaved();
             RefreshSavedLotbDropdown();
