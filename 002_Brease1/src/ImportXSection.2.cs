@@ -55,9 +55,15 @@ namespace Brease1
 
             var removeFirstLine = false;
 
-            double offset = Convert.ToDouble(textBox_offset.Text);
+            double offset;
+            if (!double.TryParse(textBox_offset.Text, out offset))
+            {
+                MessageBox.Show("The offset is not a valid number, nothing was imported");
+                return;
+            }
 
             var selectSubItem = Brease.SubItemsList[comboBox_FromItem.SelectedIndex];
+            var added = new List<XData>();
             using (var reader = new StreamReader(filePath))
             {
                 //if has headers, skip them
@@ -97,6 +103,7 @@ namespace Brease1
                         temp.ElevationString = String.Format("{0}", temp.Elevation);
 
                         Brease.XList[CurSectionIndex].Data.Add(temp);
+                        added.Add(temp);
                         count++;
                         line = reader.ReadLine();
 
@@ -108,9 +115,12 @@ namespace Brease1
                 catch (Exception)
                 {
                     MessageBox.Show("There was an issue with importing, nothing was imported");
-                    // Any failure clears every point in the section, including those present
-                    // before this import.
-                    Brease.XList[CurSectionIndex].Data.Clear();
+                    // Any failure removes the points added by this import; points present
+                    // before it are kept.
+                    foreach (var item in added)
+                    {
+                        Brease.XList[CurSectionIndex].Data.Remove(item);
+                    }
                 }
 
             }
