@@ -46,13 +46,13 @@ namespace Brease1
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
             ShowExceptionDetails(e.ExceptionObject as Exception);
-            Thread.CurrentThread.Suspend();
+            Environment.Exit(-1);
         }
 
         private static void ShowExceptionDetails(Exception e)
         {
             AddApplicationLog(e);
-            MessageBox.Show(e.Message, e.TargetSite.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBox.Show(e.Message, e.TargetSite?.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         public static void AddApplicationLog(Exception exception)
@@ -61,14 +61,18 @@ namespace Brease1
             object osName;
             try
             {
-                osName = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem").Get().OfType<ManagementObject>().Select(x => x.GetPropertyValue("Caption")).FirstOrDefault();
+                using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem"))
+                using (var results = searcher.Get())
+                {
+                    osName = results.OfType<ManagementObject>().Select(x => x.GetPropertyValue("Caption")).FirstOrDefault();
+                }
                 osName = (osName != null) ? osName.ToString() : "Unknown";
             }
             catch (Exception) { osName = "Unknown"; }
             Dictionary<string, string> exceptionDetails =
                 new Dictionary<string, string>()
                 {
-                    {"Module", exception.TargetSite.Module.ToString()},
+                    {"Module", (exception.TargetSite != null) ? exception.TargetSite.Module.ToString() : string.Empty},
                     {
                         "ClassName", (exception.TargetSite != null && exception.TargetSite.ReflectedType != null)
                                          ? exception.TargetSite.ReflectedType.ToString()
@@ -94,7 +98,7 @@ namespace Brease1
             {
                 if (!Directory.Exists(Path.GetDirectoryName(filepathfilename)))
                     Directory.CreateDirectory(Path.GetDirectoryName(filepathfilename));
-                File.WriteAllText(filepathfilename, loggingMessage);
+                File.AppendAllText(filepathfilename, loggingMessage);
             }
             catch (Exception ex)
             {
