@@ -35,7 +35,10 @@ namespace Brease1
             // by its title bar returns null, and callers must handle that.
             prompt.AcceptButton = okButton;
 
-            return prompt.ShowDialog() == DialogResult.OK ? textBox.Text : null;
+            using (prompt)
+            {
+                return prompt.ShowDialog() == DialogResult.OK ? textBox.Text : null;
+            }
         }
     }
 }
