@@ -151,6 +151,7 @@ namespace Brease1.Scour
 		private int SelectedPierIndex { get; set; }
 		private List<double> ConstantValues { get; set; }
 		private List<HydRiskData> HydRiskFileData { get; set; }
+		private int FileSampleSeed { get; set; }
 		private bool IsDataFromFile { get; set; }
 		/// <summary>
 		/// Every sample array must hold at least this many values; file data is resampled to match.
@@ -273,6 +274,7 @@ namespace Brease1.Scour
 			double[] EquationUncertaintySample = GetSamples(this._EU, ScourCalculations.ToDouble(eu1.Text), ScourCalculations.ToDouble(eu2.Text), ScourCalculations.ToDouble(eu3.Text), SimulationNum);
 			if (IsDataFromFile)
 			{
+				FileSampleSeed = Environment.TickCount;
 				DepthSample = GetSamplesFromFile("depth");
 				VelocitySample = GetSamplesFromFile("velocity");
 			}
@@ -426,6 +428,14 @@ namespace Brease1.Scour
 		/// </summary>
 		private void scourRiskBW_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			if (e.Error != null)
+			{
+				Data = new SRData();
+				this.saveResultBtn.Visible = false;
+				histogramPanel.Invalidate();
+				MessageBox.Show(e.Error.Message);
+				return;
+			}
 			histogramPanel.Invalidate();
 			// Sorted copies feed the percentile lookup in UpdateConfidenceText.
 			ScourDepthSortedData = Data
@@ -516,7 +526,7 @@ namespace Brease1.Scour
 			// SimulationNum entries. One with the same count is used in row order.
 			if (HydRiskFileData.Count != SimulationNum)
 			{
-				Random rand = new Random();
+				Random rand = new Random(FileSampleSeed);
 
 				for (int i = 0; i < SimulationNum; i++)
 				{
@@ -664,6 +674,7 @@ namespace Brease1.Scour
 		#region Clicks
 		private void solveBtn_Click(object sender, EventArgs e)
 		{
+			if (this.scourRiskBW.IsBusy) return;
 			// The casts assume combo items are in enum order, as PopulateDistributionCombos adds
 			// them.
 			this._EU = (TypeDistribution)eqUncertCombo.SelectedIndex;
@@ -771,12 +782,12 @@ namespace Brease1.Scour
 
 						this.fileNameLbl.Text = selectedFile.SafeFileName;
 					}
+					else
+					{
+						MessageBox.Show("It seems like you are not loading correct file. Please chose the one that was generated while calculating hydraulic risk estimate.");
+					}
 				}
 
-			}
-			else
-			{
-				MessageBox.Show("It seems like you are not loading correct file. Please chose the one that was generated while calculating hydraulic risk estimate.");
 			}
 		}
 
@@ -894,7 +905,7 @@ namespace Brease1.Scour
 		{
 			Graphics g = e.Graphics;
 			// Nothing to draw until a run has produced trials.
-			if (Data.Count == 0) return;
+			if (scourRiskBW.IsBusy || Data.Count == 0) return;
 
 			ShowHistogram(g);
 		}
@@ -1028,6 +1039,7 @@ namespace Brease1.Scour
 
 			pen.Dispose();
 			drawFont.Dispose();
+			headerFont.Dispose();
 			blackBrush.Dispose();
 		}
 
