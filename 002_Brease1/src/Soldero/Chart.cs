@@ -328,6 +328,11 @@ namespace Soldero
                 if (currEl <= wsel & noHits)
                 {
                     noHits = false;
+                    if (hSection != null)
+                    {
+                        hSection.TopWid = TopWidth(hSection);
+                        hydraulicSections.Add(hSection);
+                    }
                     hSection = new HydraulicSection();
 
                     var slope2 = (currEl - prevEl) / (currSt - prevSt);
@@ -370,7 +375,7 @@ namespace Soldero
                 }
                 if (currEl >= wsel & noHits & lastPt)
                 {
-                    hydraulicSections.Add(hSection);
+                    if (hSection != null) hydraulicSections.Add(hSection);
                     if (hSection != null) hSection.TopWid = TopWidth(hSection);
                     return hydraulicSections;
                 }
@@ -702,7 +707,7 @@ namespace Soldero
                         break;
                     // The surface step comes from the difference between this term and the current
                     // area, divided by top width.
-                    var newerSqr = _FlowRate * Math.Pow(topHydSectionPerim, .5) / (Math.Pow(grav, .5) * Math.Pow(topHydSectionArea, .5));
+                    var newerSqr = _FlowRate * Math.Pow(topHydSectionTW, .5) / (Math.Pow(grav, .5) * Math.Pow(topHydSectionArea, .5));
                     var newer = (newerSqr - topHydSectionArea) / topHydSectionTW;
                     E1 += newer;
                     loops++;
