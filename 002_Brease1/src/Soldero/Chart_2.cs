@@ -252,7 +252,7 @@ namespace Soldero
             int t = 0;
             bool flag = true;
             var seArray = new List<double>();
-            foreach (var item in dt)
+            foreach (var item in dt.ToList())
             {
                 if ((item.Elevation <= el && flag) || (item.Elevation >= el && !flag))
                 {
@@ -260,6 +260,7 @@ namespace Soldero
                     dt.Add(new InterSectionData() { Elevation = el, Station = sta });
                     seArray.Add(sta);
                 }
+                t++;
             }
             return seArray;
         }
@@ -341,7 +342,10 @@ namespace Soldero
                     _Normalization, channelHyd); break;
 
                 case 2: _Wsel = SolveWselUpdated(_FlowRate, _Slope, _Manning, _Unit,
-                    _Normalization); break;
+                    _Normalization);
+                    channelHyd = GetChannelHydraulics(_Wsel, ActiveSection);
+                    _HydChannel = channelHyd;
+                    RefreshAreaWetWidth(); break;
             }
 
             // The composite n is formed only after solving. With exactly one zone, that zone's
@@ -350,7 +354,7 @@ namespace Soldero
             {
                 if (_ManningList.Count > 1)
                     _Manning = CompositeMannings(_ManningList);
-                else
+                else if (_ManningList.Count == 1)
                     _Manning = _ManningList[0].Value;
             }
 
@@ -721,10 +725,10 @@ namespace Soldero
                 var t1 = weight * rh * slope;
                 item.ShearStress = t1;
                 var v = q / area;
-                // The velocity from this subsection's own Q is scaled by the ratio of the summed
-                // subsection flow to the stored _FlowRate, so the subsection velocities follow the
+                // The velocity from this subsection's own Q is scaled by the ratio of the stored
+                // _FlowRate to the summed subsection flow, so the subsection velocities follow the
                 // flow rate set for the problem.
-                item.Velocity = v * flowRateTotal / _FlowRate;
+                item.Velocity = v * _FlowRate / flowRateTotal;
             }
             return hydSections;
         }
