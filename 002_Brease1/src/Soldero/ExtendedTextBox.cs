@@ -19,8 +19,8 @@ namespace Brease1
             {
                 _placeholder = value;
 
-                // Raised before Text changes; with IsTextChangedAfterFocus false it only fires
-                // listeners and leaves the flags alone.
+                // Raised before Text changes; with IsTextChangedAfterFocus false any flag it sets
+                // is reset below.
                 OnTextChanged(new EventArgs());
 
                 this.Text = Placeholder;
@@ -57,8 +57,8 @@ namespace Brease1
                 this.ForeColor = Color.Gray;
             }
 
-            // Outside focus, programmatic Text changes never mark text as user-entered or recolour
-            // it.
+            // Outside focus, programmatic Text changes mark text as entered only when it differs
+            // from the placeholder.
             IsTextChangedAfterFocus = false;
         }
 
@@ -70,6 +70,11 @@ namespace Brease1
             {
                 // Deleting everything while focused resets this, so the placeholder returns on
                 // focus loss.
+                HasUserEnteredAnyText = !string.IsNullOrEmpty(this.Text);
+                this.ForeColor = Color.Black;
+            }
+            else if (this.Text != Placeholder)
+            {
                 HasUserEnteredAnyText = !string.IsNullOrEmpty(this.Text);
                 this.ForeColor = Color.Black;
             }
