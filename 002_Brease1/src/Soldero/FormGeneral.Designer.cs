@@ -44,6 +44,7 @@ public partial class FormGeneral : Form
 		tbBVCGrade.Size = new System.Drawing.Size(100, 22);
 		tbBVCGrade.TabIndex = 9;
 		tbBVCGrade.TextAlign = HorizontalAlignment.Center;
+		tbBVCGrade.MouseLeave += StatusStrip1Clear_MouseLeave;
 		tbBVCGrade.MouseHover += tbBVCGrade_MouseHover;
 		comboVerticalCurveNumber.DropDownStyle = ComboBoxStyle.DropDownList;
 		comboVerticalCurveNumber.FormattingEnabled = true;
