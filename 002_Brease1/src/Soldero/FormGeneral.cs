@@ -197,6 +197,7 @@ namespace Soldero
 
                 hItem.LocalPierS.Add(lp);
             }
+            this._readLine = _readLine;
         }
         /// <summary>
         /// Builds a hydraulics chart for every scour case and saves it under the scour case name
@@ -210,6 +211,7 @@ namespace Soldero
                 // Finds the hydraulic case by name. The name comes from the file or from
                 // hydCasesCombo, so it has to match a cList entry exactly.
                 HydraulicCases hItem = cList.FirstOrDefault(a => a.Name == scCase.HydCase);
+                if (hItem == null) continue;
                 ActiveChart = new Chart(this);
                 ActiveChart.CreateInterSections();
                 ActiveChart.ActiveSection = ActiveChart.XSectionList.FirstOrDefault(a => a.Name == hItem.XS);
@@ -519,9 +521,9 @@ namespace Soldero
             }
             else
             {
-                // This assumes a scour case is selected. With SelectedIndex at -1, the list
-                // indexer throws.
-                Scour.ScourModelList[scourCaseCombo.SelectedIndex].HydCase = hydCasesCombo.SelectedItem.ToString();
+                // The hydraulic case is stored only when a scour case is selected.
+                if (scourCaseCombo.SelectedIndex != -1)
+                    Scour.ScourModelList[scourCaseCombo.SelectedIndex].HydCase = hydCasesCombo.SelectedItem.ToString();
                 string value = cList[selectIdx].XS;
                 ToggleXSectionCombo(false);
                 xSectionCombo.SelectedItem = value;
@@ -731,7 +733,7 @@ namespace Soldero
         #endregion
         #region Write Methods
         /// <summary>
-        /// Values are rounded to 3 decimals when saved, so a case reloaded from file can differ
+        /// Values other than the slope are rounded to 3 decimals when saved, so a case reloaded from file can differ
         /// slightly from the one that was in memory. For example, 0.0004 is written as 0.
         /// </summary>
         private void WriteHydraulics(TextWriter sw)
@@ -754,7 +756,7 @@ namespace Soldero
                 sw.WriteLine("Manning Type=" + hItem.ManningType);
                 sw.WriteLine("Manning Value=" + RoundToNDecimalPlace(hItem.SingleManningValue, 3).ToString());
 
-                sw.WriteLine("Slope=" + RoundToNDecimalPlace(hItem.Slope, 3).ToString());
+                sw.WriteLine("Slope=" + hItem.Slope.ToString());
                 sw.WriteLine("Overbanks=" + hItem.Overbanks);
 
                 if (hItem.Overbanks == "Left" || hItem.Overbanks == "Both")
