@@ -433,8 +433,8 @@ namespace Brease1
                         pierPointsList.Add(new PierStnEle { Name = name, Station = station, Elevation = elevation });
                     }
                 }
-                MonteCarloForm mc = new MonteCarloForm(pierPointsList, ActiveChart, chartHydraulicsCombo.SelectedItem.ToString());
-                mc.ShowDialog();
+                using (MonteCarloForm mc = new MonteCarloForm(pierPointsList, ActiveChart, chartHydraulicsCombo.SelectedItem.ToString()))
+                    mc.ShowDialog();
             }
             catch (Exception)
             { }
@@ -624,6 +624,7 @@ namespace Brease1
                 // One OBoutput is added per overbank type in enum order, with empty fields where
                 // the solve produced none. This keeps the Overbanks indexes aligned with
                 // OverbankType.
+                item.HydOut.Overbanks.Clear();
                 foreach (var obtype in Enum.GetValues(typeof(OverbankType)))
                 {
                     HydraulicSection obcase = ActiveChart.OverbankedHydraulics.FirstOrDefault(a => a.Name == (OverbankType)obtype);
@@ -638,8 +639,6 @@ namespace Brease1
                         obop.Depth = RoundToNDecimalPlace(obcase.HydraulicDepth, 2) + " " + DistanceUnit;
                         obop.Stress = RoundToNDecimalPlace(obcase.ShearStress, 2) + " " + ShearStressUnit;
                     }
-                    // The entries are appended and never cleared, so solving again adds another
-                    // set for each case.
                     item.HydOut.Overbanks.Add(obop);
                 }
 
