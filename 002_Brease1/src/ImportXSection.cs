@@ -589,11 +589,10 @@ public class ImportXSection : Form
         // points continue the sequence.
         if (operation == DialogResult.Yes) accepted.AddRange(section.Data.Select((point, i) => point.WithNumber(i + 1)));
         foreach (var point in points) accepted.Add(point.WithNumber(accepted.Count + 1));
-        // Field points are ordered by station truncated to an integer. OrderBy is stable, so
-        // points sharing an integer keep file order. For example, stations 10.7, 10.2 and 9.9 have
-        // keys 10, 10 and 9, giving the order 9.9, 10.7, 10.2. The points are then renumbered and
-        // the scratch offsets are copied onto the section.
-        if(FieldMode){accepted=accepted.OrderBy(p=>(int)p.Station).Select((p,i)=>p.WithNumber(i+1)).ToList(); section.VertOffset=fieldSection.VertOffset; section.VertAdjustment=fieldSection.VertAdjustment;}
+        // Field points are ordered by station, so stations 10.7, 10.2 and 9.9 give the order 9.9,
+        // 10.2, 10.7. The points are then renumbered and the scratch offsets are copied onto the
+        // section.
+        if(FieldMode){accepted=accepted.OrderBy(p=>p.Station).Select((p,i)=>p.WithNumber(i+1)).ToList(); section.VertOffset=fieldSection.VertOffset; section.VertAdjustment=fieldSection.VertAdjustment;}
         section.Type = FieldMode ? "Channel X-Section" : "Engineering Plans";
         section.Data = accepted;
         DialogResult = DialogResult.OK;
