@@ -501,9 +501,10 @@ namespace Brease1
             }
             item.Comments = tbXSComments.Text;
             item.Collector = tbXSCollectedBy.Text;
-            // Empty offset or adjustment text is stored as 0.
-            item.VertOffset = (tbXSVertOffset.Text != "") ? Convert.ToDouble(tbXSVertOffset.Text) : 0;
-            item.VertAdjustment = (tbXSVertAdjust.Text != "") ? Convert.ToDouble(tbXSVertAdjust.Text) : 0;
+            // Empty offset or adjustment text is stored as 0, and text that is not a number keeps
+            // the stored value.
+            item.VertOffset = (tbXSVertOffset.Text != "") ? (double.TryParse(tbXSVertOffset.Text, out double vertOffset) ? vertOffset : item.VertOffset) : 0;
+            item.VertAdjustment = (tbXSVertAdjust.Text != "") ? (double.TryParse(tbXSVertAdjust.Text, out double vertAdjustment) ? vertAdjustment : item.VertAdjustment) : 0;
             item.RefFace = cboxRefFace.Checked;
             item.RefConstantVertical = Convert.ToBoolean(cboxVertRef.Checked);
         }
