@@ -545,8 +545,9 @@ namespace Brease1
         private void FormChart_FormClosing(object sender, FormClosingEventArgs e)
         {
 
-            // Closing is cancelled and the window is only hidden, so the same Chart instance and
-            // its state can be shown again.
+            // A close by the user is cancelled and the window is only hidden, so the same Chart
+            // instance and its state can be shown again.
+            if (e.CloseReason != CloseReason.UserClosing) return;
             e.Cancel = true;
             Hide();
         }
