@@ -315,7 +315,7 @@ namespace Brease1 {
                 var FootingTopElevation = Convert.ToDouble(subItem.FootingTopElevation);
 
                 MinY = FootingBottomElevation < MinY ? FootingBottomElevation : MinY;
-                MaxY = FootingBottomElevation > MaxY ? FootingTopElevation : MaxY;
+                MaxY = FootingTopElevation > MaxY ? FootingTopElevation : MaxY;
             }
 
             if (subItem.TremieSealBottomElevation != "") {
@@ -323,7 +323,7 @@ namespace Brease1 {
                 var FootingTopElevation = Convert.ToDouble(subItem.FootingTopElevation);
                 var TremieSealBottomElevation = Convert.ToDouble(subItem.TremieSealBottomElevation);
 
-                MaxY = TremieSealBottomElevation > MaxY ? FootingTopElevation : MaxY;
+                MaxY = FootingTopElevation > MaxY ? FootingTopElevation : MaxY;
 
             }
 
@@ -473,6 +473,7 @@ namespace Brease1 {
                 CommentFont = new Font(FontFamily.GenericSansSerif, (float)FontSize, FontStyle.Regular);
                 chartPanel.Refresh();
                 g.DrawString(Words, CommentFont, TextBrush, CurMouse);
+                g.Dispose();
                 return;
             }
 
@@ -659,12 +660,14 @@ namespace Brease1 {
 
                     }
 
-                    var CommentFont2 = new Font(FontFamily.GenericSansSerif, (float)FontSize, FontStyle.Regular);
-                    g.DrawString(Words, CommentFont2, TextBrush, CurMouse);
+                    using (var CommentFont2 = new Font(FontFamily.GenericSansSerif, (float)FontSize, FontStyle.Regular))
+                        g.DrawString(Words, CommentFont2, TextBrush, CurMouse);
+                    g.Dispose();
                     return;
 
                 }
 
+                g.Dispose();
                 return;
             }
 
@@ -726,15 +729,14 @@ namespace Brease1 {
 
             if (!Poly) return;
 
-            // Escape during polygon drawing also discards the last entry of AnnotationPolygonList,
-            // taken to be the polygon in progress, so that list must hold at least one entry at
-            // this point.
+            // Escape during polygon drawing also discards the polygon in progress, the last entry
+            // of AnnotationPolygonList, once its first vertex has been clicked.
             if (e.KeyChar == 27) {
                 Poly = false;
-                PolyActive = false;
                 AnnotationPtNo = 1;
                 TempLine = false;
-                AnnotationPolygonList.RemoveAt(AnnotationPolygonList.Count - 1);
+                if (PolyActive) AnnotationPolygonList.RemoveAt(AnnotationPolygonList.Count - 1);
+                PolyActive = false;
                 Refresh();
             }
         }
@@ -862,7 +864,7 @@ namespace Brease1 {
         /// </summary>
         private void Tracer(Graphics g) {
 
-            var pen = new Pen(Color.Black);
+            var pen = Pens.Black;
             var sta = FindMouseStation(CurMouse);
             var trace = Brease.FormatStationString(Math.Round(sta, 1).ToString());
 
@@ -979,13 +981,13 @@ namespace Brease1 {
 
                 var dataList = item.Data;
 
-                // Points are sorted by station. The index search truncates stations to whole
-                // numbers, so it finds the last point at or left of the mouse. The mouse station
+                // Points are sorted by station. The index search finds the last point at or left
+                // of the mouse. The mouse station
                 // must lie inside the section: nothing is added before the first point or at or
                 // after the last one.
                 var data = dataList.OrderBy(i => Convert.ToDouble(i.Station)).ToList();
 
-                var index = data.FindLastIndex(x => Convert.ToInt32(x.Station) <= (int)sta);
+                var index = data.FindLastIndex(x => Convert.ToDouble(x.Station) <= sta);
                 var nextIndex = index == data.Count - 1 ? -1 : index + 1;
 
                 if (nextIndex == -1) continue;
@@ -1040,9 +1042,12 @@ namespace Brease1 {
             var x1 = CurMouse.X > MaxP.X - width - 25 ? CurMouse.X - width - 10 : CurMouse.X + 20;
             var y1 = CurMouse.Y > MinP.Y - rheight - 10 ? (int)MinP.Y - rheight : CurMouse.Y + 10;
 
-            g.DrawPath(pen, RoundedRect(new Rectangle(x1 - 6, y1 - 10, width, 15 * traceString.Count + 20), 5));
-            g.FillPath(new SolidBrush(Color.FromArgb(200, BackColor)),
-                RoundedRect(new Rectangle(x1 - 6, y1 - 10, width, 15 * traceString.Count + 20), 5));
+            using (var path = RoundedRect(new Rectangle(x1 - 6, y1 - 10, width, 15 * traceString.Count + 20), 5))
+            using (var fill = new SolidBrush(Color.FromArgb(200, BackColor)))
+            {
+                g.DrawPath(pen, path);
+                g.FillPath(fill, path);
+            }
 
             g.DrawString(trace, DefaultFont, TextBrush, x1, y1 - 5);
 
