@@ -512,6 +512,7 @@ namespace Brease1 {
           SubElementRectangles.Clear(); 
           myBrush.Dispose();
           myBrush2.Dispose();
+          count++;
         }
         // Labels are created only once. If any "Bridge Label" annotation already exists, none are
         // added. Otherwise, when annotation is visible, each sub item gets "Name ItemNumber"
