@@ -100,9 +100,6 @@ namespace Brease1
 
                 csvFile.WriteLine("{0}", Brease.BridgeId ?? "");
                 csvFile.WriteLine("{0}", xs.Date ?? "");
-                // The header reports 0 when vertical distances are measured from the deck, since
-                // the offset is already subtracted from them.
-                csvFile.WriteLine("{0}", $"Vertical Offset: {(verticalDistanceFromDeck ? 0.0 : xs.VertOffset)}");
 
                 double conversionFactor = 1.0;
                 if (conversion)
@@ -112,6 +109,10 @@ namespace Brease1
                     conversionFactor = Brease.UnitSystem == "English" ? 0.3048 : 3.28084;
                     unitLabel = Brease.UnitSystem == "English" ? " (m)" : " (ft)";
                 }
+                // The header reports 0 when vertical distances are measured from the deck, since
+                // the offset is already subtracted from them, and else the offset in the exported
+                // unit.
+                csvFile.WriteLine("{0}", $"Vertical Offset: {(verticalDistanceFromDeck ? 0.0 : xs.VertOffset * conversionFactor)}");
                 if (reverseLabelsCheck)
                 {
                     csvFile.WriteLine("Data is written out according to reversed bridge substructure label orientation.");
