@@ -10,6 +10,7 @@
 #region using
 
 using System;
+using System.Globalization;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.Drawing;
@@ -465,15 +466,15 @@ namespace Brease1
 					for(var i = 0; i < vcs; i++)
 					{
 						var info = VertCurveList[i].Number.ToString();
-						info = info + "," + VertCurveList[i].BvcStation;
-						info = info + "," + VertCurveList[i].BvcElevation;
+						info = info + "," + VertCurveList[i].BvcStation.ToString(CultureInfo.InvariantCulture);
+						info = info + "," + VertCurveList[i].BvcElevation.ToString(CultureInfo.InvariantCulture);
 						// Curve grades are divided by 100 here and multiplied by 100 on read, so
 						// 2.5 is written as 0.025 and restored as 2.5. Stations are written
 						// unformatted.
-						info = info + "," + VertCurveList[i].BvcGrade / 100;
-						info = info + "," + VertCurveList[i].EvcStation;
-						info = info + "," + VertCurveList[i].EvcElevation;
-						info = info + "," + VertCurveList[i].EvcGrade / 100;
+						info = info + "," + (VertCurveList[i].BvcGrade / 100).ToString(CultureInfo.InvariantCulture);
+						info = info + "," + VertCurveList[i].EvcStation.ToString(CultureInfo.InvariantCulture);
+						info = info + "," + VertCurveList[i].EvcElevation.ToString(CultureInfo.InvariantCulture);
+						info = info + "," + (VertCurveList[i].EvcGrade / 100).ToString(CultureInfo.InvariantCulture);
 						sw.WriteLine(info);
 					}
 					break;
@@ -520,7 +521,7 @@ namespace Brease1
 						// Fields are read in write order. Elevations are rounded to 2 decimals,
 						// grades are scaled by 100 back to entered units, and stations pass
 						// through UnformatStationString.
-						VertCurveList.Add(new VerticalCurve(Convert.ToInt32(csvSplit[0]),Convert.ToDouble(UnformatStationString(csvSplit[1])),Math.Round(Convert.ToDouble(csvSplit[2]),2),Convert.ToDouble(csvSplit[3]) * 100, Convert.ToDouble(UnformatStationString(csvSplit[4])), Math.Round(Convert.ToDouble(csvSplit[5]), 2), Convert.ToDouble(csvSplit[6]) * 100));
+						VertCurveList.Add(new VerticalCurve(Convert.ToInt32(csvSplit[0]),Convert.ToDouble(UnformatStationString(csvSplit[1]), CultureInfo.InvariantCulture),Math.Round(Convert.ToDouble(csvSplit[2], CultureInfo.InvariantCulture),2),Convert.ToDouble(csvSplit[3], CultureInfo.InvariantCulture) * 100, Convert.ToDouble(UnformatStationString(csvSplit[4]), CultureInfo.InvariantCulture), Math.Round(Convert.ToDouble(csvSplit[5], CultureInfo.InvariantCulture), 2), Convert.ToDouble(csvSplit[6], CultureInfo.InvariantCulture) * 100));
 					}
 					break;
 			}
