@@ -137,10 +137,10 @@ namespace Brease1
                 foreach (Chart.Pencil item1 in r.AnnotationPencilList)
                 {
                     string line = "\t";
-                    foreach (double d in item1.Stations) line += string.Format("{0},", d);
+                    foreach (double d in item1.Stations) line += string.Format(CultureInfo.InvariantCulture, "{0},", d);
                     sw.WriteLine(line);
                     line = "\t";
-                    foreach (double d in item1.Elevations) line += string.Format("{0},", d);
+                    foreach (double d in item1.Elevations) line += string.Format(CultureInfo.InvariantCulture, "{0},", d);
                     sw.WriteLine(line);
 
                 }
@@ -151,10 +151,10 @@ namespace Brease1
                 foreach (Chart.Polyg item2 in r.AnnotationPolygonList)
                 {
                     string line = "\t";
-                    foreach (double d in item2.Stations) line += string.Format("{0},", d);
+                    foreach (double d in item2.Stations) line += string.Format(CultureInfo.InvariantCulture, "{0},", d);
                     sw.WriteLine(line);
                     line = "\t";
-                    foreach (double d in item2.Elevations) line += string.Format("{0},", d);
+                    foreach (double d in item2.Elevations) line += string.Format(CultureInfo.InvariantCulture, "{0},", d);
                     sw.WriteLine(line);
 
                 }
@@ -451,8 +451,8 @@ namespace Brease1
                     elevations.RemoveAt(0);
                     elevations.RemoveAt(elevations.Count - 1);
                     pencil = new Chart.Pencil();
-                    foreach (string p in stations) pencil.Stations.Add(Convert.ToDouble(p));
-                    foreach (string p in elevations) pencil.Elevations.Add(Convert.ToDouble(p));
+                    foreach (string p in stations) pencil.Stations.Add(Convert.ToDouble(p, CultureInfo.InvariantCulture));
+                    foreach (string p in elevations) pencil.Elevations.Add(Convert.ToDouble(p, CultureInfo.InvariantCulture));
                     CBChart.AnnotationPencilList.Add(pencil);
 
                 }
@@ -472,8 +472,8 @@ namespace Brease1
                     elevations.RemoveAt(0);
                     elevations.RemoveAt(elevations.Count - 1);
                     polyg = new Chart.Polyg();
-                    foreach (string p in stations) polyg.Stations.Add(Convert.ToDouble(p));
-                    foreach (string p in elevations) polyg.Elevations.Add(Convert.ToDouble(p));
+                    foreach (string p in stations) polyg.Stations.Add(Convert.ToDouble(p, CultureInfo.InvariantCulture));
+                    foreach (string p in elevations) polyg.Elevations.Add(Convert.ToDouble(p, CultureInfo.InvariantCulture));
                     CBChart.AnnotationPolygonList.Add(polyg);
                 }
                 _readLine = sr.ReadLine();
