@@ -41,6 +41,8 @@ namespace Brease.Tests
         [Theory]
         [InlineData("3+25.5", 325.5)]
         [InlineData("1,234.5", 1234.5)]
+        [InlineData("-3+25.00", -325)]
+        [InlineData("-3+-25.00", -325)]
         public void StationTextParses(string text, double expected)
         {
             Assert.True(Stationing.TryParse(text, out double station));
@@ -56,6 +58,7 @@ namespace Brease.Tests
             Assert.Equal("11+00.00", Stationing.ToString(1099.999));
             Assert.Equal("-0+05.50", Stationing.ToString(-5.5));
             Assert.Equal("12+50", Stationing.FormatLabel(1250, StationLabelDisplayMode.WholeStationAxis));
+            Assert.Equal("13+00", Stationing.FormatLabel(1299.6, StationLabelDisplayMode.WholeStationAxis));
             Assert.Equal("12+34.5", Stationing.FormatLabel(1234.5, StationLabelDisplayMode.DecimalStation));
         }
 

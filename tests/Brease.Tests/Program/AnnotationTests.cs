@@ -99,6 +99,7 @@ namespace Brease.Tests
             Assert.Equal(3, Assert.Single(chart.AnnotationPencilList).Stations.Count);
             Assert.Equal(4, Assert.Single(chart.AnnotationPolygonList).Stations.Count);
             Drawn(chart).First().Angle = 30;
+            Drawn(chart).First().Attribute = "Scour hole, left bank";
 
             chart.SaveChart("With notes");
             form.TimerAutoSaveOn = true;

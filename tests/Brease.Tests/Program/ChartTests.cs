@@ -87,6 +87,10 @@ namespace Brease.Tests
                 c => c.R < 100 && c.G < 100 && c.B < 100);
             // The Cross Sections menu has one checked entry per section.
             Assert.All(form.XList, s => Assert.True(Item(chart.MainMenuStrip.Items, s.Date).Checked));
+            // Closing the window only hides it, but an exit goes through.
+            var exit = new FormClosingEventArgs(CloseReason.ApplicationExitCall, false);
+            App.Call(chart, "FormChart_FormClosing", chart, exit);
+            Assert.False(exit.Cancel);
         }
 
         [Fact]

@@ -113,6 +113,8 @@ namespace Brease.Tests
             Assert.Equal(new[] { "10+50.00", "11+00.00", "11+50.00" }, form.SubItemsList.Select(i => i.StationString));
             SubstructureItem copy = form.SubItemsList[1];
             Assert.Equal(("Abut.", "SF", "9", "90", 1100.0), (copy.Name, copy.FoundationType, copy.FootingWidth, copy.FootingBottomElevation, copy.LStation));
+            // Top of Bank is still measured from the pier.
+            Assert.Equal("11+50.00", form.SubItemsList[form.XList[0].Data[3].FromItem].StationString);
             form.Dispose();
         }
 

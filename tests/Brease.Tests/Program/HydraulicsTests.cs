@@ -45,6 +45,8 @@ namespace Brease.Tests
             Assert.Equal(Math.Round(wsel, 2), c.Wsel, 6);
             Assert.InRange(c.Q, 1500 * 0.99, 1500 * 1.01);
             Assert.Equal(c.Q, form.ActiveChart.OverbankedHydraulics.Sum(h => h.Q), 3);
+            // The report reads one LOB, MC and ROB row per case, from the latest solve.
+            Assert.Equal(3, form.cList[0].HydOut.Overbanks.Count);
         }
 
         [Fact]
@@ -78,6 +80,19 @@ namespace Brease.Tests
             // A = (95 + 40) / 2 * 5 = 337.5, P = 2 * sqrt(25^2 + 5^2) + 40 + 2 * sqrt(30^2 + 5^2) = 95.91,
             // Q = 1.486 / 0.03 * A * (A / P)^(2/3) * 0.0015^(1/2) = 1498.
             Assert.Equal((337.5, 95.91, 1498), (Math.Round(c.Area, 2), Math.Round(c.Wet, 2), Math.Round(c.Q)));
+            // Multiple Value roughness with no zones drawn solves with the single value.
+            chart.SolveHydraulics(1, 0, 90, 0.0015, 0.03, true, 1, "English", 0, 0);
+            Assert.Equal(1498, Math.Round(chart.ActiveSection.Hydraulic.Channel.Q));
+        }
+
+        [Fact]
+        public void TwoLowAreasUnderTheWaterSurface_BothAreWetted()
+        {
+            var chart = new Chart(App.Read(App.Sample)) { ActiveSection = new Chart.InterSection() };
+            foreach (var (s, e) in new[] { (0.0, 100.0), (10, 90), (20, 100), (30, 90), (40, 100) })
+                chart.ActiveSection.Data.Add(new Chart.InterSectionData { Station = s, Elevation = e });
+            // Each pocket at WSEL 95 is a triangle 10 wide and 5 deep.
+            Assert.Equal(new[] { 25.0, 25.0 }, chart.GetHydraulicSection(95, chart.ActiveSection).Select(h => Math.Round(chart.GetArea(h, 0), 6)));
         }
 
         [Fact]
