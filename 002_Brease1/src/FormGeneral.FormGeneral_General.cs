@@ -99,8 +99,8 @@ namespace Brease1
 			// The next save edits this curve, even after VIndex moves on. Set before the return
 			// below, so that with one saved curve the new one's save does not go into the first.
 			currentVCIndex = VIndex;
-			// With zero or one saved curve the boxes are left as they are.
-			if(count2 <= 1) return;
+			// With no saved curve the boxes are left as they are.
+			if(count2 < 1) return;
 
 			if(VIndex <= count2 - 1)
 			{
