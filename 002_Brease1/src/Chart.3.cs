@@ -269,9 +269,9 @@ namespace Brease1
 
                 // calculate velocity
                 var velocity = q / area;
-                // q/area is scaled by totalQ/_FlowRate; when the two are equal the factor is 1, so
-                // q 40 over area 20 gives 2.
-                hydraulicSection.Velocity = velocity * totalQ / _FlowRate;
+                // q/area is scaled by _FlowRate/totalQ, so the velocities carry the set flow rate;
+                // when the two are equal the factor is 1, so q 40 over area 20 gives 2.
+                hydraulicSection.Velocity = velocity * _FlowRate / totalQ;
             }
 
             return list;
@@ -858,7 +858,7 @@ namespace Brease1
 
                 if (eAfter >= wsel & _start & isLastPoint)
                 {
-                    list.Add(hSection);
+                    if (hSection != null) list.Add(hSection);
                     if (hSection != null)
                         hSection.TopWid = TopWidth(hSection);
                     return list;

@@ -151,7 +151,6 @@ namespace Brease1
 
                     HydraulicSection tempHyd = GetChannelHydraulics(currentWSEL, ActiveSection);
                     double tempArea = GetArea(tempHyd, normAngle);
-                    double tempWet = WettedPerimeter(tempHyd, normAngle);
                     double tempTopWidth = TopWidth(tempHyd);
                     double tempDepth = tempArea / tempTopWidth;
                     FrWet = FroudeNumber(_FlowRate, tempDepth, tempArea);
@@ -166,10 +165,10 @@ namespace Brease1
 
                     if (Math.Abs(FrWet - 1) < 0.01) break;
 
-                    // The next trial level moves by (Q·√P / (√g·√A) − A) / T. For example, Q=10,
-                    // P=4, A=2, T=2 and g=9.80665 give (20/4.4287 − 2)/2 ≈ 1.258, which raises the
-                    // water surface.
-                    double addAmount = (_FlowRate * Math.Pow(tempWet, 0.5) / (Math.Pow(accGravity, 0.5) * Math.Pow(tempArea, 0.5)) - tempArea) / tempTopWidth;
+                    // The next trial level moves by (Q·√T / (√g·√A) − A) / T, which is zero at a
+                    // Froude number of 1. For example, Q=10, T=4, A=2 and g=9.80665 give
+                    // (20/4.4287 − 2)/4 ≈ 0.629, which raises the water surface.
+                    double addAmount = (_FlowRate * Math.Pow(tempTopWidth, 0.5) / (Math.Pow(accGravity, 0.5) * Math.Pow(tempArea, 0.5)) - tempArea) / tempTopWidth;
                     currentWSEL += addAmount;
 
                     count++;
