@@ -181,7 +181,7 @@ namespace Brease1
                 sw.WriteLine("WSEL=" + RoundToNDecimalPlace(item.Wsel, 3));
                 sw.WriteLine("Manning Type=" + item.ManningType);
                 sw.WriteLine("Manning Value=" + RoundToNDecimalPlace(item.SingleManningValue, 3));
-                sw.WriteLine("Slope=" + RoundToNDecimalPlace(item.Slope, 3));
+                sw.WriteLine("Slope=" + item.Slope);
                 sw.WriteLine("Overbanks=" + item.Overbanks);
 
                 // Uses the same Overbanks test as the reader, so the optional lines appear exactly
