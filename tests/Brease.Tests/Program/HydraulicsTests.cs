@@ -86,6 +86,16 @@ namespace Brease.Tests
         }
 
         [Fact]
+        public void CaseSlopeIsSavedAsEntered()
+        {
+            string file = App.SampleCopy();
+            File.WriteAllText(file, File.ReadAllText(file).Replace("\nSlope=0.002", "\nSlope=0.0015"));
+            FormGeneral reopened = App.SaveAndOpen(App.Open(file, false));
+            Assert.Equal(0.0015, reopened.cList[0].Slope);
+            reopened.Dispose();
+        }
+
+        [Fact]
         public void TwoLowAreasUnderTheWaterSurface_BothAreWetted()
         {
             var chart = new Chart(App.Read(App.Sample)) { ActiveSection = new Chart.InterSection() };
