@@ -1,6 +1,6 @@
 /*
  * File > Write Report: FormReportPickList picks the parts, saved charts, hydraulic cases and scour
- * cases; WriteReportFile then writes them to a PDF with the table helpers of FormGeneral.8.cs.
+ * cases; WriteReportFile then writes them to a PDF with the table helpers of FormGeneral.ReportTablesAndMenus.cs.
  * Each part starts a new page. Charts are drawn through Chart.BuildChart into a bitmap and placed
  * as PNG pictures. Without a paid licence every page gets the "DEMO Document" watermark.
  */
