@@ -1,5 +1,5 @@
 /*
- * Chart annotations (issue 5): placed, moved and undone through the chart's own mouse handlers
+ * Chart annotations: placed, moved and undone through the chart's own mouse handlers
  * on the sample project's chart, and kept in the project file with a saved chart.
  */
 using System;

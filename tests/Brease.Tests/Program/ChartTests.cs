@@ -1,5 +1,5 @@
 /*
- * The Chart window (issue 4): View Chart on the sample draws the dated sections, the bridge and
+ * The Chart window: View Chart on the sample draws the dated sections, the bridge and
  * the axes; the view menus change the drawing; Cycle X-Sections steps through the sections; a
  * saved chart keeps its series and window in the project file; a date change and a solved case
  * reach the chart's series and its hydraulics drawing.
