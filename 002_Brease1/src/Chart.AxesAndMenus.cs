@@ -550,11 +550,8 @@ namespace Brease1
             using (img)
             {
                 int n = 0;
-                int lftBrsz = frm.Left;
-                int topBrsz = frm.Top;
 
                 Point ptCB = frm.PointToScreen(new Point(n, n));
-                Chart myForm = this;
                 Rectangle bounds = new Rectangle(n, n, this.Width, this.Height);
 
                 Bitmap bmp = new Bitmap(bounds.Width, bounds.Height);

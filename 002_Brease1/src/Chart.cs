@@ -558,7 +558,7 @@ namespace Brease1 {
         
       blackPen.Dispose();
       blackPen2.Dispose();
-      if(Brush != null) Brush.Dispose();
+      Brush.Dispose();
     }
 
 
