@@ -871,6 +871,7 @@ namespace Brease1
             {
                 double ftgTopElev = Convert.ToDouble(subItem.FootingTopElevation);
                 double ftgBotElev = Convert.ToDouble(subItem.TremieSealBottomElevation);
+                MinY = ftgBotElev < MinY ? ftgBotElev : MinY;
                 MaxY = ftgTopElev > MaxY ? ftgTopElev : MaxY;
             }
 

@@ -91,7 +91,8 @@ namespace Brease1 {
         /// <summary>
         /// Adds one pile outline per pile to PilePoints, with the vertical extent chosen by
         /// foundation type. When the pile fields are incomplete, UsePileSymbol is set and one pile
-        /// of width 1 with spacing 1 is drawn at EStation as a placeholder.
+        /// of width 1 with spacing 1 is drawn at EStation as a placeholder; with no pile tip it
+        /// runs down to MinY.
         /// </summary>
         private void CreatePiles(SubstructureItem subItem) {
             subItem.UsePileSymbol = !HasCompletePileGeometry(subItem);
@@ -109,7 +110,7 @@ namespace Brease1 {
                 case "PC":
 
                     start = FindYPxlChart(Convert.ToDouble(subItem.FootingBottomElevation));
-                    end = FindYPxlChart(Convert.ToDouble(subItem.PileTipElevation));
+                    end = FindYPxlChart(subItem.PileTipElevation == "" ? MinY : Convert.ToDouble(subItem.PileTipElevation));
 
                     if (!subItem.UsePileSymbol) {
                         drawnum = (int)Convert.ToDouble(subItem.PileNumber);
@@ -149,7 +150,7 @@ namespace Brease1 {
                 case "PCS":
 
                     start = FindYPxlChart(Convert.ToDouble(subItem.TremieSealBottomElevation));
-                    end = FindYPxlChart(Convert.ToDouble(subItem.PileTipElevation));
+                    end = FindYPxlChart(subItem.PileTipElevation == "" ? MinY : Convert.ToDouble(subItem.PileTipElevation));
 
                     if (!subItem.UsePileSymbol) {
                         drawnum = (int)Convert.ToDouble(subItem.PileNumber);
@@ -323,6 +324,7 @@ namespace Brease1 {
                 var FootingTopElevation = Convert.ToDouble(subItem.FootingTopElevation);
                 var TremieSealBottomElevation = Convert.ToDouble(subItem.TremieSealBottomElevation);
 
+                MinY = TremieSealBottomElevation < MinY ? TremieSealBottomElevation : MinY;
                 MaxY = FootingTopElevation > MaxY ? FootingTopElevation : MaxY;
 
             }

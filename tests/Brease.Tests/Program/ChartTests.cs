@@ -91,6 +91,13 @@ namespace Brease.Tests
             var exit = new FormClosingEventArgs(CloseReason.ApplicationExitCall, false);
             App.Call(chart, "FormChart_FormClosing", chart, exit);
             Assert.False(exit.Cancel);
+            // Piles with no tip are drawn as the placeholder, and a seal below all else lowers the chart.
+            form.SubItemsList[1].PileTipElevation = "";
+            form.SubItemsList[0].FoundationType = "SFS";
+            form.SubItemsList[0].TremieSealBottomElevation = "40";
+            Draw(chart, panel);
+            Assert.True(form.SubItemsList[1].UsePileSymbol);
+            Assert.True(chart.MinY <= 40);
         }
 
         [Fact]
