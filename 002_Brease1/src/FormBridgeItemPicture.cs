@@ -352,9 +352,10 @@ namespace Brease1
                 MaxY = (elev > MaxY) ? elev : MaxY;
             }
 
-            // The returned height is always ColumnTopElevation minus ItemBottomElevation, and MaxY
-            // is left at the column top for DrawSubstructureItem to read.
-            MaxY = subItem.ColumnTopElevation;
+            // The returned height runs from the top of the footing, seal or pile tip down to
+            // ItemBottomElevation; an item with none of them measures from its column top. MaxY is
+            // left there for DrawSubstructureItem to build the column top from.
+            if (double.IsInfinity(MaxY)) MaxY = subItem.ColumnTopElevation;
             MinY = subItem.ItemBottomElevation;
 
             maxItemHeight = MaxY - MinY;

@@ -138,6 +138,12 @@ namespace Brease.Tests
                 panel.DrawToBitmap(bitmap, panel.ClientRectangle);
                 Assert.Equal(Color.Gray.ToArgb(), bitmap.GetPixel(footing.X + footing.Width / 2, footing.Y + footing.Height / 2).ToArgb());
             }
+            // A second preview draws the same picture.
+            var drawn = preview.SubElementRectangles.ToList();
+            preview.Close();
+            App.Click(form, "btnPreviewBridgeItem_Click");
+            preview = Application.OpenForms.OfType<FormBridgeItemPicture>().Single();
+            Assert.Equal(drawn, preview.SubElementRectangles);
             preview.Close();
             form.Dispose();
         }
