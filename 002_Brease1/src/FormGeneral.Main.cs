@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -204,9 +205,8 @@ namespace Brease1
                 sw.WriteLine("VSD Template Name=" + template.NameOfVsd);
                 sw.WriteLine("Number of Key Points=" + template.Count.ToString());
                 sw.WriteLine("Distance, Depth");
-                // Numbers are written with the current culture. A comma decimal separator would
-                // add extra commas to each line, and the reader splits on commas.
-                foreach (VariablePts keyPt in template) sw.WriteLine(keyPt.Distance.ToString() + "," + keyPt.Depth.ToString());
+                // Numbers are written in the invariant culture, as the reader splits on commas.
+                foreach (VariablePts keyPt in template) sw.WriteLine(keyPt.Distance.ToString(CultureInfo.InvariantCulture) + "," + keyPt.Depth.ToString(CultureInfo.InvariantCulture));
             }
         }
 
@@ -248,7 +248,7 @@ namespace Brease1
                     {
                         _readLine = sr.ReadLine();
                         string[] values = _readLine.Split(',');
-                        VariablePts keyPt = new VariablePts(Convert.ToDouble(values[0]), Convert.ToDouble(values[1]));
+                        VariablePts keyPt = new VariablePts(Convert.ToDouble(values[0], CultureInfo.InvariantCulture), Convert.ToDouble(values[1], CultureInfo.InvariantCulture));
                         template.Add(keyPt);
                     }
                     VSDList.Add(template);
@@ -449,9 +449,9 @@ namespace Brease1
                     case "Project Info":
                         foreach (var ctr in area.Cast<Control>())
                         {
-                            // A recursive call overwrites haveErrors, so only the last visible
-                            // group box decides it.
-                            if (ctr.GetType() == typeof(GroupBox) && ctr.Visible) haveErrors = CheckControlsText(ctr.Controls, false);
+                            // Each visible group box is checked in turn, and a missing field in
+                            // any of them counts.
+                            if (ctr.GetType() == typeof(GroupBox) && ctr.Visible) haveErrors |= CheckControlsText(ctr.Controls, false);
                             // Combo boxes are flagged even when hidden, unlike text boxes.
                             if (ctr.GetType() == typeof(ComboBox)) if (ctr.Text == "") missingControls.Add(ctr);
                             if (ctr.GetType() != typeof(TextBox)) continue;
@@ -470,7 +470,7 @@ namespace Brease1
                     case "Substructure":
                         foreach (var ctr in area.Cast<Control>())
                         {
-                            if (ctr.GetType() == typeof(GroupBox) && ctr.Visible) haveErrors = CheckControlsText(ctr.Controls, false);
+                            if (ctr.GetType() == typeof(GroupBox) && ctr.Visible) haveErrors |= CheckControlsText(ctr.Controls, false);
                             if (ctr.GetType() == typeof(ComboBox)) if (ctr.Text == "") missingControls.Add(ctr);
                             if (ctr.GetType() != typeof(TextBox)) continue;
                             if (ctr.Text == "" && ctr.Visible && ctr.Name != "tbColBottomWidth") missingControls.Add(ctr);
@@ -480,7 +480,7 @@ namespace Brease1
                     case "Cross-Sections":
                         foreach (var ctr in area.Cast<Control>())
                         {
-                            if (ctr.GetType() == typeof(GroupBox) && ctr.Visible) haveErrors = CheckControlsText(ctr.Controls, false);
+                            if (ctr.GetType() == typeof(GroupBox) && ctr.Visible) haveErrors |= CheckControlsText(ctr.Controls, false);
                             if (ctr.GetType() == typeof(ComboBox)) if (ctr.Text == "" && ctr.Name != "comboXSPtDescription") missingControls.Add(ctr);
                             if (ctr.GetType() != typeof(TextBox)) continue;
                             if (ctr.Text == "" && ctr.Visible && ctr.Name != "tbXSComments" && ctr.Name != "tbXSCollectedBy") missingControls.Add(ctr);
@@ -490,7 +490,7 @@ namespace Brease1
                     default:
                         foreach (var ctr in area.Cast<Control>())
                         {
-                            if (ctr.GetType() == typeof(GroupBox) && ctr.Visible) haveErrors = CheckControlsText(ctr.Controls, false);
+                            if (ctr.GetType() == typeof(GroupBox) && ctr.Visible) haveErrors |= CheckControlsText(ctr.Controls, false);
                             if (ctr.GetType() == typeof(ComboBox)) if (ctr.Text == "") missingControls.Add(ctr);
                             if (ctr.GetType() != typeof(TextBox)) continue;
                             if (ctr.Text == "" && ctr.Visible) missingControls.Add(ctr);
