@@ -437,7 +437,8 @@ namespace Brease1.Scour
 				return;
 			}
 			histogramPanel.Invalidate();
-			// Sorted copies feed the percentile lookup in UpdateConfidenceText.
+			// Sorted copies feed the percentile lookup in UpdateConfidenceText, the elevations from
+			// the highest down, as a deeper scour lies lower.
 			ScourDepthSortedData = Data
 				.OrderBy(a => a.ScourDepth)
 				.ToList();
@@ -449,7 +450,7 @@ namespace Brease1.Scour
 			this.skewSD.Text = ScourCalculations.RoundTo(ScourDepthStatistics.Skewness, 2).ToString();
 
 			ScourElevationSortedData = Data
-				.OrderBy(a => a.ScourElevation)
+				.OrderByDescending(a => a.ScourElevation)
 				.ToList();
 			var ScourElevationStatistics = new DescriptiveStatistics(Data.Select(a => a.ScourElevation));
 
@@ -613,9 +614,10 @@ namespace Brease1.Scour
 		}
 		#endregion
 		/// <summary>
-		/// Picks the value below which confVal percent of the trials fall. For example, 95 with
-		/// 5000 trials gives index 4750 and reads the 4750th smallest. Values of 100 or more, or
-		/// ones giving an index below 1, leave the previous text.
+		/// Picks the depth below which confVal percent of the trials fall, and the elevation above
+		/// which they fall. For example, 95 with 5000 trials gives index 4750 and reads the 4750th
+		/// smallest depth and the 4750th highest elevation. Values of 100 or more, or ones giving
+		/// an index below 1, leave the previous text.
 		/// </summary>
 		private void UpdateConfidenceText(double confVal)
         {

@@ -4,6 +4,7 @@
  * the case, the K2 / debris / multiple column / wide pier rules, and the scour risk estimate run.
  */
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -117,6 +118,7 @@ namespace Brease.Tests
             var (fg, form, grid) = OpenSample();
             ScourRiskEstimate risk = null;
             string[] stats = null;
+            double[] spread = null;
             int count = 0, red = 0;
             bool started = false;
             DateTime deadline = DateTime.Now.AddSeconds(60);
@@ -135,6 +137,13 @@ namespace Brease.Tests
                     return false;
                 }
                 if (App.Get<object>(risk, "ScourElevationSortedData") == null && DateTime.Now < deadline) return false;
+                if (stats != null)
+                {
+                    if (App.Get<BackgroundWorker>(risk, "scourRiskBW").IsBusy && DateTime.Now < deadline) return false;
+                    spread = new[] { "percentSD", "percentSE" }.Select(n => double.Parse(App.Get<Label>(risk, n).Text)).ToArray();
+                    risk.Close();
+                    return true;
+                }
                 stats = new[] { "minSD", "maxSD", "meanSD", "percentSD", "meanSE" }.Select(n => App.Get<Label>(risk, n).Text).ToArray();
                 count = App.Get<SRData>(risk, "Data").Count;
                 Panel panel = App.Get<Panel>(risk, "histogramPanel");
@@ -145,10 +154,17 @@ namespace Brease.Tests
                         for (int y = 0; y < bmp.Height; y++)
                             if (bmp.GetPixel(x, y).ToArgb() == Color.Red.ToArgb()) red++;
                 }
-                risk.Close();
-                return true;
+                // A second run with the equation uncertainty spread uniformly from 0.5 to 1.5.
+                App.Get<ComboBox>(risk, "eqUncertCombo").SelectedIndex = 1;
+                App.Get<TextBox>(risk, "eu1").Text = "0.5";
+                App.Get<TextBox>(risk, "eu2").Text = "1.5";
+                App.Click(risk, "solveBtn_Click");
+                return false;
             });
 
+            // The elevation at the confidence level lies under the depth at that level.
+            Assert.True(spread[0] > 6.5);
+            Assert.Equal(86.8 - spread[0], spread[1], 1);
             // Constant inputs (the pier's own depth, velocity, skew; uncertainty 1): every trial
             // gives the Solve depth 5.18 and elevation 86.8 - 5.18.
             Assert.Equal(5000, count);
