@@ -122,10 +122,11 @@ namespace Brease1
 
 		#region for creating, drawing and modeling
 		/// <summary>
-		/// Returns the Y of the first outline point whose X is greater than station, without
-		/// interpolating. With deck stations 100, 150 and 200, a station of 120 stops at index 1
-		/// and returns the elevation at 150. Because CreateSuperstructure runs on each call, this
-		/// also rewrites BridgeSuperstructure.
+		/// Returns the deck elevation at station, on the line between the outline points either
+		/// side of it. With deck stations 100, 150 and 200, a station of 120 stops at index 1 and
+		/// takes 2/5 of the way from the elevation at 100 to the one at 150. Outside the deck the
+		/// end elevation is returned. Because CreateSuperstructure runs on each call, this also
+		/// rewrites BridgeSuperstructure.
 		/// </summary>
 		public double GetDeckElevation(double station)
 		{
@@ -136,6 +137,8 @@ namespace Brease1
 				index++;
 			}
 			var region = _arrPts[index].Y;
+			if (index > 0 && _arrPts[index].X > station)
+				region += (float)((station - _arrPts[index].X) * (_arrPts[index].Y - _arrPts[index - 1].Y) / (_arrPts[index].X - _arrPts[index - 1].X));
 
 			return region;
 		}

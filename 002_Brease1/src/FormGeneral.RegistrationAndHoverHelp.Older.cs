@@ -699,9 +699,9 @@ namespace Brease1
         }
 
         /// <summary>
-        /// Returns the Y of the first outline point whose X is strictly greater than the station,
-        /// with no interpolation. With top-edge stations 0, 100, 200, a station of 50 returns the
-        /// elevation stored at 100, and 100 itself returns the one stored at 200.
+        /// Returns the deck elevation at the station, on the line between the top-edge points
+        /// either side of it. With top-edge stations 0, 100, 200, a station of 50 returns the
+        /// elevation halfway between those stored at 0 and 100, and 100 itself the one at 100.
         /// </summary>
         public double GetDeckElevation(double station)
         {
@@ -719,6 +719,8 @@ namespace Brease1
             // The elevation passes through float, so only single precision (about 7 significant
             // digits) reaches the double result.
             float elevation = superstructure[i].Y;
+            if (i > 0 && superstructure[i].X > station)
+                elevation += (float)((station - superstructure[i].X) * (superstructure[i].Y - superstructure[i - 1].Y) / (superstructure[i].X - superstructure[i - 1].X));
             return elevation;
         }
 
