@@ -486,8 +486,8 @@ namespace Brease1
                     valString = _readLine.Substring(0, commaIndex).Split(',');
                     xD.Point = Convert.ToInt32(valString[0].Replace("\t", ""));  //clean up vb6 issue
                     xD.FromItem = Convert.ToInt32(valString[1]); //connects to Section.Data.fromitem index
-                    xD.HDist = Convert.ToDouble(valString[2]);
-                    xD.VDist = Convert.ToDouble(valString[3]);
+                    xD.HDist = Convert.ToDouble(valString[2], CultureInfo.InvariantCulture);
+                    xD.VDist = Convert.ToDouble(valString[3], CultureInfo.InvariantCulture);
                     // Only the text true, in any case, gives true; any other text gives false.
                     xD.VAdjustment = valString[4].ToLower() == "true";
                     xD.Description = _readLine.Substring(commaIndex + 1, lastQuoteIndex - commaIndex - 1).Replace("\"\"", "\"");
@@ -497,8 +497,8 @@ namespace Brease1
                     valString = _readLine.Substring(lastQuoteIndex + 1).Split(',');
                     xD.StationString = valString[1];
                     xD.ElevationString = valString[2];
-                    xD.Station = Convert.ToDouble(xD.StationString);
-                    xD.Elevation = Convert.ToDouble(xD.ElevationString);
+                    xD.Station = Convert.ToDouble(xD.StationString, CultureInfo.InvariantCulture);
+                    xD.Elevation = Convert.ToDouble(xD.ElevationString, CultureInfo.InvariantCulture);
                     // Rows with a field after the elevation store a list index in the FromItem
                     // column. Shorter rows store the item number there, so that text is kept as
                     // the label and FromItem becomes the position of the first item with that
@@ -558,11 +558,11 @@ namespace Brease1
                 }
                 else if (headerKey.Equals("Vertical Offset", StringComparison.OrdinalIgnoreCase))
                 {
-                    xItem.VertOffset = Convert.ToDouble(headerValueTrimmed);
+                    xItem.VertOffset = Convert.ToDouble(headerValueTrimmed, CultureInfo.InvariantCulture);
                 }
                 else if (headerKey.Equals("Vertical Adjustment", StringComparison.OrdinalIgnoreCase))
                 {
-                    xItem.VertAdjustment = Convert.ToDouble(headerValueTrimmed);
+                    xItem.VertAdjustment = Convert.ToDouble(headerValueTrimmed, CultureInfo.InvariantCulture);
                 }
                 else if (headerKey.Equals("Ref Face", StringComparison.OrdinalIgnoreCase))
                 {
@@ -577,7 +577,7 @@ namespace Brease1
                     // The constant elevation is applied only if a Ref Constant Elevation line set
                     // to true came earlier, so line order matters.
                     if (xItem.RefConstantVertical)
-                        xItem.RefConstantVerticalElevation = Convert.ToDouble(headerValueTrimmed);
+                        xItem.RefConstantVerticalElevation = Convert.ToDouble(headerValueTrimmed, CultureInfo.InvariantCulture);
                 }
             }
 

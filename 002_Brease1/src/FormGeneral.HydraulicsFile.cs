@@ -10,6 +10,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -91,9 +92,9 @@ namespace Brease1
                     // Overbank=10,45.5,102.3" gives the parts "10", "45.5" and "102.3". Fewer than
                     // three parts makes xs[2] throw.
                     string[] xs = temp?[1].Split(',');
-                    item.LeftOverbank.BegSta = ParseToDouble(xs?[0].Trim());
-                    item.LeftOverbank.EndSta = ParseToDouble(xs?[1].Trim());
-                    item.LeftOverbank.EndElev = ParseToDouble(xs?[2].Trim());
+                    item.LeftOverbank.BegSta = ParseToDouble(xs?[0].Trim(), CultureInfo.InvariantCulture);
+                    item.LeftOverbank.EndSta = ParseToDouble(xs?[1].Trim(), CultureInfo.InvariantCulture);
+                    item.LeftOverbank.EndElev = ParseToDouble(xs?[2].Trim(), CultureInfo.InvariantCulture);
                 }
 
                 //Read Right Overbank
@@ -102,9 +103,9 @@ namespace Brease1
                     _readLine = sr.ReadLine();
                     temp = _readLine?.Split('=');
                     string[] xs = temp?[1].Split(',');
-                    item.RightOverbank.BegSta = ParseToDouble(xs?[0].Trim());
-                    item.RightOverbank.EndSta = ParseToDouble(xs?[1].Trim());
-                    item.RightOverbank.EndElev = ParseToDouble(xs?[2].Trim());
+                    item.RightOverbank.BegSta = ParseToDouble(xs?[0].Trim(), CultureInfo.InvariantCulture);
+                    item.RightOverbank.EndSta = ParseToDouble(xs?[1].Trim(), CultureInfo.InvariantCulture);
+                    item.RightOverbank.EndElev = ParseToDouble(xs?[2].Trim(), CultureInfo.InvariantCulture);
                 }
 
                 _readLine = sr.ReadLine();
@@ -141,12 +142,12 @@ namespace Brease1
                     // Color.FromArgb.
                     temp = _readLine?.Split(',');
                     Manning manning = new Manning();
-                    manning.BegSta = ParseToDouble(temp?[0]?.Trim());
-                    manning.EndSta = ParseToDouble(temp?[1]?.Trim());
-                    manning.BegEl = ParseToDouble(temp?[2]?.Trim());
-                    manning.EndEl = ParseToDouble(temp?[3]?.Trim());
-                    manning.P = ParseToDouble(temp?[4]?.Trim());
-                    manning.Value = ParseToDouble(temp?[5]?.Trim());
+                    manning.BegSta = ParseToDouble(temp?[0]?.Trim(), CultureInfo.InvariantCulture);
+                    manning.EndSta = ParseToDouble(temp?[1]?.Trim(), CultureInfo.InvariantCulture);
+                    manning.BegEl = ParseToDouble(temp?[2]?.Trim(), CultureInfo.InvariantCulture);
+                    manning.EndEl = ParseToDouble(temp?[3]?.Trim(), CultureInfo.InvariantCulture);
+                    manning.P = ParseToDouble(temp?[4]?.Trim(), CultureInfo.InvariantCulture);
+                    manning.Value = ParseToDouble(temp?[5]?.Trim(), CultureInfo.InvariantCulture);
                     manning.Roughness = Color.FromArgb(ParseToInteger(temp?[6]?.Trim()));
                     item.MultipleManningValue.Add(manning);
                 }
@@ -188,12 +189,12 @@ namespace Brease1
                 // when they will be read back.
                 if (item.Overbanks == "Left" || item.Overbanks == "Both")
                 {
-                    sw.WriteLine("Left Overbank=" + RoundToNDecimalPlace(item.LeftOverbank.BegSta, 3) + "," + RoundToNDecimalPlace(item.LeftOverbank.EndSta, 3) + "," + RoundToNDecimalPlace(item.LeftOverbank.EndElev, 3));
+                    sw.WriteLine("Left Overbank=" + RoundToNDecimalPlace(item.LeftOverbank.BegSta, 3).ToString(CultureInfo.InvariantCulture) + "," + RoundToNDecimalPlace(item.LeftOverbank.EndSta, 3).ToString(CultureInfo.InvariantCulture) + "," + RoundToNDecimalPlace(item.LeftOverbank.EndElev, 3).ToString(CultureInfo.InvariantCulture));
                 }
 
                 if (item.Overbanks == "Right" || item.Overbanks == "Both")
                 {
-                    sw.WriteLine("Right Overbank=" + RoundToNDecimalPlace(item.RightOverbank.BegSta, 3) + "," + RoundToNDecimalPlace(item.RightOverbank.EndSta, 3) + "," + RoundToNDecimalPlace(item.RightOverbank.EndElev, 3));
+                    sw.WriteLine("Right Overbank=" + RoundToNDecimalPlace(item.RightOverbank.BegSta, 3).ToString(CultureInfo.InvariantCulture) + "," + RoundToNDecimalPlace(item.RightOverbank.EndSta, 3).ToString(CultureInfo.InvariantCulture) + "," + RoundToNDecimalPlace(item.RightOverbank.EndElev, 3).ToString(CultureInfo.InvariantCulture));
                 }
 
                 sw.WriteLine("Normalization Angle=" + RoundToNDecimalPlace(item.Normalization, 3));
@@ -210,8 +211,8 @@ namespace Brease1
                 {
                     // Rows start with a tab and separate fields with ", ". Roughness is written as
                     // the colour's ARGB integer so Color.FromArgb can restore its ARGB value.
-                    sw.WriteLine("\t" + RoundToNDecimalPlace(manning.BegSta, 3) + ", " + RoundToNDecimalPlace(manning.EndSta, 3) + ", " + RoundToNDecimalPlace(manning.BegEl, 3) +
-                        ", " + RoundToNDecimalPlace(manning.EndEl, 3) + ", " + RoundToNDecimalPlace(manning.P, 3) + ", " + RoundToNDecimalPlace(manning.Value, 3) + ", " + manning.Roughness.ToArgb());
+                    sw.WriteLine("\t" + RoundToNDecimalPlace(manning.BegSta, 3).ToString(CultureInfo.InvariantCulture) + ", " + RoundToNDecimalPlace(manning.EndSta, 3).ToString(CultureInfo.InvariantCulture) + ", " + RoundToNDecimalPlace(manning.BegEl, 3).ToString(CultureInfo.InvariantCulture) +
+                        ", " + RoundToNDecimalPlace(manning.EndEl, 3).ToString(CultureInfo.InvariantCulture) + ", " + RoundToNDecimalPlace(manning.P, 3).ToString(CultureInfo.InvariantCulture) + ", " + RoundToNDecimalPlace(manning.Value, 3).ToString(CultureInfo.InvariantCulture) + ", " + manning.Roughness.ToArgb());
                 }
 
                 // One blank line after each case, which the reader's blank-skipping loop absorbs.

@@ -10,6 +10,7 @@
  * text into the first status strip item.
  */
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using iTextSharp.text;
@@ -631,12 +632,12 @@ namespace Brease1
 
         #region parsing and rounding methods
         /// <summary>
-        /// Parses with the current culture. Because TryParse sets its out value to zero on failure,
-        /// null, empty or non-numeric text returns 0.
+        /// Parses with the current culture, or the one given. Because TryParse sets its out value
+        /// to zero on failure, null, empty or non-numeric text returns 0.
         /// </summary>
-        public double ParseToDouble(string value)
+        public double ParseToDouble(string value, IFormatProvider culture = null)
         {
-            double.TryParse(value, out var t);
+            double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, culture ?? CultureInfo.CurrentCulture, out var t);
             return t;
         }
 

@@ -11,6 +11,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -482,13 +483,13 @@ namespace Brease1
                 sw.WriteLine("\tColumn Information");
                 sw.WriteLine("\t\tTop Width, Bottom Width, Top El.");
                 sw.WriteLine("\t\t" + item.ColumnTopWidth +
-                    "," + item.ColumnBottomWidth + "," + item.ColumnTopElevation);
+                    "," + item.ColumnBottomWidth + "," + item.ColumnTopElevation.ToString(CultureInfo.InvariantCulture));
 
                 //Footing data
                 sw.WriteLine("\tFooting Information");
                 sw.WriteLine("\t\tWidth, Thickness, TOF El., BOF El., BOTremie El.");
                 sw.WriteLine("\t\t" + item.FootingWidth + "," + item.FootingThickness + "," +
-                             item.FootingTopElevation + "," + item.FootingBottomElevation + "," +
+                             item.FootingTopElevation.ToString(CultureInfo.InvariantCulture) + "," + item.FootingBottomElevation + "," +
                              item.TremieSealBottomElevation
                             );
 
@@ -575,7 +576,7 @@ namespace Brease1
                     splitLine = _readLine.Split(',');
                     substructureData.ColumnTopWidth = splitLine[0].Replace("\t", "");
                     substructureData.ColumnBottomWidth = splitLine[1];
-                    substructureData.ColumnTopElevation = Convert.ToDouble(splitLine[2]);
+                    substructureData.ColumnTopElevation = Convert.ToDouble(splitLine[2], CultureInfo.InvariantCulture);
 
                     string foundationTypeVal = substructureData.FoundationType;
                     _readLine = sr.ReadLine();
@@ -589,7 +590,7 @@ namespace Brease1
                     {
                         substructureData.FootingWidth = splitLine[0].Replace("\t", "");
                         substructureData.FootingThickness = splitLine[1];
-                        substructureData.FootingTopElevation = Convert.ToDouble(splitLine[2]);
+                        substructureData.FootingTopElevation = Convert.ToDouble(splitLine[2], CultureInfo.InvariantCulture);
                         substructureData.ColumnBottomElevation = substructureData.FootingTopElevation;
                         substructureData.FootingBottomElevation = splitLine[3];
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -665,9 +666,9 @@ namespace Soldero
                     // The value holds three comma-separated numbers in the order BegSta, EndSta,
                     // EndElev.
                     string[] lParams = parameters?[1]?.Split(',');
-                    hItem.LeftOverbank.BegSta = ParseToDouble(lParams?[0].Trim());
-                    hItem.LeftOverbank.EndSta = ParseToDouble(lParams?[1].Trim());
-                    hItem.LeftOverbank.EndElev = ParseToDouble(lParams?[2].Trim());
+                    hItem.LeftOverbank.BegSta = ParseToDouble(lParams?[0].Trim(), CultureInfo.InvariantCulture);
+                    hItem.LeftOverbank.EndSta = ParseToDouble(lParams?[1].Trim(), CultureInfo.InvariantCulture);
+                    hItem.LeftOverbank.EndElev = ParseToDouble(lParams?[2].Trim(), CultureInfo.InvariantCulture);
                 }
 
 
@@ -676,9 +677,9 @@ namespace Soldero
                     _readLine = sr.ReadLine();
                     parameters = _readLine?.Split('=');
                     string[] rParams = parameters?[1]?.Split(',');
-                    hItem.RightOverbank.BegSta = ParseToDouble(rParams?[0].Trim());
-                    hItem.RightOverbank.EndSta = ParseToDouble(rParams?[1].Trim());
-                    hItem.RightOverbank.EndElev = ParseToDouble(rParams?[2].Trim());
+                    hItem.RightOverbank.BegSta = ParseToDouble(rParams?[0].Trim(), CultureInfo.InvariantCulture);
+                    hItem.RightOverbank.EndSta = ParseToDouble(rParams?[1].Trim(), CultureInfo.InvariantCulture);
+                    hItem.RightOverbank.EndElev = ParseToDouble(rParams?[2].Trim(), CultureInfo.InvariantCulture);
                 }
 
 
@@ -713,12 +714,12 @@ namespace Soldero
                     parameters = _readLine?.Split(',');
 
                     Manning manning = new Manning();
-                    manning.BegSta = ParseToDouble(parameters?[0]?.Trim());
-                    manning.EndSta = ParseToDouble(parameters?[1]?.Trim());
-                    manning.BegEl = ParseToDouble(parameters?[2]?.Trim());
-                    manning.EndEl = ParseToDouble(parameters?[3]?.Trim());
-                    manning.P = ParseToDouble(parameters?[4]?.Trim());
-                    manning.Value = ParseToDouble(parameters?[5]?.Trim());
+                    manning.BegSta = ParseToDouble(parameters?[0]?.Trim(), CultureInfo.InvariantCulture);
+                    manning.EndSta = ParseToDouble(parameters?[1]?.Trim(), CultureInfo.InvariantCulture);
+                    manning.BegEl = ParseToDouble(parameters?[2]?.Trim(), CultureInfo.InvariantCulture);
+                    manning.EndEl = ParseToDouble(parameters?[3]?.Trim(), CultureInfo.InvariantCulture);
+                    manning.P = ParseToDouble(parameters?[4]?.Trim(), CultureInfo.InvariantCulture);
+                    manning.Value = ParseToDouble(parameters?[5]?.Trim(), CultureInfo.InvariantCulture);
                     // The colour is stored as a signed ARGB integer from Color.ToArgb, so negative
                     // numbers are normal. For example, opaque black is written as -16777216.
                     manning.Roughness = Color.FromArgb(ParseToInteger(parameters?[6]?.Trim()));
@@ -747,9 +748,9 @@ namespace Soldero
                 sw.WriteLine("Name=" + hItem.Name);
                 sw.WriteLine("XS=" + hItem.XS);
                 sw.WriteLine("Solve=" + hItem.Solve);
-                // The text uses the current culture's ToString, but files are read back with
-                // ParseToDouble. Saving and loading under cultures with different decimal
-                // separators has to be handled by that parser.
+                // Single values use the current culture's ToString and are read back with
+                // ParseToDouble; the comma-separated lines below are written and read in the
+                // invariant culture.
                 sw.WriteLine("Q=" + RoundToNDecimalPlace(hItem.Q, 3).ToString());
                 sw.WriteLine("WSEL=" + RoundToNDecimalPlace(hItem.Wsel, 3).ToString());
 
@@ -762,16 +763,16 @@ namespace Soldero
                 if (hItem.Overbanks == "Left" || hItem.Overbanks == "Both")
                 {
                     sw.WriteLine("Left Overbank="
-                        + RoundToNDecimalPlace(hItem.LeftOverbank.BegSta, 3).ToString() + ","
-                        + RoundToNDecimalPlace(hItem.LeftOverbank.EndSta, 3).ToString() + ","
-                        + RoundToNDecimalPlace(hItem.LeftOverbank.EndElev, 3).ToString());
+                        + RoundToNDecimalPlace(hItem.LeftOverbank.BegSta, 3).ToString(CultureInfo.InvariantCulture) + ","
+                        + RoundToNDecimalPlace(hItem.LeftOverbank.EndSta, 3).ToString(CultureInfo.InvariantCulture) + ","
+                        + RoundToNDecimalPlace(hItem.LeftOverbank.EndElev, 3).ToString(CultureInfo.InvariantCulture));
                 }
                 if (hItem.Overbanks == "Right" || hItem.Overbanks == "Both")
                 {
                     sw.WriteLine("Right Overbank="
-                        + RoundToNDecimalPlace(hItem.RightOverbank.BegSta, 3).ToString() + ","
-                        + RoundToNDecimalPlace(hItem.RightOverbank.EndSta, 3).ToString() + ","
-                        + RoundToNDecimalPlace(hItem.RightOverbank.EndElev, 3).ToString());
+                        + RoundToNDecimalPlace(hItem.RightOverbank.BegSta, 3).ToString(CultureInfo.InvariantCulture) + ","
+                        + RoundToNDecimalPlace(hItem.RightOverbank.EndSta, 3).ToString(CultureInfo.InvariantCulture) + ","
+                        + RoundToNDecimalPlace(hItem.RightOverbank.EndElev, 3).ToString(CultureInfo.InvariantCulture));
                 }
 
                 sw.WriteLine("Normalization Angle=" + RoundToNDecimalPlace(hItem.Normalization, 3).ToString());
@@ -785,12 +786,12 @@ namespace Soldero
                 foreach (var item in hItem?.MultipleManningValue)
                 {
                     sw.WriteLine("\t"
-                        + RoundToNDecimalPlace(item.BegSta, 3).ToString() + ", "
-                        + RoundToNDecimalPlace(item.EndSta, 3).ToString() + ", "
-                        + RoundToNDecimalPlace(item.BegEl, 3).ToString() + ", "
-                        + RoundToNDecimalPlace(item.EndEl, 3).ToString() + ", "
-                        + RoundToNDecimalPlace(item.P, 3).ToString() + ", "
-                        + RoundToNDecimalPlace(item.Value, 3).ToString() + ", "
+                        + RoundToNDecimalPlace(item.BegSta, 3).ToString(CultureInfo.InvariantCulture) + ", "
+                        + RoundToNDecimalPlace(item.EndSta, 3).ToString(CultureInfo.InvariantCulture) + ", "
+                        + RoundToNDecimalPlace(item.BegEl, 3).ToString(CultureInfo.InvariantCulture) + ", "
+                        + RoundToNDecimalPlace(item.EndEl, 3).ToString(CultureInfo.InvariantCulture) + ", "
+                        + RoundToNDecimalPlace(item.P, 3).ToString(CultureInfo.InvariantCulture) + ", "
+                        + RoundToNDecimalPlace(item.Value, 3).ToString(CultureInfo.InvariantCulture) + ", "
                         + item.Roughness.ToArgb().ToString());
                 }
                 sw.WriteLine("");

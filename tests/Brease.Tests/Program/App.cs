@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -46,6 +47,22 @@ namespace Brease.Tests
             var reopened = Open(FormGeneral.BreaseFile);
             Xunit.Assert.Empty(reopened.ReadErrorMessages);
             return reopened;
+        }
+
+        /// <summary>Saves the project and reads the file back, both where the decimal separator is a
+        /// comma.</summary>
+        internal static FormGeneral SaveAndReadWithDecimalComma(FormGeneral form)
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                FormGeneral.BreaseFile = Path.GetTempFileName();
+                form.TimerAutoSaveOn = true;
+                form.WriteCbzFile();
+                return Read(FormGeneral.BreaseFile);
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         /// <summary>The form's reader alone, without filling the tabs.</summary>

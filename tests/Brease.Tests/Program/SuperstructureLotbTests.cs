@@ -96,6 +96,12 @@ namespace Brease.Tests
             Assert.Equal(samples, reopened.StationDepthList.Select(p => (p.Station, p.Depth)));
             ShowTab(reopened, "tabSuperstructure");
             Assert.Equal((true, "1-Left"), (App.Get<CheckBox>(reopened, "cboxVaryingStructuralDepth").Checked, App.Get<ComboBox>(reopened, "comboVariableDepthTemplate").Text));
+            // Saved and read where the decimal separator is a comma, the key points and a footing
+            // top keep their values.
+            reopened.SubItemsList[0].FootingTopElevation = 92.5;
+            reopened = App.SaveAndReadWithDecimalComma(reopened);
+            Assert.Equal(new[] { "1-Left:10,5.5;20,6", "1-Right:10,5.5;20,6" }, reopened.VSDList.Select(Points));
+            Assert.Equal((92.5, "90"), (reopened.SubItemsList[0].FootingTopElevation, reopened.SubItemsList[0].FootingBottomElevation));
             reopened.Dispose();
         }
 
@@ -116,6 +122,10 @@ namespace Brease.Tests
             var samples = form.StationDepthList;
             Assert.Equal(new[] { 1048.5, 1052.56 }, samples.Take(2).Select(p => Math.Round(p.Station, 6)));
             Assert.All(samples, p => Assert.Equal(5, p.Depth));
+            // The deck elevation at a sample's station is that sample's, and halfway to the next, halfway between.
+            var (a, b) = (samples[5], samples[6]);
+            Assert.Equal(a.Elevation, form.GetDeckElevation(a.Station), 3);
+            Assert.Equal((a.Elevation + b.Elevation) / 2, form.GetDeckElevation((a.Station + b.Station) / 2), 3);
             ShowTab(form, "tabSuperstructure");
             App.Get<CheckBox>(form, "cboxVaryingStructuralDepth").Checked = true;
             App.Click(form, "btnCreateNewSDTemplate_Click");
