@@ -157,9 +157,9 @@ namespace Brease1
                 chartHydraulicsCombo.Items.Insert(chartHydraulicsCombo.Items.Count - 1, caseName);
                 ActiveChart = new Chart(this);
                 ActiveChart.CreateInterSections();
-                ActiveChart.ActiveSection = ActiveChart.XSectionList[0];
+                ActiveChart.ActiveSection = ActiveChart.XSectionList.FirstOrDefault();
                 ActiveChart.TempActiveSectionData = new List<Chart.InterSectionData>();
-                ActiveChart.TempActiveSectionData.AddRange(ActiveChart.XSectionList[0].Data);
+                ActiveChart.TempActiveSectionData.AddRange(ActiveChart.ActiveSection?.Data ?? new List<Chart.InterSectionData>());
                 // This re-entrant assignment selects the new case and runs the else branch, which
                 // loads its defaults and recalculates.
                 chartHydraulicsCombo.SelectedIndex = chartHydraulicsCombo.Items.Count - 2;

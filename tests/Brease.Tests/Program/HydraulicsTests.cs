@@ -92,7 +92,32 @@ namespace Brease.Tests
             File.WriteAllText(file, File.ReadAllText(file).Replace("\nSlope=0.002", "\nSlope=0.0015"));
             FormGeneral reopened = App.SaveAndOpen(App.Open(file, false));
             Assert.Equal(0.0015, reopened.cList[0].Slope);
+            // Where the decimal separator is a comma, the overbank and Manning rows keep their values.
+            reopened = App.SaveAndReadWithDecimalComma(reopened);
+            Manning zone = reopened.cList[0].MultipleManningValue[0];
+            Assert.Equal((1050.0, 1070.0, 95.6, 0.045), (reopened.cList[0].LeftOverbank.BegSta, reopened.cList[0].LeftOverbank.EndSta, zone.BegEl, zone.Value));
             reopened.Dispose();
+        }
+
+        [Fact]
+        public void CreateNewAddsANamedCase_AlsoBeforeAnyCrossSection()
+        {
+            foreach (FormGeneral form in new[] { App.Read(App.Sample), new FormGeneral { SuppressReadErrorDialogs = true } })
+            {
+                form.LoadHydraulics();
+                var combo = App.Get<ComboBox>(form, "chartHydraulicsCombo");
+                App.WithDialog(() => combo.SelectedIndex = combo.Items.Count - 1, () =>
+                {
+                    Form prompt = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Case");
+                    if (prompt == null) return false;
+                    prompt.Controls.OfType<TextBox>().Single().Text = "Q50";
+                    prompt.DialogResult = DialogResult.OK;
+                    return true;
+                });
+                Assert.Equal("Q50", form.cList.Last().Name);
+                Assert.Equal("Q50", combo.SelectedItem);
+                form.Dispose();
+            }
         }
 
         [Fact]
