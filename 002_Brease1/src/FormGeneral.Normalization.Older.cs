@@ -198,13 +198,13 @@ namespace Brease1
 
                 // create an exact copy of chart to manipulate
                 ActiveChart = new Chart(this);
-                // A fresh chart starts on the first cross-section. TempActiveSectionData is a
+                // A fresh chart starts on the first cross-section, if any. TempActiveSectionData is a
                 // separate list filled with that section's points, so adding or removing entries
                 // in it leaves the section's own Data list unchanged.
                 ActiveChart.CreateInterSections();
-                ActiveChart.ActiveSection = ActiveChart.XSectionList[0];
+                ActiveChart.ActiveSection = ActiveChart.XSectionList.FirstOrDefault();
                 ActiveChart.TempActiveSectionData = new List<Chart.InterSectionData>();
-                ActiveChart.TempActiveSectionData.AddRange(ActiveChart.XSectionList[0].Data);
+                ActiveChart.TempActiveSectionData.AddRange(ActiveChart.ActiveSection?.Data ?? new List<Chart.InterSectionData>());
                 // Selecting the new case raises this handler again with a non-trailing index. That
                 // takes the edit path below, which loads the default values and adds the validator
                 // entry.
